@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DummyScript : MonoBehaviour
+{
+    void Start()
+    {
+        PlayerPrefs.DeleteAll();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ExifLibrary {
+	public class ExifFile {
+		#region Constructors
+		public ExifFile() {}
+		#endregion
+	}
+}

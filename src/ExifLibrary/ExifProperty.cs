@@ -1,0 +1,8 @@
+namespace ExifLibrary {
+	public class ExifProperty {
+		#region Constructors
+		public ExifProperty( ExifTag tag ) {
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,3 @@
+namespace ExifLibrary {
+	public class ExifTagFactory {}
+}

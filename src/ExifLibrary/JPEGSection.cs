@@ -1,0 +1,8 @@
+namespace ExifLibrary {
+	public class JPEGSection {
+		#region Constructors
+		public JPEGSection( JPEGMarker marker ) {
+		}
+		#endregion
+	}
+}

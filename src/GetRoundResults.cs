@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class GetRoundResults
+{
+    public string userId;
+    public string tableId;
+}

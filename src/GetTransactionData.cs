@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+    public class GetTransactionData
+    {
+        public string userId;
+    }

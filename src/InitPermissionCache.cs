@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+internal class PermissionCommand : ICommand
+{
+    Receiver _receiver;
+    Func<bool> _action;
+    bool isAuthorized;
+    public PermissionCommand(Receiver receiver, Func<bool> payload)
+    {
+        this._receiver = receiver;
+        this._action = payload;
+    }
+    public void Execute()
+    {
+        isAuthorized = _receiver.CheckPermission(_action);
+    }
+    public bool IsAuthorized()
+    {
+        return isAuthorized;
+    }
+}
+
+internal class Receiver
+{
+    public bool CheckPermission(Func<bool> a)
+    {
+        return a();
+    }
+}
+
+internal class Invoker
+{
+    Queue<ICommand> requests;
+
+    ICommand _onFinish;
+    public void AddRquest(ICommand command)
+    {
+        requests.Enqueue(command);
+    }
+    public void SetOnFinish(ICommand command)
+    {
+        this._onFinish = command;
+    }
+    public IEnumerator AsksPermission()
+    {
+        var isAssDone = false;
+        while (!isAssDone)
+        {
+            foreach (var request in this.requests)
+            {
+               
+                // if permission is taken already, no more need arises
+                if (!request.IsAuthorized())
+                {
+                    request.Execute();
+                }
+                else
+                {
+                    // if permission is taken, remove it from queue  
+                    requests.Dequeue();
+                }
+                yield return new WaitForEndOfFrame();
+                yield return request.IsAuthorized();
+            }
+            isAssDone = this.CheckIfAllOk();            
+        }       
+    }
+
+    bool CheckIfAllOk()
+    {
+        var b = true;
+        foreach(var request in requests)
+        {
+            if(!request.IsAuthorized())
+            b = false;
+        }
+        return b;
+    }
+}

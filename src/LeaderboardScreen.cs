@@ -1,0 +1,101 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+using Facebook.Unity;
+using LitJson;
+
+/// <summary>
+/// Main menu screen that fetches the player ranking once on start and builds one row per entry
+/// under container.
+/// </summary>
+public class LeaderboardScreen : MonoBehaviour
+{
+    public GameObject leaderboardObj;
+    public Transform container;
+    public GameObject dataEmptyObj;
+
+    private void GetLeaderboard()
+    {
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+        // The loading screen shown just before is removed in OnServerResponseFound on every path
+        // except an unhandled request code.
+        WebServices.instance.SendRequest(RequestType.Leaderboard, "{}", true, true, OnServerResponseFound);
+    }
+
+    public void OnServerResponseFound(RequestType requestCode, string serverResponse, bool isShowErrorMessage, string errorMessage)
+    {
+        Debug.Log("Enter in method OnServerResponseFound serverResponse = " + serverResponse + " requestCode = " + requestCode);
+        // A non-empty errorMessage wins over any serverResponse; the loading screen is removed
+        // even when isShowErrorMessage is false.
+        if (!string.IsNullOrEmpty(errorMessage))
+        {
+            if (isShowErrorMessage)
+            {
+                if (string.IsNullOrEmpty(errorMessage))
+                {
+                    errorMessage = "Server response not found.";
+                }
+                MainMenuController.instance.ShowMessage(errorMessage);
+            }
+            MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
+        }
+        else
+        {
+            if (!string.IsNullOrEmpty(serverResponse))
+            {
+                if (requestCode == RequestType.Leaderboard)
+                {
+                    MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
+                    JsonData o_data = JsonMapper.ToObject(serverResponse);
+                    if (o_data["status"].Equals(true))
+                    {
+                        // Rank is 1-based and follows the server's order, so the third entry shows
+                        // 3.
+                        int count = 1;
+
+                        // An empty list shows dataEmptyObj and creates no rows.
+                        if (o_data["data"].Count == 0)
+                        {                            
+                            dataEmptyObj.SetActive(true);
+                            return;
+                        }
+
+                        for (int i = 0; i < o_data["data"].Count; i++)
+                        {
+                            Transform lObj = Instantiate(leaderboardObj, container).transform;
+
+                            lObj.Find("sr").GetComponent<Text>().text = "" + count;
+                            lObj.Find("name").GetComponent<Text>().text = o_data["data"][i]["name"].ToString();
+                            lObj.Find("winnings").GetComponent<Text>().text = o_data["data"][i]["winamt"].ToString();
+
+                            // The row glows only when its name text equals the USER_ID text.
+                            bool temp = o_data["data"][i]["name"].ToString() == GlobalGameManager.USER_ID.ToString();
+                            lObj.Find("glow").gameObject.SetActive(temp);
+                            count++;
+                        }
+
+
+
+                    }
+                    else
+                    {
+                        MainMenuController.instance.ShowMessage(o_data["message"].ToString());
+                    }
+                }
+                else
+                {
+                    Debug.LogError("Unhandled Server response " + requestCode);
+                }
+            }
+            else
+            {
+                MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
+                MainMenuController.instance.ShowMessage("Server response not found.");
+            }
+        }
+    }
+    void Start()
+    {
+        GetLeaderboard();
+    }
+}

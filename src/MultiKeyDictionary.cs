@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
+{
+
+    public new Dictionary<T2, T3> this[T1 key]
+    {
+        get
+        {
+            if (!ContainsKey(key))
+            {
+                Add(key, new Dictionary<T2, T3>());
+            }
+            Dictionary<T2, T3> ReturnValue;
+            TryGetValue(key, out ReturnValue); 
+            return ReturnValue;
+        }
+    }
+
+    public bool ContainsKey(T1 key1, T2 key2)
+    {
+        Dictionary<T2, T3> SubDictionary;
+        TryGetValue(key1, out SubDictionary);
+        if (SubDictionary == null) return false;
+        return SubDictionary.ContainsKey(key2);
+    }
+
+}

@@ -1,0 +1,4 @@
+public class OTPVerification
+{
+    public string mobile, otp;
+}

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class Padding
+{
+    public float left,right,bottom,top;
+}

@@ -1,0 +1,1068 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using DG.Tweening;
+using LitJson;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayerProfileManager : MonoBehaviour
+{
+	public static PlayerProfileManager instance;
+
+	public GameObject[] subScreens;
+
+	public KYCStatus kycStatus;
+
+	public Image profileImage;
+
+	[Header("Account Details.....")]
+	public Text userNameText;
+
+	public Text Account_id_txt;
+
+	public Text Mobile_no_Text;
+
+	public Text[] gamePointsText;
+
+	public Text coinsText;
+
+	public Text coinTextInRedeemScreen;
+
+	public Text winningCoinText;
+
+	public Text withdrawableText;
+
+	public Text totalReward;
+
+	public Text totalCoinSpentText;
+
+	public Text refferalCodeText;
+
+	public Text headerText;
+
+	public GameObject loadingScreen;
+
+	public GameObject playerDetailsPanel;
+
+	public InputField userNameInputField;
+
+	public InputField emailIdInputField;
+
+	public InputField mobileNoInputField;
+
+	public InputField adhaarCardInputField;
+
+	public InputField panCardInputField;
+
+	public InputField feedBackField;
+
+	public InputField redeemInputField;
+
+	public InputField referalEmailAddressInputField;
+
+	public Dropdown countrySelectionDropDown;
+
+	public Image progressBarImage;
+
+	private PlayerPersonalDetails playerPersonalDetails;
+
+	public int currentScreenIndex;
+
+	[Header("Screen Objects...")]
+	public GameObject referalPointObj;
+
+	public Transform referalPointContainer;
+
+	public GameObject gameHistoryObj;
+
+	public Transform gameHistoryContainer;
+
+	public GameObject transactionDataObj;
+
+	public Transform transactionDataContainer;
+
+	public GameObject enterPaytmNumber;
+
+	[Header("Temporary...")]
+	public List<int> dummyDataIndices;
+
+	public GameObject adhaarFrontImageObject;
+
+	public GameObject adhaarBackImageObject;
+
+	public GameObject PanImageObject;
+
+	public string imageName = "";
+
+	public bool isEditingAdhaar = true;
+
+	private float paytmRedeemAmount;
+
+	private void ActivateOnlyOneScreen()
+	{
+		for (int i = 0; i < subScreens.Length; i++)
+		{
+			subScreens[i].SetActive(value: false);
+		}
+		subScreens[currentScreenIndex].SetActive(value: true);
+		if (currentScreenIndex == 9)
+		{
+			LoadReferalHistory();
+		}
+		else if (currentScreenIndex == 6)
+		{
+			LoadGameHistory();
+		}
+		else if (currentScreenIndex == 5)
+		{
+			GetTransactionData();
+		}
+	}
+
+	public void ClearEmailField()
+	{
+		referalEmailAddressInputField.text = "";
+	}
+
+	private void EmptyContainer(Transform parent)
+	{
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
+		}
+	}
+
+	public void EnterPaytmNumber(bool isShow, float amount = 0f)
+	{
+		if (isShow)
+		{
+			paytmRedeemAmount = amount;
+		}
+		enterPaytmNumber.SetActive(isShow);
+	}
+
+	private void GetKYCStatus()
+	{
+		string jsonText = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		WebServices.instance.SendRequest(RequestType.GetKycDetails, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+	}
+
+	private Color GetKycStatusColor(string status)
+	{
+		return status switch
+		{
+			"Pending" => Color.yellow, 
+			"Verified" => Color.green, 
+			"Rejected" => Color.red, 
+			_ => Color.white, 
+		};
+	}
+
+	private void GetTransactionData()
+	{
+		string jsonText = JsonMapper.ToJson(new GetTransactionData
+		{
+			userId = GlobalGameManager.USER_ID.ToString()
+		});
+		EmptyContainer(transactionDataContainer);
+		WebServices.instance.SendRequest(RequestType.GetTransaction, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
+	}
+
+	public void IsEditingAdhaar(bool value)
+	{
+		isEditingAdhaar = value;
+	}
+
+	private void KycImageLoadAtStart()
+	{
+		if (GlobalGameManager.AdhaarFront != null)
+		{
+			adhaarFrontImageObject.GetComponent<RawImage>().texture = GlobalGameManager.AdhaarFront;
+		}
+		if (GlobalGameManager.AdhaarBack != null)
+		{
+			adhaarBackImageObject.GetComponent<RawImage>().texture = GlobalGameManager.AdhaarBack;
+		}
+		if (GlobalGameManager.Pan != null)
+		{
+			PanImageObject.GetComponent<RawImage>().texture = GlobalGameManager.Pan;
+		}
+	}
+
+	private void LoadGameHistory()
+	{
+		string jsonText = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		EmptyContainer(gameHistoryContainer);
+		WebServices.instance.SendRequest(RequestType.GetGameHistory, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
+	}
+
+	private void LoadReferalHistory()
+	{
+		string jsonText = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		EmptyContainer(referalPointContainer);
+		WebServices.instance.SendRequest(RequestType.GetReferalHistory, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
+	}
+
+	public void OnBankDetailsSubmit()
+	{
+		UpdateKYCData json = new UpdateKYCData
+		{
+			userId = GlobalGameManager.USER_ID.ToString(),
+			mobile = GlobalGameManager.instance.GetPlayerPersonalDetails().mobileNo
+		};
+		Transform transform = subScreens[3].transform;
+		json.accno = transform.Find("Number").GetComponent<InputField>().text;
+		json.accHolderName = transform.Find("Name").GetComponent<InputField>().text;
+		json.ifsc = transform.Find("IFSC").GetComponent<InputField>().text;
+		json.bankName = transform.Find("BankName").GetComponent<InputField>().text;
+		json.bankCity = transform.Find("City").GetComponent<InputField>().text;
+		if (!Utility.IsValidAccountNo(json.accno))
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid account number.", null);
+			return;
+		}
+		if (!Utility.IsValidAccountHolderName(json.accHolderName))
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid account holder name.", null);
+			return;
+		}
+		if (!Utility.IsValidIFSC(json.ifsc))
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid IFSC code.", null);
+			return;
+		}
+		if (!Utility.IsValidBannkName(json.bankName))
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid bank name.", null);
+			return;
+		}
+		if (!Utility.IsValidbankCity(json.bankCity))
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid bank city.", null);
+			return;
+		}
+		string jsonText = JsonMapper.ToJson(json);
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		Debug.Log(GameConstants.GAME_URLS[19]);
+		WebServices.instance.SendRequest(RequestType.SetKycDetails, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
+	}
+
+	public void OnClickOnAddMoney()
+	{
+		MainMenuController.instance.ToggleScreen(ScreenType.PAYMENT);
+	}
+
+	public void OnClickOnArrowButtons(int screenid)
+	{
+		if (loadingScreen.activeInHierarchy)
+		{
+			Debug.LogError("loading screen is active cannot change screen");
+			return;
+		}
+		currentScreenIndex = screenid;
+		if (currentScreenIndex < 0 || currentScreenIndex > subScreens.Length - 1)
+		{
+			Debug.LogError("Index out of range exception found currentScreenIndex is not valid = " + currentScreenIndex);
+		}
+		else
+		{
+			ActivateOnlyOneScreen();
+		}
+		switch (currentScreenIndex)
+		{
+		case 1:
+			headerText.text = "Profile Details";
+			break;
+		default:
+			headerText.text = "Account Details";
+			break;
+		}
+	}
+
+	public void OnClickOnArrowButtons(bool isClickOnLeftArrow)
+	{
+		if (loadingScreen.activeInHierarchy)
+		{
+			Debug.LogError("loading screen is active cannot change screen");
+			return;
+		}
+		if (!isClickOnLeftArrow)
+		{
+			currentScreenIndex++;
+			if (currentScreenIndex > subScreens.Length - 1)
+			{
+				currentScreenIndex = 0;
+			}
+		}
+		else
+		{
+			currentScreenIndex--;
+			if (currentScreenIndex < 0)
+			{
+				currentScreenIndex = subScreens.Length - 1;
+			}
+		}
+		if (currentScreenIndex < 0 || currentScreenIndex > subScreens.Length - 1)
+		{
+			Debug.LogError("Index out of range exception found currentScreenIndex is not valid = " + currentScreenIndex);
+		}
+		else
+		{
+			ActivateOnlyOneScreen();
+		}
+		if (dummyDataIndices.Contains(currentScreenIndex))
+		{
+			Debug.Log("Dummy Data found    " + currentScreenIndex);
+			OnClickOnArrowButtons(isClickOnLeftArrow);
+			return;
+		}
+		switch (currentScreenIndex)
+		{
+		case 1:
+			headerText.text = "Profile Details";
+			break;
+		default:
+			headerText.text = "Account Details";
+			break;
+		}
+	}
+
+	public void OnClickOnChangePassword()
+	{
+		SoundManager.instance.PlayClickSound();
+		MainMenuController.instance.ToggleScreen(ScreenType.REGISTRATION, true, true, 2.ToString());
+	}
+
+	public void OnClickOnLogOut()
+	{
+		SoundManager.instance.PlayClickSound();
+		MainMenuController.instance.ShowMessage("Are you sure you want to logout?", OnLogoutConfirmed, null, "Yes", "No");
+	}
+
+	public void OnClickOnProfile()
+	{
+		imageName = "profileImage";
+	}
+
+	public void OnClickOnShareReferralCode()
+	{
+		if (!WebServices.instance.IsInternetAvailable())
+		{
+			MainMenuController.instance.ShowMessage("Please make sure your internet connection is working fine", null);
+		}
+		else if (GlobalGameManager.USER_ID >= 0)
+		{
+			if (referalEmailAddressInputField.text.Length <= 0)
+			{
+				MainMenuController.instance.ShowMessage("Please fill Email field", null);
+				Debug.LogError("empty email");
+				return;
+			}
+			if (!Utility.IsValidEmailId(referalEmailAddressInputField.text))
+			{
+				MainMenuController.instance.ShowMessage("Please enter valid email id", null);
+				Debug.LogError("invalid Email");
+				return;
+			}
+			bool isValid = Regex.IsMatch(referalEmailAddressInputField.text, "\\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\\Z", RegexOptions.IgnoreCase);
+			if (!isValid)
+			{
+				Debug.LogError("regex validated = " + isValid.ToString());
+				MainMenuController.instance.ShowMessage("email address is not valid.", null);
+			}
+		}
+	}
+
+	public void OnClickOnUpdateProfile()
+	{
+		if (!WebServices.instance.IsInternetAvailable())
+		{
+			MainMenuController.instance.ShowMessage("Please make sure your internet connection is working fine", null);
+			return;
+		}
+		Debug.LogError("Yet to manage update profile");
+		if (GlobalGameManager.USER_ID < 0)
+		{
+			return;
+		}
+		if (userNameInputField.text.Length <= 0 || emailIdInputField.text.Length <= 0 || mobileNoInputField.text.Length <= 0)
+		{
+			MainMenuController.instance.ShowMessage("Please fill all the field", null);
+			return;
+		}
+		if (!Utility.IsValidEmailId(emailIdInputField.text))
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid email id", null);
+			return;
+		}
+		if (mobileNoInputField.text.Length != 10)
+		{
+			MainMenuController.instance.ShowMessage("Mobile number not valid.", null);
+			return;
+		}
+		WWWForm wWWForm = new WWWForm();
+		wWWForm.AddField("userId", GlobalGameManager.USER_ID.ToString());
+		wWWForm.AddField("name", userNameInputField.text);
+		wWWForm.AddField("email", emailIdInputField.text);
+		wWWForm.AddField("mobile", mobileNoInputField.text);
+		wWWForm.AddField("country_name", countrySelectionDropDown.captionText.text);
+		Debug.LogError("form data " + userNameInputField.text);
+		WWW www = new WWW(GameConstants.GAME_URLS[9], wWWForm);
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		StartCoroutine(WaitForFormData(www, RequestType.UpdateUserProfile));
+	}
+
+	public void OnClickOnVisitSite()
+	{
+		Application.OpenURL(GlobalGameManager.instance.GetPortalURL());
+	}
+
+	public void OnClickRedeemAmount()
+	{
+		if (!WebServices.instance.IsInternetAvailable())
+		{
+			MainMenuController.instance.ShowMessage("Please make sure your internet connection is working fine", null);
+		}
+		else if (kycStatus.isKycVerified != "Verified" || kycStatus.isBankVerified != "Verified")
+		{
+			MainMenuController.instance.ShowMessage("Please verify your KYC and Bank Details first.", null);
+		}
+		else
+		{
+			if (GlobalGameManager.USER_ID < 0)
+			{
+				return;
+			}
+			if (redeemInputField.text.Length <= 0)
+			{
+				MainMenuController.instance.ShowMessage("Please enter redeem amount ", null);
+				return;
+			}
+			float num = float.Parse(redeemInputField.text);
+			Debug.LogError("redeemAmountInt = " + num);
+			if (num < 100f)
+			{
+				MainMenuController.instance.ShowMessage("Please enter redeem amount more than 100Rs", null);
+			}
+			else if (num > float.Parse(winningCoinText.text))
+			{
+				MainMenuController.instance.ShowMessage("You do not have enough redeemable balance.", null);
+			}
+			else
+			{
+				MainMenuController.instance.ShowMessage("Please choose your withdraw method.", delegate
+				{
+					EnterPaytmNumber(isShow: true, num);
+				}, delegate
+				{
+					string jsonText = JsonMapper.ToJson(new WithdrawData
+					{
+						userId = GlobalGameManager.USER_ID.ToString(),
+						userMobileNo = playerPersonalDetails.mobileNo,
+						orderId = Utility.GetOrderId(),
+						paymentType = "bank",
+						withdrawAmount = num.ToString()
+					});
+					redeemInputField.text = "";
+					MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+					WebServices.instance.SendRequest(RequestType.WithdrawAmount, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound, OnProgressBarUpdated);
+				}, "Paytm", "Bank Transfer");
+			}
+		}
+	}
+
+	public void OnClickSubmitFeddBack()
+	{
+		if (!WebServices.instance.IsInternetAvailable())
+		{
+			MainMenuController.instance.ShowMessage("Please make sure your internet connection is working fine", null);
+		}
+		else
+		{
+			if (GlobalGameManager.USER_ID < 0 || feedBackField.text.Length > 0)
+			{
+				return;
+			}
+			MainMenuController.instance.ShowMessage("Please fill  the field", null);
+		}
+	}
+
+	public void OnClickUpdateKYC(string kyc)
+	{
+		if (!WebServices.instance.IsInternetAvailable())
+		{
+			MainMenuController.instance.ShowMessage("Please make sure your internet connection is working fine", null);
+			return;
+		}
+		if (GlobalGameManager.USER_ID < 0)
+		{
+			return;
+		}
+		if (kyc == "adhaar")
+		{
+			if (adhaarCardInputField.text.Length <= 0)
+			{
+				MainMenuController.instance.ShowMessage("Please fill Adhaar Number", null);
+			}
+			else if (adhaarCardInputField.text.Length != 12)
+			{
+				MainMenuController.instance.ShowMessage("Adhaar number is not valid.", null);
+			}
+			else if (GlobalGameManager.AdhaarFront == null || !adhaarFrontImageObject.activeSelf)
+			{
+				MainMenuController.instance.ShowMessage("Please select Adhaar card front image", null);
+			}
+			else if (!adhaarBackImageObject.activeSelf || GlobalGameManager.AdhaarBack == null)
+			{
+				MainMenuController.instance.ShowMessage("Please select Adhaar card back image", null);
+			}
+			return;
+		}
+		if (kyc == "pan")
+		{
+			if (panCardInputField.text.Length <= 0)
+			{
+				MainMenuController.instance.ShowMessage("Please fill the Pan Number", null);
+				return;
+			}
+			if (panCardInputField.text.Length != 10)
+			{
+				MainMenuController.instance.ShowMessage("pan number is not valid.", null);
+				return;
+			}
+			if (!new Regex("^[a-zA-Z]{5}[0-9]{4}[a-zA-Z]{1}$").Match(panCardInputField.text).Success)
+			{
+				MainMenuController.instance.ShowMessage("pan  number is not valid.", null);
+				return;
+			}
+			Debug.LogError("success");
+			if (GlobalGameManager.Pan == null || !PanImageObject.activeSelf)
+			{
+				MainMenuController.instance.ShowMessage("Please select Pan card image", null);
+			}
+		}
+	}
+
+	private void OnDisable()
+	{
+		instance = null;
+	}
+
+	private void OnEnable()
+	{
+		instance = this;
+	}
+
+	private void OnImageLoadedFromGallary(Sprite image)
+	{
+		Texture2D texture = image.texture;
+		profileImage.transform.Find("Mask/Photo").GetComponent<RawImage>().texture = texture;
+		GlobalGameManager.playerProfileImage = texture;
+	}
+
+	public void OnImageLoadedFromGallary(string imagePath)
+	{
+		Debug.LogError("0");
+		Sprite image = null;
+		Debug.LogError("1");
+		switch (imageName)
+		{
+		default:
+			Debug.LogError("Un hnadled image name   --->  " + imageName);
+			break;
+		case "front":
+			Debug.LogError("2");
+			adhaarFrontImageObject.GetComponent<RawImage>().texture = image.texture;
+			GlobalGameManager.AdhaarFront = image.texture;
+			adhaarFrontImageObject.SetActive(value: true);
+			Debug.LogError("3");
+			break;
+		case "back":
+			Debug.LogError("2");
+			adhaarBackImageObject.GetComponent<RawImage>().texture = image.texture;
+			GlobalGameManager.AdhaarBack = image.texture;
+			adhaarBackImageObject.SetActive(value: true);
+			Debug.LogError("3");
+			break;
+		case "face":
+			Debug.LogError("4");
+			PanImageObject.GetComponent<RawImage>().texture = image.texture;
+			GlobalGameManager.Pan = image.texture;
+			PanImageObject.SetActive(value: true);
+			Debug.LogError("5");
+			break;
+		case "profileImage":
+			Debug.LogError("6");
+			profileImage.transform.Find("Mask/Photo").GetComponent<RawImage>().texture = image.texture;
+			playerDetailsPanel.transform.Find("PlayerProfile/Mask/Photo").GetComponent<RawImage>().texture = image.texture;
+			GlobalGameManager.playerProfileImage = image.texture;
+			Debug.LogError("7");
+			break;
+		}
+	}
+
+	public void OnLogoutConfirmed()
+	{
+		GlobalGameManager.instance.LogOut();
+		MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU);
+		MainMenuController.instance.UpdateAllText();
+	}
+
+	public void OnProfileDownloaded()
+	{
+		Debug.Log("Applying Profile photo");
+		profileImage.transform.Find("Mask/Photo").GetComponent<RawImage>().texture = GlobalGameManager.playerProfileImage;
+		playerDetailsPanel.transform.Find("PlayerProfile/Mask/Photo").GetComponent<RawImage>().texture = GlobalGameManager.playerProfileImage;
+		profileImage.transform.Find("Loading").gameObject.SetActive(value: false);
+	}
+
+	public void OnProgressBarUpdated(float progress, RequestType requestType)
+	{
+		if (!(progressBarImage != null))
+		{
+			return;
+		}
+		if (progress >= 0.8f)
+		{
+			progressBarImage.DOFillAmount(progress + 0.1f, 0.1f);
+			return;
+		}
+		float fillAmount = progressBarImage.fillAmount;
+		if (fillAmount <= 0.8f)
+		{
+			progressBarImage.DOFillAmount(fillAmount + 0.1f, 0.1f);
+		}
+	}
+
+	public void OnServerResponseFound(RequestType requestType, string serverResponse, bool isShowErrorMessage, string errorMessage)
+	{
+		if (isShowErrorMessage && errorMessage.Length > 0)
+		{
+			MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+			MainMenuController.instance.ShowMessage(errorMessage, null);
+			MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU);
+		}
+		else
+		{
+			if (serverResponse.Length <= 0)
+			{
+				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+				MainMenuController.instance.ShowMessage("Server is not responding please try again later.", null);
+				MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU);
+				return;
+			}
+			switch (requestType)
+			{
+			case RequestType.SetKycDetails:
+			{
+				MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, isClearStack: false);
+				string text10 = JsonMapper.ToObject(serverResponse)["message"].ToString();
+				if (text10.Contains("kyc added succesfully"))
+				{
+					text10 = "Bank details submitted successfully";
+				}
+				MainMenuController.instance.ShowMessage(text10, delegate
+				{
+					GetKYCStatus();
+				});
+				break;
+			}
+			case RequestType.GetKycDetails:
+			{
+				JsonData jsonData = JsonMapper.ToObject(serverResponse);
+				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+				if (jsonData["success"].ToString().Contains("1"))
+				{
+					kycStatus = new KYCStatus
+					{
+						adharNumber = jsonData["data"]["adharCard_no"].ToString(),
+						adharStatus = jsonData["data"]["is_aadharVerified"].ToString(),
+						panNumber = jsonData["data"]["panCard_no"].ToString(),
+						panStatus = jsonData["data"]["is_panVerified"].ToString()
+					};
+					JsonData jsonData2 = jsonData["data"]["accno"];
+					JsonData jsonData3 = jsonData["data"]["acc_holderName"];
+					JsonData jsonData4 = jsonData["data"]["ifsc"];
+					JsonData jsonData5 = jsonData["data"]["bank_name"];
+					JsonData jsonData6 = jsonData["data"]["bank_city"];
+					JsonData jsonData7 = jsonData["data"]["is_bankVerified"];
+					JsonData jsonData8 = jsonData["data"]["kyc_status"];
+					kycStatus.bankAcNumber = jsonData2?.ToString() ?? "";
+					kycStatus.bankAcName = jsonData3?.ToString() ?? "";
+					kycStatus.bankIfsc = jsonData4?.ToString() ?? "";
+					kycStatus.bankName = jsonData5?.ToString() ?? "";
+					kycStatus.bankCity = jsonData6?.ToString() ?? "";
+					kycStatus.isBankVerified = jsonData7?.ToString() ?? "";
+					kycStatus.isKycVerified = jsonData8?.ToString() ?? "";
+					UpdateKYCUI();
+				}
+				break;
+			}
+			case RequestType.GetReferalHistory:
+			{
+				JsonData jsonData12 = JsonMapper.ToObject(serverResponse);
+				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+				if (!jsonData12["success"].ToString().Contains("1"))
+				{
+					MainMenuController.instance.ShowMessage(jsonData12["message"].ToString(), null);
+					break;
+				}
+				for (int l = 0; l < jsonData12["result"].Count; l++)
+				{
+					GameObject obj2 = UnityEngine.Object.Instantiate(referalPointObj, referalPointContainer);
+					obj2.transform.Find("sr").GetComponent<Text>().text = (l + 1).ToString();
+					obj2.transform.Find("username").GetComponent<Text>().text = jsonData12["result"][l]["referralUser"].ToString();
+					obj2.transform.Find("rewardPoint").GetComponent<Text>().text = jsonData12["result"][l]["singupAmt"].ToString();
+					DateTime dateTime = DateTime.Parse(jsonData12["result"][l]["date"].ToString());
+					Debug.Log(dateTime);
+					obj2.transform.Find("date").GetComponent<Text>().text = dateTime.Date + ":" + dateTime.Month + ":" + dateTime.Year;
+				}
+				break;
+			}
+			case RequestType.GetGameHistory:
+			{
+				JsonData jsonData10 = JsonMapper.ToObject(serverResponse);
+				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+				if (!jsonData10["success"].ToString().Contains("1"))
+				{
+					MainMenuController.instance.ShowMessage(jsonData10["message"].ToString(), null);
+					break;
+				}
+				for (int j = 0; j < jsonData10["result"].Count; j++)
+				{
+					GameObject obj = UnityEngine.Object.Instantiate(gameHistoryObj, gameHistoryContainer);
+					obj.transform.Find("sr").GetComponent<Text>().text = (j + 1).ToString();
+					obj.transform.Find("tableid").GetComponent<Text>().text = jsonData10["result"][j]["tableId"].ToString();
+					obj.transform.Find("gametype").GetComponent<Text>().text = jsonData10["result"][j]["gameType"].ToString();
+					obj.transform.Find("betvalue").GetComponent<Text>().text = jsonData10["result"][j]["betValue"].ToString();
+					obj.transform.Find("winloss").GetComponent<Text>().text = jsonData10["result"][j]["isWin"].ToString() + "\n(" + ((jsonData10["result"][j]["isWin"].ToString() == "Win") ? "+" : "-") + jsonData10["result"][j]["winOrLossAmount"].ToString() + ")";
+					DateTime dateTime = DateTime.Parse(jsonData10["result"][j]["dateAndTime"].ToString());
+					Debug.Log(dateTime);
+					obj.transform.Find("date").GetComponent<Text>().text = dateTime.Date + ":" + dateTime.Month + ":" + dateTime.Year;
+				}
+				break;
+			}
+			default:
+				Debug.LogError("Unexpected Request type found = " + requestType + "  expecting login ... ");
+				break;
+			case RequestType.WithdrawAmount:
+			{
+				MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, isClearStack: false);
+				JsonData jsonData9 = JsonMapper.ToObject(serverResponse);
+				string text11 = jsonData9["msg"].ToString();
+				if (!jsonData9["status"].Equals(true))
+				{
+					MainMenuController.instance.ShowMessage(text11, null);
+				}
+				else if (text11.Contains("Withdraw amount successfully"))
+				{
+					MainMenuController.instance.ShowMessage("Withdraw request submitted successfully.", delegate
+					{
+						UpdateData();
+					});
+				}
+				break;
+			}
+			case RequestType.GetTransaction:
+			{
+				JsonData jsonData14 = JsonMapper.ToObject(serverResponse);
+				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+				if (!jsonData14["success"].ToString().Contains("1"))
+				{
+					MainMenuController.instance.ShowMessage(jsonData14["message"].ToString(), null);
+					break;
+				}
+				for (int num = 0; num < jsonData14["response"].Count; num++)
+				{
+					GameObject obj3 = UnityEngine.Object.Instantiate(transactionDataObj, transactionDataContainer);
+					obj3.transform.Find("srno").GetComponent<Text>().text = (num + 1).ToString();
+					obj3.transform.Find("type").GetComponent<Text>().text = jsonData14["response"][num]["type"].ToString() + "\n(" + jsonData14["response"][num]["paymentType"].ToString() + ")";
+					obj3.transform.Find("amount").GetComponent<Text>().text = jsonData14["response"][num]["amount"].ToString();
+					obj3.transform.Find("orderId").GetComponent<Text>().text = jsonData14["response"][num]["orderId"].ToString();
+					obj3.transform.Find("status").GetComponent<Text>().text = jsonData14["response"][num]["status"].ToString();
+					DateTime dateTime = DateTime.Parse(jsonData14["response"][num]["created"].ToString());
+					Debug.Log(dateTime);
+					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.Date + ":" + dateTime.Month + ":" + dateTime.Year;
+					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.ToString();
+				}
+				break;
+			}
+			case RequestType.UpdateReferredAmount:
+			{
+				JsonMapper.ToObject(serverResponse);
+				LoginData loginData = new LoginData();
+				LoginType loginType = GlobalGameManager.instance.GetLoginType();
+				loginData.email = ((loginType != 0) ? playerPersonalDetails.socialId : playerPersonalDetails.mobileNo);
+				loginData.password = ((loginType == LoginType.PHONE) ? playerPersonalDetails.password : playerPersonalDetails.socialId);
+				loginData.LoginType = ((loginType == LoginType.PHONE) ? "phone" : "Facebook");
+				loginData.deviceId = GlobalGameManager.instance.GetDeviceId();
+				string jsonText = JsonMapper.ToJson(loginData);
+				WebServices.instance.SendRequest(RequestType.Login, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound, OnProgressBarUpdated);
+				break;
+			}
+			case RequestType.Login:
+				if (serverResponse.Length > 0)
+				{
+					JsonData jsonData3 = JsonMapper.ToObject(serverResponse);
+					if (jsonData3["status"].Equals(true))
+					{
+						playerPersonalDetails.userName = jsonData3["result"]["userName"].ToString();
+						playerPersonalDetails.emailId = jsonData3["result"]["emailId"].ToString();
+						playerPersonalDetails.mobileNo = jsonData3["result"]["mobile"].ToString();
+						playerPersonalDetails.countryName = jsonData3["result"]["countryName"].ToString();
+						playerPersonalDetails.socialId = jsonData3["result"]["socialId"].ToString();
+						if (jsonData3["result"]["userProfile"] != null && jsonData3["result"]["userProfile"].ToString().Length > 69)
+						{
+							playerPersonalDetails.userProfileImageUrl = jsonData3["result"]["userProfile"].ToString();
+						}
+						else if (jsonData3["result"]["socialId"] != null && jsonData3["result"]["socialId"].ToString().Length > 0)
+						{
+							playerPersonalDetails.userProfileImageUrl = GlobalGameManager.instance.GetFacebookImageURL(jsonData3["result"]["socialId"].ToString());
+						}
+						if (jsonData3["result"]["referalCode"] != null && jsonData3["result"]["referalCode"].ToString().Length > 0)
+						{
+							playerPersonalDetails.referralCode = jsonData3["result"]["referalCode"].ToString();
+						}
+						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						{
+							playerPersonalDetails.gamePoints[1] = "000";
+						}
+						else
+						{
+							playerPersonalDetails.gamePoints[1] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+						}
+						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						{
+							playerPersonalDetails.gamePoints[0] = "000";
+						}
+						else
+						{
+							playerPersonalDetails.gamePoints[0] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+						}
+						if (serverResponse.Contains("winWallet"))
+						{
+							if (jsonData3["result"]["winWallet"] == null || jsonData3["result"]["winWallet"].ToString().Length <= 0)
+							{
+								Text text13 = withdrawableText;
+								string text11 = (winningCoinText.text = "0");
+								text13.text = text11;
+							}
+							else
+							{
+								Text text13 = withdrawableText;
+								Text text14 = winningCoinText;
+								string text11 = jsonData3["result"]["winWallet"].ToString();
+								text14.text = text11;
+								text13.text = text11;
+							}
+						}
+						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						{
+							playerPersonalDetails.gamePoints[3] = "0";
+						}
+						else
+						{
+							playerPersonalDetails.gamePoints[3] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+						}
+						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						{
+							playerPersonalDetails.gamePoints[3] = "0";
+						}
+						else
+						{
+							playerPersonalDetails.gamePoints[5] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+						}
+						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						{
+							playerPersonalDetails.mainWallet = "0";
+						}
+						else
+						{
+							playerPersonalDetails.mainWallet = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+						}
+						if (jsonData3["result"]["winWallet"] == null || jsonData3["result"]["winWallet"].ToString().Length <= 0)
+						{
+							playerPersonalDetails.winWallet = "0";
+						}
+						else
+						{
+							playerPersonalDetails.winWallet = Utility.DeleteDecimals(jsonData3["result"]["winWallet"].ToString());
+						}
+						for (int i = 0; i < gamePointsText.Length; i++)
+						{
+							if (i == 0)
+							{
+								string text14 = (coinsText.text = Utility.ConvertAmountText(playerPersonalDetails.gamePoints[i] ?? ""));
+								coinTextInRedeemScreen.text = text14;
+							}
+							gamePointsText[i].text = Utility.ConvertAmountText(playerPersonalDetails.gamePoints[i] ?? "");
+						}
+						totalReward.text = jsonData3["result"]["mainWallet"].ToString();
+						refferalCodeText.text = playerPersonalDetails.referralCode;
+						userNameInputField.text = (userNameText.text = playerPersonalDetails.userName);
+						Account_id_txt.text = GlobalGameManager.USER_ID.ToString();
+						Mobile_no_Text.text = playerPersonalDetails.mobileNo;
+						emailIdInputField.text = playerPersonalDetails.emailId;
+						mobileNoInputField.text = playerPersonalDetails.mobileNo;
+						countrySelectionDropDown.captionText.text = playerPersonalDetails.countryName;
+						totalCoinSpentText.text = playerPersonalDetails.gamePoints[5];
+						GlobalGameManager.instance.SetPlayerPersonalDetails(playerPersonalDetails);
+						MainMenuController.instance.UpdateAllText();
+						GetKYCStatus();
+					}
+					else if (serverResponse.Contains("User is blocked by admin"))
+					{
+						MainMenuController.instance.ShowMessage("Your record is obstructed by administrator please reach us to unblock your account.", delegate
+						{
+							Application.OpenURL(GlobalGameManager.instance.GetPortalURL());
+						}, delegate
+						{
+						}, "Contact Us", "Cancel");
+					}
+				}
+				break;
+			}
+			Debug.Log("Enter in PlayerProfileManager request = " + requestType);
+		}
+	}
+
+	public void OnSubmitPaytmMobile(InputField field)
+	{
+		if (field.text.Length < 10)
+		{
+			MainMenuController.instance.ShowMessage("Please enter valid mobile number", null);
+			return;
+		}
+		string jsonText = JsonMapper.ToJson(new WithdrawData
+		{
+			userId = GlobalGameManager.USER_ID.ToString(),
+			userMobileNo = field.text,
+			orderId = Utility.GetOrderId(),
+			paymentType = "paytm",
+			withdrawAmount = paytmRedeemAmount.ToString()
+		});
+		redeemInputField.text = "";
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		WebServices.instance.SendRequest(RequestType.WithdrawAmount, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound, OnProgressBarUpdated);
+		EnterPaytmNumber(isShow: false);
+	}
+
+	private void Start()
+	{
+		playerPersonalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
+		currentScreenIndex = -1;
+		if (MainMenuController.instance.profile_screen_type == profile_screens_enums.support)
+		{
+			MainMenuController.instance.isSupportProfile = false;
+			currentScreenIndex = 9;
+		}
+		else if (MainMenuController.instance.profile_screen_type == profile_screens_enums.withdraw)
+		{
+			MainMenuController.instance.isSupportProfile = false;
+			currentScreenIndex = 3;
+		}
+		else if (MainMenuController.instance.profile_screen_type == profile_screens_enums.transaction)
+		{
+			MainMenuController.instance.isSupportProfile = false;
+			currentScreenIndex = 4;
+		}
+		else if (MainMenuController.instance.profile_screen_type == profile_screens_enums.kyc)
+		{
+			MainMenuController.instance.isSupportProfile = false;
+			currentScreenIndex = 1;
+		}
+		OnClickOnArrowButtons(isClickOnLeftArrow: false);
+		UpdateData();
+		if (GlobalGameManager.playerProfileImage != null)
+		{
+			OnProfileDownloaded();
+		}
+	}
+
+	private void UpdateData()
+	{
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
+		playerPersonalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
+		LoginData loginData = new LoginData();
+		LoginType loginType = GlobalGameManager.instance.GetLoginType();
+		loginData.email = ((loginType != 0) ? playerPersonalDetails.socialId : playerPersonalDetails.mobileNo);
+		loginData.password = ((loginType == LoginType.PHONE) ? playerPersonalDetails.password : playerPersonalDetails.socialId);
+		loginData.LoginType = ((loginType == LoginType.PHONE) ? "phone" : "Facebook");
+		loginData.deviceId = GlobalGameManager.instance.GetDeviceId();
+		if (progressBarImage != null)
+		{
+			progressBarImage.fillAmount = 0f;
+		}
+		string jsonText = JsonMapper.ToJson(loginData);
+		WebServices.instance.SendRequest(RequestType.Login, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound, OnProgressBarUpdated);
+	}
+
+	private void UpdateKYCUI()
+	{
+		Transform transform = subScreens[2].transform;
+		transform.Find("Adhar/Text").GetComponent<Text>().text = kycStatus.adharNumber;
+		transform.Find("Pan/Text").GetComponent<Text>().text = kycStatus.panNumber;
+		transform.Find("Adhar/Status").GetComponent<Text>().text = kycStatus.adharStatus;
+		transform.Find("Pan/Status").GetComponent<Text>().text = kycStatus.panStatus;
+		transform.Find("Adhar/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.adharStatus);
+		transform.Find("Pan/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.panStatus);
+		transform.Find("BankDetails/Text").GetComponent<Text>().text = kycStatus.bankAcNumber;
+		transform.Find("BankDetails/Status").GetComponent<Text>().text = kycStatus.isBankVerified;
+		transform.Find("BankDetails/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.isBankVerified);
+		Transform transform2 = subScreens[3].transform;
+		transform2.Find("Number").GetComponent<InputField>().text = kycStatus.bankAcNumber;
+		transform2.Find("Name").GetComponent<InputField>().text = kycStatus.bankAcName;
+		transform2.Find("IFSC").GetComponent<InputField>().text = kycStatus.bankIfsc;
+		transform2.Find("BankName").GetComponent<InputField>().text = kycStatus.bankName;
+		transform2.Find("City").GetComponent<InputField>().text = kycStatus.bankCity;
+		transform2.Find("Submit/Text").GetComponent<Text>().text = ((kycStatus.isBankVerified == "Verified") ? "Update" : "Submit");
+	}
+
+	private void UpdateUserReferrAmount()
+	{
+		Debug.Log("Updating Referal Amount");
+		string jsonText = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
+		WebServices.instance.SendRequest(RequestType.UpdateReferredAmount, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
+	}
+
+	private IEnumerator WaitForFormData(WWW www, RequestType request)
+	{
+		int i = 0;
+		int maxWaitingTime = 120;
+		if (progressBarImage != null)
+		{
+			progressBarImage.fillAmount = 0f;
+		}
+		while (www.progress < 1f && i < maxWaitingTime)
+		{
+			OnProgressBarUpdated(www.progress, request);
+			int num = i;
+			i = num + 1;
+			yield return new WaitForSeconds(0.1f);
+		}
+		OnProgressBarUpdated(www.progress, request);
+		Debug.Log("update profile response found = " + www.text);
+		JsonData jsonData = JsonMapper.ToObject(www.text);
+		MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+		MainMenuController.instance.ShowMessage(jsonData["message"].ToString(), null);
+		if (!jsonData["message"].ToString().Contains("Profile updated successfully"))
+		{
+			Debug.LogError("Cannot update profile");
+			yield break;
+		}
+		playerPersonalDetails.userName = userNameInputField.text;
+		playerPersonalDetails.emailId = emailIdInputField.text;
+		playerPersonalDetails.mobileNo = mobileNoInputField.text;
+		playerPersonalDetails.countryName = countrySelectionDropDown.captionText.text;
+		GlobalGameManager.playerProfileImage = (Texture2D)profileImage.transform.Find("Mask/Photo").GetComponent<RawImage>().texture;
+		GlobalGameManager.instance.SetPlayerPersonalDetails(playerPersonalDetails);
+		MainMenuController.instance.UpdateUserProfile();
+		MainMenuController.instance.UpdateAllText();
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SupportElementManager : MonoBehaviour
+{
+    public GameObject me, other;
+
+    /// <summary>
+    /// Sizes the bubble background to the text rect plus 10 units of height. It is skipped for an
+    /// inactive bubble.
+    /// </summary>
+    private void SetBg(GameObject i)
+    {
+        if (i.activeSelf)
+        {
+            Rect rect = i.gameObject.transform.Find("Text").GetComponent<RectTransform>().rect;
+
+            i.transform.Find("Image").gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(rect.width, rect.height + 10);
+        }
+    }
+    private void Start()
+    {
+        SetBg(me);
+        SetBg(other);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace VoxelBusters.NativePlugins
+{
+	public class AchievementHandler
+	{}
+}

@@ -1,0 +1,13 @@
+using System.Collections;
+
+namespace VoxelBusters.NativePlugins.Internal
+{
+	public class AndroidTwitterAuthSession : TwitterAuthSession
+	{
+		#region Constructors
+
+		public AndroidTwitterAuthSession (IDictionary _sessionJsonDict)
+		{}
+		#endregion
+	}
+}

@@ -1,0 +1,13 @@
+using System.Collections;
+
+namespace VoxelBusters.NativePlugins.Internal
+{
+	public class AndroidTwitterSession : TwitterSession
+	{
+		#region Constructors
+
+		public AndroidTwitterSession (IDictionary _sessionJsonDict)
+		{}
+		#endregion
+	}
+}

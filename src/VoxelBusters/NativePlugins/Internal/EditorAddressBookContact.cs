@@ -1,0 +1,11 @@
+namespace VoxelBusters.NativePlugins.Internal
+{
+	public class EditorAddressBookContact : AddressBookContact 		
+	{
+		#region Constructors
+
+		public EditorAddressBookContact (AddressBookContact _source)
+		{}
+		#endregion
+	}
+}

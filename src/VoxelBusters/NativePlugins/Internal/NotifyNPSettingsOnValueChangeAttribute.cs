@@ -1,0 +1,11 @@
+using VoxelBusters.Utility;
+
+namespace VoxelBusters.NativePlugins.Internal 
+{
+	public class NotifyNPSettingsOnValueChangeAttribute : ExecuteOnValueChangeAttribute 
+	{
+		#region Constructors
+		public NotifyNPSettingsOnValueChangeAttribute () : base (null) {}
+		#endregion
+	}
+}

@@ -1,0 +1,5 @@
+namespace VoxelBusters.NativePlugins.Internal
+{
+	public class RateMyAppGenericController : RateMyAppGenericStoreBase
+	{}
+}

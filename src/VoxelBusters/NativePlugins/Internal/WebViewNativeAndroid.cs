@@ -1,0 +1,8 @@
+using VoxelBusters.NativePlugins.Internal;
+using UnityEngine;
+
+namespace VoxelBusters.NativePlugins.Internal
+{
+	public class WebViewNativeAndroid 
+	{}		
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+using VoxelBusters.Utility;
+
+namespace VoxelBusters.NativePlugins
+{
+	public class MIMEType : MonoBehaviour
+	{}
+}

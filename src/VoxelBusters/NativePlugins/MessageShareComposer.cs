@@ -1,0 +1,8 @@
+using VoxelBusters.NativePlugins.Internal;
+using VoxelBusters.Utility;
+
+namespace VoxelBusters.NativePlugins
+{
+	public class MessageShareComposer 
+	{}		
+}

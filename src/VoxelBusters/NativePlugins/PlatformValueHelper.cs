@@ -1,0 +1,5 @@
+namespace VoxelBusters.NativePlugins
+{
+	public class PlatformValueHelper
+	{}
+}

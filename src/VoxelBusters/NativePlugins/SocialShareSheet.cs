@@ -1,0 +1,8 @@
+namespace VoxelBusters.NativePlugins
+{
+	/// <summary>
+	/// Gets ShareImageUtility through ShareSheet.
+	/// </summary>
+	public class SocialShareSheet : ShareSheet
+	{}
+}

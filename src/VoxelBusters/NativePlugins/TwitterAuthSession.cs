@@ -1,0 +1,11 @@
+namespace VoxelBusters.NativePlugins
+{
+	public class TwitterAuthSession  
+	{
+		#region Constructors
+
+		public TwitterAuthSession ()
+		{}
+		#endregion
+	}
+}

@@ -1,0 +1,9 @@
+namespace VoxelBusters.UASUtils
+{
+	public class DebugUtility 
+	{
+		#region Constructor
+
+		#endregion
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using VoxelBusters.Utility;
+using VoxelBusters.UASUtils;
+using VoxelBusters.Utility.UnityGUI.MENU;
+
+namespace VoxelBusters.UASUtils.Demo
+{
+	/// <summary>
+	/// Gets the serialized skin field through DemoGUIWindow, as DemoMainMenu does.
+	/// </summary>
+	public class DemoSubMenu : DemoGUIWindow
+	{}
+}

@@ -1,0 +1,9 @@
+namespace VoxelBusters.UASUtils
+{
+	public class NullLogger 
+	{
+		#region  Constructor
+
+		#endregion
+	}
+}

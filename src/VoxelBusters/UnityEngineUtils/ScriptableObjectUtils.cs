@@ -1,0 +1,5 @@
+namespace VoxelBusters.UnityEngineUtils
+{
+	public class ScriptableObjectUtils 
+	{}
+}

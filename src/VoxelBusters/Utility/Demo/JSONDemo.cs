@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace VoxelBusters.Utility.Demo
+{
+	public class JSONDemo : MonoBehaviour 
+	{}
+}

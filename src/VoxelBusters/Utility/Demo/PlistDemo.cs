@@ -1,0 +1,8 @@
+using UnityEngine;
+using VoxelBusters.Utility;
+
+namespace VoxelBusters.Utility.Demo
+{
+	public class PlistDemo : MonoBehaviour
+	{}
+}

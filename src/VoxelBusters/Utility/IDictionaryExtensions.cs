@@ -1,0 +1,7 @@
+namespace VoxelBusters.Utility
+{
+	public class IDictionaryExtensions
+	{
+		
+	}
+}

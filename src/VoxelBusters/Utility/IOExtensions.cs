@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace VoxelBusters.Utility
+{
+	public class IOExtensions
+	{
+
+	}
+}

@@ -1,0 +1,11 @@
+namespace VoxelBusters.Utility
+{
+	public class JSONWriter	
+	{
+		#region Constructor
+
+		public JSONWriter (int _bufferLength)
+		{}
+		#endregion
+	}
+}

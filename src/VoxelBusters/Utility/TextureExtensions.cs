@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace VoxelBusters.Utility
+{
+	public class TextureExtensions 
+	{}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace VoxelBusters.Utility
+{
+	public class UnityGUILayoutUtility : MonoBehaviour 
+	{
+		#region Methods
+
+		#endregion
+	}
+}

@@ -1,0 +1,177 @@
+using UnityEngine;
+using UnityEngine.UI;
+using LitJson;
+
+public class kyc_bank_details_verify : MonoBehaviour
+{
+    private KYCStatus kycStatus;
+    public InputField Account_number;
+    public InputField Account_name;
+    public InputField bank_city;
+    public InputField bank_name;
+    public InputField IFSC;
+
+    public Button Submit;
+
+    public Text status_bank_kyc;
+    void Start()
+    {
+        GetKYCStatus();
+    }
+        void OnEnable()
+    {
+        GetKYCStatus();
+    }
+
+    public void OnBankDetailsSubmit()
+    {
+        UpdateKYCData updateKYC = new UpdateKYCData
+        {
+            userId = "" + GlobalGameManager.USER_ID,
+            mobile = GlobalGameManager.instance.GetPlayerPersonalDetails().mobileNo
+        };
+        updateKYC.accno = Account_number.text;
+        updateKYC.accHolderName = Account_name.text;
+        updateKYC.ifsc = IFSC.text;
+        updateKYC.bankName = bank_name.text;
+        updateKYC.bankCity = bank_city.text;
+        if (!Utility.IsValidAccountNo(updateKYC.accno))
+        {
+            MainMenuController.instance.ShowMessage("Please enter valid account number.", null, "OK");
+            return;
+        }
+
+        if (!Utility.IsValidAccountHolderName(updateKYC.accHolderName))
+        {
+            MainMenuController.instance.ShowMessage("Please enter valid account holder name.", null, "OK");
+            return;
+        }
+        if (!Utility.IsValidIFSC(updateKYC.ifsc))
+        {
+            MainMenuController.instance.ShowMessage("Please enter valid IFSC code.", null, "OK");
+            return;
+        }
+        if (!Utility.IsValidBannkName(updateKYC.bankName))
+        {
+            MainMenuController.instance.ShowMessage("Please enter valid bank name.", null, "OK");
+            return;
+        }
+        if (!Utility.IsValidbankCity(updateKYC.bankCity))
+        {
+            MainMenuController.instance.ShowMessage("Please enter valid bank city.", null, "OK");
+            return;
+        }
+
+        string requestData = JsonMapper.ToJson(updateKYC);
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
+        Debug.Log(GameConstants.GAME_URLS[19]);
+        WebServices.instance.SendRequest(RequestType.SetKycDetails, requestData, true, true, OnServerResponseFound, null);
+    }
+
+    private void GetKYCStatus()
+    {
+        string requestData = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
+        WebServices.instance.SendRequest(RequestType.GetKycDetails, requestData, true, true, OnServerResponseFound, null);
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+    }
+
+    public void OnServerResponseFound(RequestType requestType, string serverResponse, bool isShowErrorMessage, string errorMessage)
+    {
+        if (isShowErrorMessage && errorMessage.Length > 0)
+        {
+            MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+            MainMenuController.instance.ShowMessage(errorMessage, null, "OK");
+            MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true, true, "", false, true, null, null, null, "", "");
+        }
+        else if (serverResponse.Length <= 0)
+        {
+            MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+            MainMenuController.instance.ShowMessage("Server is not responding please try again later.", null, "OK");
+            MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true, true, "", false, true, null, null, null, "", "");
+        }
+        else
+        {
+            switch (requestType)
+            {
+                case RequestType.SetKycDetails:
+                    MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, false, false);
+                    string toCheckMessage = JsonMapper.ToObject(serverResponse)["message"].ToString();
+                    if (toCheckMessage.Contains("kyc added succesfully"))
+                    {
+                        toCheckMessage = "Bank details submitted successfully";
+                    }
+                    MainMenuController.instance.ShowMessage(toCheckMessage, () => GetKYCStatus(), "OK");
+                    break;
+                case RequestType.GetKycDetails:
+                    JsonData jsonResult = JsonMapper.ToObject(serverResponse);
+                    MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+                    if (jsonResult["success"].ToString().Contains("1"))
+                    {
+                        kycStatus = new KYCStatus
+                        {
+                            adharNumber = jsonResult["data"]["adharCard_no"].ToString(),
+                            adharStatus = jsonResult["data"]["is_aadharVerified"].ToString(),
+                            panNumber = jsonResult["data"]["panCard_no"].ToString(),
+                            panStatus = jsonResult["data"]["is_panVerified"].ToString()
+                        };
+                        JsonData accNoObject = jsonResult["data"]["accno"];
+                        JsonData accNameObject = jsonResult["data"]["acc_holderName"];
+                        JsonData ifsc = jsonResult["data"]["ifsc"];
+                        JsonData bankName = jsonResult["data"]["bank_name"];
+                        JsonData bankCity = jsonResult["data"]["bank_city"];
+                        JsonData isBankVerified = jsonResult["data"]["is_bankVerified"];
+                        JsonData kycStatusValue = jsonResult["data"]["kyc_status"];
+                        kycStatus.bankAcNumber = accNoObject != null ? accNoObject.ToString() : "";
+                        kycStatus.bankAcName = accNameObject != null ? accNameObject.ToString() : "";
+                        kycStatus.bankIfsc = ifsc != null ? ifsc.ToString() : "";
+                        kycStatus.bankName = bankName != null ? bankName.ToString() : "";
+                        kycStatus.bankCity = bankCity != null ? bankCity.ToString() : "";
+                        kycStatus.isBankVerified = isBankVerified != null ? isBankVerified.ToString() : "";
+                        kycStatus.isKycVerified = kycStatusValue != null ? kycStatusValue.ToString() : "";
+                        UpdateKYCUI();
+                    }
+                    break;
+                case RequestType.Login:
+                    if (serverResponse.Contains("User is blocked by admin"))
+                    {
+                        MainMenuController.instance.ShowMessage("Your record is obstructed by administrator please reach us to unblock your account.", () => Application.OpenURL(GlobalGameManager.instance.GetPortalURL()), () => { }, "Contact Us", "Cancel");
+                    }
+                    break;
+            }
+            Debug.Log("Enter in PlayerProfileManager data = " + JsonMapper.ToJson(GlobalGameManager.instance.GetPlayerPersonalDetails()));
+        }
+    }
+    private void UpdateKYCUI()
+    {
+        status_bank_kyc.text = kycStatus.isBankVerified;
+        status_bank_kyc.color = GetKycStatusColor(kycStatus.isBankVerified);
+        Account_number.text = kycStatus.bankAcNumber;
+        Account_name.text = kycStatus.bankAcName;
+        IFSC.text = kycStatus.bankIfsc;
+        bank_name.text = kycStatus.bankName;
+        bank_city.text = kycStatus.bankCity;
+    }
+    private Color GetKycStatusColor(string status)
+    {
+        if (status == "Pending")
+        {
+            return Color.yellow;
+        }
+        else if (status == "Verified")
+        {
+            return Color.green;
+        }
+        else if (status == "Rejected")
+        {
+            return Color.red;
+        }
+        return Color.white;
+    }
+
+
+    void Update()
+    {
+        
+    }
+}

@@ -136,6 +136,7 @@ public class MainMenuController : MonoBehaviour
         WebServices.instance.SendRequest(RequestType.Login, dataToSend, true, true, OnServerResponseFound, OnProgressBarUpdated);
     }
 
+    public void DestroyOldScreens(ScreenType screenType, bool isClearStack) { DestroyOldScreens(screenType, isClearStack, false); }
     public void DestroyOldScreens(ScreenType screenType, bool isLockButton = true, bool isAvoidDestroy = false)
     {
         if (screenType == ScreenType.LOADING)
@@ -1652,6 +1653,7 @@ public class MainMenuController : MonoBehaviour
     bool isRunningGameAvailable;
     bool isShowingNoGameScreenAnimation;
 
+    public void ToggleScreen(ScreenType screenType, bool isEnable = true) { ToggleScreen(screenType, isEnable, true); }
     /// <summary>
     /// Single entry point for opening or closing any screen. The layer comes from GetScreenLayer,
     /// and the work depends on the code returned by the layer scan. Code 0 means the target is

@@ -1,0 +1,100 @@
+// Stand-in for Unity (UnityEngine): MonoBehaviour, coroutines, Invoke and Time. Plain: driven by UnityStandIn.Frame.
+using System;
+using System.Collections;
+using UnityStandIn;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            return Frame.StartRoutine(this, routine);
+        }
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Scene.Call(this, methodName));
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
+        public void StopCoroutine(IEnumerator routine) => Frame.StopRoutines(this, routine);
+        public void StopCoroutine(string methodName) => Frame.StopRoutines(this, null);
+        public void StopAllCoroutines() => Frame.StopRoutines(this, null);
+
+        public void Invoke(string methodName, float time) => Frame.AddInvoke(this, methodName, time, -1);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Frame.AddInvoke(this, methodName, time, repeatRate);
+        public void CancelInvoke() => Frame.CancelInvoke(this, null);
+        public void CancelInvoke(string methodName) => Frame.CancelInvoke(this, methodName);
+        public bool IsInvoking(string methodName) => Frame.IsInvoking(this, methodName);
+        public bool IsInvoking() => Frame.IsInvoking(this, null);
+
+        public static void print(object message) => Debug.Log(message);
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+        internal object waitingOn;
+        internal bool stopped, done;
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float until;
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting => Time.realtimeSinceStartup < until;
+    }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public void Reset() { }
+    }
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => !predicate();
+    }
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => predicate();
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; } = true;
+        public float progress => isDone ? 1f : 0f;
+        public event Action<AsyncOperation> completed;
+        internal void Complete()
+        {
+            isDone = true;
+            completed?.Invoke(this);
+        }
+    }
+
+    public static class Time
+    {
+        public static float time => (float)Frame.frameTime;
+        public static float deltaTime => (float)Frame.deltaTime * timeScale;
+        public static float unscaledDeltaTime => (float)Frame.deltaTime;
+        public static float unscaledTime => (float)Frame.frameTime;
+        public static float realtimeSinceStartup => (float)Frame.clock.Elapsed.TotalSeconds;
+        public static float fixedDeltaTime = 0.02f;
+        public static float timeScale = 1f;
+        public static int frameCount => Frame.frameCount;
+    }
+}

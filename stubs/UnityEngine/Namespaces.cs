@@ -1,0 +1,13 @@
+// Stand-in for Unity (UnityEngine.SceneManagement, UnityEngine.Rendering): namespaces the game imports.
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static int sceneCount => 1;
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity (UnityEngine): WebCamTexture, the device camera; a device: plain, it plays and stops and
+// every picture it gives is blank.
+namespace UnityEngine
+{
+    public class WebCamTexture : Texture
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+        public Color GetPixel(int x, int y) => Color.black;
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using LitJson;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the server stand-in once (or uses the one already listening), points the game at 127.0.0.1 and keeps
+/// PlayerPrefs in a temporary folder.
+/// </summary>
+public sealed class GameFixture : IDisposable
+{
+    static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+    readonly Process server;
+
+    public GameFixture()
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+        if (!Answers())
+        {
+            string dir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server"));
+            server = Process.Start(new ProcessStartInfo("node", "server.js") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true });
+            server.OutputDataReceived += (s, e) => { };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            for (int i = 0; i < 100 && !Answers(); i++) Thread.Sleep(100);
+        }
+    }
+
+    static bool Answers()
+    {
+        try { return http.GetAsync("http://127.0.0.1:3001/_control/state").Result.IsSuccessStatusCode; }
+        catch (Exception) { return false; }
+    }
+
+    public void Dispose()
+    {
+        if (server != null && !server.HasExited) server.Kill(true);
+    }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameFixture> { }
+
+/// <summary>Starts the program as Unity would and drives its frame loop; talks to the server stand-in.</summary>
+public static class Game
+{
+    static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
+    /// <summary>A new start: empty scene, the saved PlayerPrefs read again, then the main scene.</summary>
+    public static void Start()
+    {
+        Frame.Reset();
+        PlayerPrefs.Reload();
+        SceneSetup.BuildMainScene();
+    }
+
+    public static void ClearSaves()
+    {
+        Frame.Reset();
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.Save();
+    }
+
+    public static bool Until(Func<bool> condition, double seconds = 15) => Frame.RunUntil(condition, seconds);
+
+    public static JsonData Post(string path, object body)
+    {
+        StringContent content = new StringContent(JsonMapper.ToJson(body), Encoding.UTF8, "application/json");
+        return JsonMapper.ToObject(http.PostAsync("http://127.0.0.1:3001" + path, content).Result.Content.ReadAsStringAsync().Result);
+    }
+
+    public static JsonData State() => JsonMapper.ToObject(http.GetStringAsync("http://127.0.0.1:3001/_control/state").Result);
+
+    /// <summary>Registers and verifies an account on the server stand-in.</summary>
+    public static void MakeAccount(string mobile, string password, string name, string deviceId = "aabbccdd")
+    {
+        Post("/signUp", new { userName = name, name, email = "", mobile, countryName = "India", password, registrationType = "phone", deviceId, socialId = "", referalCode = "" });
+        Post("/OtpVerify", new { mobile, otp = "1236" });
+    }
+
+    /// <summary>Saves a verified phone login as the program saves it after a login.</summary>
+    public static void SaveLogin(string mobile, string password)
+    {
+        PlayerPersonalDetails details = new PlayerPersonalDetails { IsOtpVerified = true, userName = "Guest", mobileNo = mobile, password = password, gamePoints = new string[Enum.GetNames(typeof(GamePoints)).Length] };
+        PlayerPrefs.SetString(PrefsKey.PersonalDetails.ToString(), JsonUtility.ToJson(details));
+        PlayerPrefs.SetString(PrefsKey.Settings.ToString(), JsonUtility.ToJson(new SettingsData { settings = new[] { true, true, true } }));
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>The screens open on the main menu's layers, registration sub-screens included.</summary>
+    public static bool Shows(object screen)
+    {
+        if (MainMenuController.instance == null) return false;
+        foreach (Transform layer in MainMenuController.instance.screenLayer)
+            foreach (ScreenScript script in layer.GetComponentsInChildren<ScreenScript>())
+                if (!script.IsHiding() && script.GetScreenType().Equals(screen)) return true;
+        return false;
+    }
+}

@@ -12,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the server stand-in once (or uses the one already listening), points the game at 127.0.0.1 and keeps
+/// Starts the server stand-in once (or uses the one already listening), points the game at GAME_SERVER_HOST (default 127.0.0.1) and keeps
 /// PlayerPrefs in a temporary folder.
 /// </summary>
 public sealed class GameFixture : IDisposable
@@ -22,12 +22,15 @@ public sealed class GameFixture : IDisposable
 
     public GameFixture()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_HOST")))
+            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
         Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
         if (!Answers())
         {
             string dir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server"));
-            server = Process.Start(new ProcessStartInfo("node", "server.js") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true });
+            ProcessStartInfo start = new ProcessStartInfo("node", "server.js") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
+            start.Environment["HOST"] = Game.Host;
+            server = Process.Start(start);
             server.OutputDataReceived += (s, e) => { };
             server.BeginOutputReadLine();
             server.BeginErrorReadLine();
@@ -37,7 +40,7 @@ public sealed class GameFixture : IDisposable
 
     static bool Answers()
     {
-        try { return http.GetAsync("http://127.0.0.1:3001/_control/state").Result.IsSuccessStatusCode; }
+        try { return http.GetAsync(Game.Api + "/_control/state").Result.IsSuccessStatusCode; }
         catch (Exception) { return false; }
     }
 
@@ -54,6 +57,8 @@ public class GameCollection : ICollectionFixture<GameFixture> { }
 public static class Game
 {
     static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+    public static string Host => Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+    public static string Api => "http://" + Host + ":3001";
 
     /// <summary>A new start: empty scene, the saved PlayerPrefs read again, then the main scene.</summary>
     public static void Start()
@@ -75,10 +80,10 @@ public static class Game
     public static JsonData Post(string path, object body)
     {
         StringContent content = new StringContent(JsonMapper.ToJson(body), Encoding.UTF8, "application/json");
-        return JsonMapper.ToObject(http.PostAsync("http://127.0.0.1:3001" + path, content).Result.Content.ReadAsStringAsync().Result);
+        return JsonMapper.ToObject(http.PostAsync(Api + path, content).Result.Content.ReadAsStringAsync().Result);
     }
 
-    public static JsonData State() => JsonMapper.ToObject(http.GetStringAsync("http://127.0.0.1:3001/_control/state").Result);
+    public static JsonData State() => JsonMapper.ToObject(http.GetStringAsync(Api + "/_control/state").Result);
 
     /// <summary>Registers and verifies an account on the server stand-in.</summary>
     public static void MakeAccount(string mobile, string password, string name, string deviceId = "aabbccdd")

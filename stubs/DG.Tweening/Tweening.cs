@@ -10,7 +10,7 @@ namespace DG.Tweening
     public enum Ease { Unset, Linear, InBack = 26, OutBack = 27 }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
-    public class Tween
+    public partial class Tween
     {
         internal Action onComplete;
         internal bool killed;
@@ -23,7 +23,7 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
+    public partial class Tweener : Tween
     {
         internal Tweener(float duration, Action apply)
         {
@@ -40,7 +40,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class TweenSettingsExtensions
+    public static partial class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
@@ -54,7 +54,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class ShortcutExtensions
+    public static partial class ShortcutExtensions
     {
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) => new Tweener(duration, () => target.localScale = endValue);
         public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(Vector3.one * endValue, duration);

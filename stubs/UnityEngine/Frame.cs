@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityStandIn
 {
-    public static class Frame
+    public static partial class Frame
     {
         public static readonly Stopwatch clock = Stopwatch.StartNew();
         internal static double frameTime, deltaTime;

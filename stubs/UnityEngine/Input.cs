@@ -14,7 +14,7 @@ namespace UnityEngine
         T = 116,
     }
 
-    public static class Input
+    public static partial class Input
     {
         public static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);

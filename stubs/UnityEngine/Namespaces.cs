@@ -1,7 +1,7 @@
 // Stand-in for Unity (UnityEngine.SceneManagement, UnityEngine.Rendering): namespaces the game imports.
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
+    public static partial class SceneManager
     {
         public static int sceneCount => 1;
     }

@@ -11,12 +11,12 @@ using UnityStandIn;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
+    public partial class UnityWebRequestAsyncOperation : AsyncOperation
     {
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest : IDisposable
+    public partial class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
@@ -107,19 +107,19 @@ namespace UnityEngine.Networking
         }
     }
 
-    public abstract class UploadHandler : IDisposable
+    public abstract partial class UploadHandler : IDisposable
     {
         public byte[] data { get; protected set; }
         public string contentType;
         public void Dispose() { }
     }
 
-    public class UploadHandlerRaw : UploadHandler
+    public partial class UploadHandlerRaw : UploadHandler
     {
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public abstract class DownloadHandler : IDisposable
+    public abstract partial class DownloadHandler : IDisposable
     {
         public byte[] data { get; protected set; } = new byte[0];
         public string text => Encoding.UTF8.GetString(data);
@@ -132,9 +132,9 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public class DownloadHandlerBuffer : DownloadHandler { }
+    public partial class DownloadHandlerBuffer : DownloadHandler { }
 
-    public class DownloadHandlerTexture : DownloadHandler
+    public partial class DownloadHandlerTexture : DownloadHandler
     {
         public Texture2D texture { get; private set; }
         public DownloadHandlerTexture() { }
@@ -148,7 +148,7 @@ namespace UnityEngine.Networking
         public static Texture2D GetContent(UnityWebRequest request) => (request.downloadHandler as DownloadHandlerTexture)?.texture;
     }
 
-    public static class UnityWebRequestTexture
+    public static partial class UnityWebRequestTexture
     {
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
         public static UnityWebRequest GetTexture(string uri, bool nonReadable) => GetTexture(uri);
@@ -160,7 +160,7 @@ namespace UnityEngine
     using UnityEngine.Networking;
 
     /// <summary>Fields sent url-encoded, or as multipart form data once a file is added.</summary>
-    public class WWWForm
+    public partial class WWWForm
     {
         readonly List<(string name, byte[] value, string fileName, string mime)> fields = new List<(string, byte[], string, string)>();
         const string Boundary = "----StandInFormBoundary";
@@ -194,7 +194,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction, IDisposable
+    public partial class WWW : CustomYieldInstruction, IDisposable
     {
         readonly UnityWebRequest request;
         public WWW(string url) : this(url, (WWWForm)null) { }

@@ -8,7 +8,7 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public class Object
+    public partial class Object
     {
         internal bool destroyed;
         string objectName;
@@ -59,7 +59,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => Scene.AllComponents().OfType<T>().ToArray();
     }
 
-    public sealed class GameObject : Object
+    public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelf_ = true;
@@ -141,7 +141,7 @@ namespace UnityEngine
         public void SendMessage(string methodName) => Scene.CallOnAll(this, methodName, false);
     }
 
-    public class Component : Object
+    public partial class Component : Object
     {
         internal GameObject owner;
         public GameObject gameObject => owner;
@@ -158,7 +158,7 @@ namespace UnityEngine
         public void SendMessage(string methodName) => Scene.CallOnAll(owner, methodName, false);
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         bool enabled_ = true;
         internal bool awoken, started;
@@ -175,7 +175,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled => enabled_ && owner.activeInHierarchy;
     }
 
-    public class Transform : Component, IEnumerable
+    public partial class Transform : Component, IEnumerable
     {
         Transform parent_;
         internal readonly List<Transform> children = new List<Transform>();
@@ -255,7 +255,7 @@ namespace UnityEngine
             SelfAndDescendants(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
     }
 
-    public class RectTransform : Transform
+    public partial class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition;

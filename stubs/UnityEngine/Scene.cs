@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace UnityStandIn
 {
-    public static class Scene
+    public static partial class Scene
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

@@ -11,7 +11,7 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public static class Debug
+    public static partial class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
@@ -30,7 +30,7 @@ namespace UnityEngine
     }
 
     /// <summary>Saved in a JSON file in the folder that PLAYERPREFS_DIR names (default: ~/.config/unity-stand-in).</summary>
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         static Dictionary<string, object> values;
         static string FilePath => Path.Combine(Environment.GetEnvironmentVariable("PLAYERPREFS_DIR") is string dir && dir.Length > 0
@@ -60,7 +60,7 @@ namespace UnityEngine
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
-    public static class Application
+    public static partial class Application
     {
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static readonly List<string> openedURLs = new List<string>();
@@ -98,7 +98,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Screen
+    public static partial class Screen
     {
         public static bool fullScreen = true;
         public static int sleepTimeout;
@@ -109,13 +109,13 @@ namespace UnityEngine
         public static float dpi => 320;
     }
 
-    public static class SleepTimeout
+    public static partial class SleepTimeout
     {
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
-    public static class SystemInfo
+    public static partial class SystemInfo
     {
         public static string deviceName => Environment.MachineName;
         public static string deviceModel => "Linux PC";
@@ -125,13 +125,13 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier => Environment.MachineName;
     }
 
-    public static class Handheld
+    public static partial class Handheld
     {
         public static int vibrations;
         public static void Vibrate() => vibrations++;
     }
 
-    public static class Resources
+    public static partial class Resources
     {
         public static T[] LoadAll<T>(string path) => new T[0];
         public static T Load<T>(string path) where T : Object => null;
@@ -139,7 +139,7 @@ namespace UnityEngine
     }
 
     /// <summary>Public and [SerializeField] fields only, as Unity's serializer sees them; written with Newtonsoft.</summary>
-    public static class JsonUtility
+    public static partial class JsonUtility
     {
         class FieldsOnly : DefaultContractResolver
         {
@@ -167,11 +167,11 @@ namespace UnityEngine
     }
 
     // ---- assets ----
-    public class Texture : Object
+    public partial class Texture : Object
     {
         public int width = 2, height = 2;
     }
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         internal byte[] bytes = new byte[0];
         public Texture2D() { }
@@ -197,34 +197,34 @@ namespace UnityEngine
         }
     }
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public class Sprite : Object
+    public partial class Sprite : Object
     {
         public Texture2D texture = new Texture2D();
         public Rect rect => new Rect(0, 0, texture.width, texture.height);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
     }
-    public class Material : Object { public Color color = Color.white; }
-    public class Font : Object { }
-    public class AudioClip : Object { public float length = 1f; }
-    public class ScriptableObject : Object
+    public partial class Material : Object { public Color color = Color.white; }
+    public partial class Font : Object { }
+    public partial class AudioClip : Object { public float length = 1f; }
+    public partial class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 
     // ---- attributes ----
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
+    [AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed partial class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed partial class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed partial class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public abstract class PropertyAttribute : Attribute { }
-    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
+    public abstract partial class PropertyAttribute : Attribute { }
+    public sealed partial class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public sealed partial class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+    public sealed partial class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed partial class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+    public sealed partial class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
+    public sealed partial class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
 }

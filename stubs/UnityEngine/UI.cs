@@ -11,10 +11,10 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
-    public abstract class UnityEventBase { }
+    public abstract partial class UnityEventBase { }
 
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public partial class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
@@ -24,7 +24,7 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
+    public partial class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
@@ -37,9 +37,9 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
     /// <summary>Base of the UI components; the stand-in makes them up on blank objects like the engine's own components.</summary>
-    public abstract class UIBehaviour : MonoBehaviour { }
-    public class BaseEventData { }
-    public class PointerEventData : BaseEventData { public Vector2 position; }
+    public abstract partial class UIBehaviour : MonoBehaviour { }
+    public partial class BaseEventData { }
+    public partial class PointerEventData : BaseEventData { public Vector2 position; }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
@@ -50,7 +50,7 @@ namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-    public class Camera : Behaviour
+    public partial class Camera : Behaviour
     {
         public float orthographicSize = 5f;
         public bool orthographic;
@@ -59,7 +59,7 @@ namespace UnityEngine
         public static Camera main => Object.FindObjectOfType<Camera>();
     }
 
-    public class Canvas : Behaviour
+    public partial class Canvas : Behaviour
     {
         public Camera worldCamera;
         public RenderMode renderMode;
@@ -67,7 +67,7 @@ namespace UnityEngine
         public bool overrideSorting;
     }
 
-    public class AudioSource : Behaviour
+    public partial class AudioSource : Behaviour
     {
         public AudioClip clip = new AudioClip();
         public bool loop, mute, playOnAwake;
@@ -79,7 +79,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { }
     }
 
-    public class Animator : Behaviour
+    public partial class Animator : Behaviour
     {
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1f;
@@ -94,7 +94,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    public abstract partial class Graphic : UIBehaviour
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
@@ -102,12 +102,12 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
+    public abstract partial class MaskableGraphic : Graphic { }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
-    public class Text : MaskableGraphic
+    public partial class Text : MaskableGraphic
     {
         public string text = "";
         public int fontSize = 14;
@@ -119,7 +119,7 @@ namespace UnityEngine.UI
         public float preferredHeight => fontSize * 1.2f * (1 + text.Split('\n').Length - 1);
     }
 
-    public class Image : MaskableGraphic
+    public partial class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
@@ -129,12 +129,12 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
-    public class RawImage : MaskableGraphic
+    public partial class RawImage : MaskableGraphic
     {
         public Texture texture;
     }
 
-    public abstract class Selectable : UIBehaviour
+    public abstract partial class Selectable : UIBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
@@ -144,16 +144,16 @@ namespace UnityEngine.UI
         public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
-    public class Button : Selectable
+    public partial class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent { }
+        public partial class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
         public virtual void OnSubmit(BaseEventData eventData) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
     }
 
-    public class Toggle : Selectable
+    public partial class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool> { }
+        public partial class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool on;
         public ToggleGroup group;
@@ -169,14 +169,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : UIBehaviour
+    public partial class ToggleGroup : UIBehaviour
     {
         public bool allowSwitchOff;
     }
 
-    public class Slider : Selectable
+    public partial class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
+        public partial class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         public float minValue, maxValue = 1f;
         public bool wholeNumbers;
@@ -200,19 +200,19 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
+    public partial class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float> { }
+        public partial class ScrollEvent : UnityEvent<float> { }
         public ScrollEvent onValueChanged = new ScrollEvent();
         public float value, size = 1f;
     }
 
-    public class InputField : Selectable
+    public partial class InputField : Selectable
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
-        public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
+        public partial class OnChangeEvent : UnityEvent<string> { }
+        public partial class SubmitEvent : UnityEvent<string> { }
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
         public int characterLimit;
@@ -239,16 +239,16 @@ namespace UnityEngine.UI
         public override void OnDeselect(BaseEventData eventData) => DeactivateInputField();
     }
 
-    public class Dropdown : Selectable
+    public partial class Dropdown : Selectable
     {
-        public class OptionData
+        public partial class OptionData
         {
             public string text;
             public Sprite image;
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
-        public class DropdownEvent : UnityEvent<int> { }
+        public partial class DropdownEvent : UnityEvent<int> { }
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
         public Text captionText;
@@ -268,9 +268,9 @@ namespace UnityEngine.UI
         public void RefreshShownValue() { }
     }
 
-    public class ScrollRect : UIBehaviour
+    public partial class ScrollRect : UIBehaviour
     {
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public partial class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content, viewport;
         public bool horizontal, vertical = true;
         public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition;
@@ -278,7 +278,7 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
     }
 
-    public class CanvasScaler : UIBehaviour
+    public partial class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         public float matchWidthOrHeight;
@@ -286,20 +286,20 @@ namespace UnityEngine.UI
         public Vector2 referenceResolution = new Vector2(1080, 1920);
     }
 
-    public class GraphicRaycaster : UIBehaviour { }
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
-    public class LayoutElement : UIBehaviour { public float minWidth, minHeight, preferredWidth, preferredHeight, flexibleWidth, flexibleHeight; }
-    public abstract class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); public TextAnchor childAlignment; }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childControlWidth, childControlHeight, childForceExpandWidth, childForceExpandHeight; }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize, spacing; public int constraintCount; }
-    public class ContentSizeFitter : UIBehaviour
+    public partial class GraphicRaycaster : UIBehaviour { }
+    public partial class Mask : UIBehaviour { public bool showMaskGraphic = true; }
+    public partial class LayoutElement : UIBehaviour { public float minWidth, minHeight, preferredWidth, preferredHeight, flexibleWidth, flexibleHeight; }
+    public abstract partial class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); public TextAnchor childAlignment; }
+    public abstract partial class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childControlWidth, childControlHeight, childForceExpandWidth, childForceExpandHeight; }
+    public partial class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public partial class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public partial class GridLayoutGroup : LayoutGroup { public Vector2 cellSize, spacing; public int constraintCount; }
+    public partial class ContentSizeFitter : UIBehaviour
     {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
         public FitMode horizontalFit, verticalFit;
     }
-    public static class LayoutRebuilder
+    public static partial class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
     }
@@ -308,7 +308,7 @@ namespace UnityEngine.UI
 namespace UnityEngine
 {
     [Serializable]
-    public class RectOffset
+    public partial class RectOffset
     {
         public int left, right, top, bottom;
         public RectOffset() { }

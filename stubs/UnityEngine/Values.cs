@@ -100,7 +100,7 @@ namespace UnityEngine
         public Vector2 size => new Vector2(width, height);
     }
 
-    public static class Mathf
+    public static partial class Mathf
     {
         public const float PI = (float)Math.PI;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
@@ -124,7 +124,7 @@ namespace UnityEngine
         public static bool Approximately(float a, float b) => Math.Abs(a - b) < 1e-6f;
     }
 
-    public static class Random
+    public static partial class Random
     {
         static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);

@@ -2,7 +2,7 @@
 // every picture it gives is blank.
 namespace UnityEngine
 {
-    public class WebCamTexture : Texture
+    public partial class WebCamTexture : Texture
     {
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;

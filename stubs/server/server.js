@@ -7,6 +7,8 @@
 'use strict';
 const http = require('http');
 const { Server } = require('socket.io');
+const fs = require('fs');
+const path = require('path');
 
 const HOST = process.env.HOST || '127.0.0.1';
 const OTP = '1236'; // the client's own pre-filled OTP
@@ -161,13 +163,18 @@ function handler(port, routes) {
   };
 }
 
-// Socket ports: socket.io on /socket.io/, the REST routes on other paths. Tables come later.
+// Each file in areas/ adds the routes and socket events of one part of the game: module.exports = (ctx) => {...}.
+const ctx = { get state() { return state; }, ok, fail, byMobile, byId, num, api, tournament, php, sockets: [] };
+for (const file of fs.readdirSync(path.join(__dirname, 'areas')).filter((f) => f.endsWith('.js')).sort()) require('./areas/' + file)(ctx);
+
+// Socket ports: socket.io on /socket.io/, the REST routes on other paths.
 function attachSocket(server, port) {
   const io = new Server(server);
   io.on('connection', (socket) => {
     console.log(`[${port}] socket connected ${socket.id}`);
     socket.onAny((event, ...args) => console.log(`[${port}] socket ${socket.id} ${event} ${JSON.stringify(args)}`));
     socket.on('disconnect', (why) => console.log(`[${port}] socket disconnected ${socket.id} (${why})`));
+    for (const attach of ctx.sockets) attach(io, socket, port);
   });
 }
 

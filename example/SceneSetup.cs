@@ -31,6 +31,7 @@ public static class SceneSetup
         globalGameManager.gameScensPrefabs = new[] { MainMenuPrefab(), GamePlayPrefab() };
         manager.AddComponent<SoundManager>();
         manager.AddComponent<WebServices>();
+        manager.AddComponent<NativeFunctionalityIntegration>().webViewPrefab = WebViewPrefab();
         manager.SetActive(true);
     }
 
@@ -80,6 +81,13 @@ public static class SceneSetup
         prefab.AddComponent<InGameManager>();
         InGameUiManager uiManager = prefab.AddComponent<InGameUiManager>();
         uiManager.screenLayer = Layers(prefab.transform, 3);
+        return prefab;
+    }
+
+    static GameObject WebViewPrefab()
+    {
+        GameObject prefab = Scene.Prefab("WebView");
+        prefab.AddComponent<VoxelBusters.NativePlugins.WebView>();
         return prefab;
     }
 

@@ -33,7 +33,7 @@ internal class Receiver
 
 internal class Invoker
 {
-    Queue<ICommand> requests;
+    Queue<ICommand> requests = new Queue<ICommand>();
 
     ICommand _onFinish;
     public void AddRquest(ICommand command)
@@ -49,7 +49,7 @@ internal class Invoker
         var isAssDone = false;
         while (!isAssDone)
         {
-            foreach (var request in this.requests)
+            foreach (var request in this.requests.ToArray())
             {
                
                 // if permission is taken already, no more need arises

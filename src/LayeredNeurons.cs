@@ -13,8 +13,7 @@ public class LayeredNeurons
     {
 #pragma warning disable 0219
         NumberOfNeurons = numberOfNeurons;
-        // Assigns the parameter to itself, so the field layerNumber keeps its default 0.
-        layerNumber = layerNumber;
+        this.layerNumber = layerNumber;
     }
     void creatNeurons()
     {

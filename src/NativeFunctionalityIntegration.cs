@@ -114,27 +114,32 @@ public class NativeFunctionalityIntegration : MonoBehaviour {
 
     public void showToastMessage(string msg)
 	{
+        NativeDevice.ShowToast(msg);
 	}
 
     public void ShareGameLink()
     {
+        NativeDevice.Share(GameConstants.GAME_PORTAL_URL);
     }
 
     public void ShareRoomCode(string roomCode)
     {
+        NativeDevice.Share(roomCode);
     }
 
     public void ShareReferalCode(string code)
     {
+        NativeDevice.Share(code);
     }
 
     public void giveRatings()
     {
+        NativeDevice.AskForRating();
     }
 
     public void CloseWebView()
     {
-
+        UnLoadWebView();
     }
     public void OpenWebView(string urlToLoad)
     {
@@ -154,6 +159,8 @@ public class NativeFunctionalityIntegration : MonoBehaviour {
     IEnumerator WaitAndLoadUrl(string urlToLoad)
     {
         yield return new WaitForSeconds(.1f);
+        LoadWebView();
+        webViewObject.LoadRequest(urlToLoad);
     }
 
     IEnumerator saveScreenshotToSDCard(Action<string> completionHandler)

@@ -44,5 +44,18 @@ namespace VoxelBusters.NativePlugins
 		private	Color					m_backgroundColor;
 
 		#endregion
+
+		#region Methods
+
+		public void LoadRequest (string _URL)
+		{
+			NativeDevice.LoadWebPage(this, _URL);
+		}
+
+		private void OnDestroy ()
+		{
+			NativeDevice.CloseWebPage(this);
+		}
+		#endregion
 	}
 }

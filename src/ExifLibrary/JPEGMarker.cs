@@ -1,0 +1,4 @@
+namespace ExifLibrary {
+	public enum JPEGMarker {
+	}
+}

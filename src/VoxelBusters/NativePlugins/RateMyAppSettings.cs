@@ -1,0 +1,6 @@
+namespace VoxelBusters.NativePlugins
+{
+	[System.Serializable]
+	public class RateMyAppSettings
+	{}
+}

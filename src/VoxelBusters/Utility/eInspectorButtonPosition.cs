@@ -1,0 +1,5 @@
+namespace VoxelBusters.Utility
+{
+	public enum eInspectorButtonPosition
+	{}
+}

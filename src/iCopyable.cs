@@ -1,0 +1,4 @@
+public interface iCopyable
+{
+    iCopyable Copy();
+}

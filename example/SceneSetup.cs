@@ -17,6 +17,9 @@ public static class SceneSetup
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
         { ScreenType.SETTINGS, new[] { typeof(Setting) } },
+        { ScreenType.SUPPORT, new[] { typeof(SupportMessageUiManager) } },
+        { ScreenType.LEADERBOARD, new[] { typeof(LeaderboardScreen) } },
+        { ScreenType.TOURNAMENT, new[] { typeof(Tournament_List_manager), typeof(tournament_winning_screen) } },
     };
 
     public static void BuildMainScene()
@@ -71,7 +74,23 @@ public static class SceneSetup
             script.registrationScreenName = subScreen;
             registration.registrationScreens[(int)subScreen] = screen;
         }
+        LeaderboardAndSupport(controller);
         return prefab;
+    }
+
+    /// <summary>
+    /// The leaderboard's empty-state panel starts hidden. The support screen also holds the older chat panel, whose
+    /// rows carry SupportElementManager with the Me bubble shown and the Other one hidden.
+    /// </summary>
+    static void LeaderboardAndSupport(MainMenuController controller)
+    {
+        controller.screens[(int)ScreenType.LEADERBOARD].GetComponent<LeaderboardScreen>().dataEmptyObj.SetActive(false);
+        SupportUiManager chat = controller.screens[(int)ScreenType.SUPPORT].transform.Find("Chat").gameObject.AddComponent<SupportUiManager>();
+        chat.chatPrefab = Scene.Prefab("ChatRow");
+        SupportElementManager row = chat.chatPrefab.AddComponent<SupportElementManager>();
+        row.me = chat.chatPrefab.transform.Find("Me").gameObject;
+        row.other = chat.chatPrefab.transform.Find("Other").gameObject;
+        row.other.SetActive(false);
     }
 
     static GameObject GamePlayPrefab()

@@ -68,8 +68,8 @@ public class LeaderboardScreen : MonoBehaviour
                             lObj.Find("name").GetComponent<Text>().text = o_data["data"][i]["name"].ToString();
                             lObj.Find("winnings").GetComponent<Text>().text = o_data["data"][i]["winamt"].ToString();
 
-                            // The row glows only when its name text equals the USER_ID text.
-                            bool temp = o_data["data"][i]["name"].ToString() == GlobalGameManager.USER_ID.ToString();
+                            // The row glows only when its name text equals the player's name.
+                            bool temp = o_data["data"][i]["name"].ToString() == GlobalGameManager.instance.GetPlayerPersonalDetails().userName;
                             lObj.Find("glow").gameObject.SetActive(temp);
                             count++;
                         }

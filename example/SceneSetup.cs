@@ -17,6 +17,11 @@ public static class SceneSetup
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
         { ScreenType.SETTINGS, new[] { typeof(Setting) } },
+        { ScreenType.MAIN_MENU, new[] { typeof(MainMenuRoomHandller) } },
+        { ScreenType.ROOM_SELECTION, new[] { typeof(RoomHandler) } },
+        { ScreenType.PRIVATE_ROOM, new[] { typeof(PrivateTableMainMenu) } },
+        { ScreenType.TABLE_SELECTION, new[] { typeof(TableSelectionManager) } },
+        { ScreenType.GAMES, new[] { typeof(GameScrollView) } },
     };
 
     public static void BuildMainScene()
@@ -29,6 +34,7 @@ public static class SceneSetup
         GlobalGameManager globalGameManager = manager.AddComponent<GlobalGameManager>();
         globalGameManager.gamePackage = GameConstants.GAME_PACKAGE;
         globalGameManager.gameScensPrefabs = new[] { MainMenuPrefab(), GamePlayPrefab() };
+        Resources.folders["Avatars"] = BlankSprites(6);
         manager.AddComponent<SoundManager>();
         manager.AddComponent<WebServices>();
         manager.SetActive(true);
@@ -71,7 +77,43 @@ public static class SceneSetup
             script.registrationScreenName = subScreen;
             registration.registrationScreens[(int)subScreen] = screen;
         }
+        LobbyScreens(controller);
         return prefab;
+    }
+
+    /// <summary>The lobby screens' prefabs: room cards, avatars, the carousel's cells and its cash sub-menu.</summary>
+    static void LobbyScreens(MainMenuController controller)
+    {
+        RoomHandler rooms = controller.screens[(int)ScreenType.ROOM_SELECTION].GetComponent<RoomHandler>();
+        rooms.roomPrefab = Scene.Prefab("Room");
+        rooms.roomPrefab.AddComponent<Room>();
+        rooms.roomIconSprites = BlankSprites(5);
+
+        controller.screens[(int)ScreenType.TABLE_SELECTION].GetComponent<TableSelectionManager>().tableSprites = controller.tableSprites;
+        controller.screens[(int)ScreenType.PRIVATE_ROOM].GetComponent<PrivateTableMainMenu>().avtarPrefab = Scene.Prefab("Avatar");
+
+        GameObject games = controller.screens[(int)ScreenType.GAMES];
+        GameObject cell = Scene.Prefab("GameTypeCell");
+        cell.AddComponent<GameTypeCell>();
+        SetField(games.GetComponent<GameScrollView>(), "cellPrefab", cell);
+
+        GameObject subMenu = new GameObject("CashSubMenu");
+        subMenu.transform.SetParent(games.transform, false);
+        SubMenuCashScrollView cashMenu = subMenu.AddComponent<SubMenuCashScrollView>();
+        GameObject cashCell = Scene.Prefab("CashGameTypeCell");
+        cashCell.AddComponent<SubMenuCashGameTypeCell>();
+        SetField(cashMenu, "cellPrefab", cashCell);
+        List<SubMenuCashScrollView.GameTypeStruct> cashTypes = new List<SubMenuCashScrollView.GameTypeStruct>();
+        foreach (string gameName in new[] { "POINTS", "POOL", "DEALS" })
+        {
+            cashTypes.Add(new SubMenuCashScrollView.GameTypeStruct { gameName = gameName, image = new Sprite() });
+        }
+        SetField(cashMenu, "gameTypeList", cashTypes);
+    }
+
+    static void SetField(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     static GameObject GamePlayPrefab()

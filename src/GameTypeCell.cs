@@ -198,8 +198,8 @@ public class GameTypeCell : FancyCell<GameCellData>
     }
 
     /// <summary>
-    /// A subtype of 1 gives the first label and any other subtype gives the second. Types outside 1
-    /// to 3 show "UNKNOWN".
+    /// Pool subtype 101 and best-of subtype 2 give the first label and any other subtype gives the
+    /// second, as RoomHandler reads them. Types outside 1 to 3 show "UNKNOWN".
     /// </summary>
     string GetSubTypeText()
     {
@@ -208,7 +208,7 @@ public class GameTypeCell : FancyCell<GameCellData>
             case 1: return "POINTS";
             case 2:
                 {
-                    if (gameTypeStruct.RUMMYROOM_SUBTYPE == 1)
+                    if (gameTypeStruct.RUMMYROOM_SUBTYPE == 101)
                     {
                         return "101";
                     }
@@ -219,7 +219,7 @@ public class GameTypeCell : FancyCell<GameCellData>
                 }
             case 3:
                 {
-                    if (gameTypeStruct.RUMMYROOM_SUBTYPE == 1)
+                    if (gameTypeStruct.RUMMYROOM_SUBTYPE == 2)
                     {
                         return "BO2";
                     }

@@ -63,25 +63,29 @@ public class Room : MonoBehaviour
 
     /// <summary>
     /// Wires the shared RoomHandler buttons to this card and fills roomData, either with built-in
-    /// practice settings or with the server-sent room. The listeners are added on every call, so
-    /// each call adds another handler to the same buttons.
+    /// practice settings or with the server-sent room. Each call replaces the buttons' listeners, so
+    /// they act on the card set up last.
     /// </summary>
     public void Init(RoomData room)
     {
         RoomHandler r_handler = RoomHandler.instance;
 
+        r_handler.playerselect_btn.GetComponent<Button>().onClick.RemoveAllListeners();
         r_handler.playerselect_btn.GetComponent<Button>().onClick.AddListener(delegate {
             OnChangePlayerCount_2_6(true);
         });
 
+        r_handler.slider_minus_btn.GetComponent<Button>().onClick.RemoveAllListeners();
         r_handler.slider_minus_btn.GetComponent<Button>().onClick.AddListener(delegate {
             slider_minus_btn_click();
         });
 
+        r_handler.slider_plus_btn.GetComponent<Button>().onClick.RemoveAllListeners();
         r_handler.slider_plus_btn.GetComponent<Button>().onClick.AddListener(delegate {
             slider_plus_btn_click();
         });
 
+        r_handler.PlayButton.GetComponent<Button>().onClick.RemoveAllListeners();
         r_handler.PlayButton.GetComponent<Button>().onClick.AddListener(delegate {
             OnClickOnPlay();
         });

@@ -366,9 +366,8 @@ public class RoomHandler : MonoBehaviour
             }
 
 
-            // Subtypes 0 and 1 store the lists in the plain fields and 101 in the pool_101 fields.
-            // Groups with any other subtype get no lists.
-            if (getGameInfo[0].gameOrPoint == 1 || getGameInfo[0].gameOrPoint == 0)
+            // Every group stores the lists in the plain fields, which Room reads; 101 also in the
+            // pool_101 fields.
             {
                 getGameInfo[0].totalPlayers2 = total2ply;
                 getGameInfo[0].totalPlayers6 = total6ply;
@@ -377,7 +376,7 @@ public class RoomHandler : MonoBehaviour
 
             }
 
-            else if (getGameInfo[0].gameOrPoint == 101)
+            if (getGameInfo[0].gameOrPoint == 101)
             {
                 getGameInfo[0].totalPlayers2_pool_101 = total2ply;
                 getGameInfo[0].totalPlayers6_pool_101 = total6ply;

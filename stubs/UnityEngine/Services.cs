@@ -133,7 +133,7 @@ namespace UnityEngine
 
     public static partial class Resources
     {
-        public static T[] LoadAll<T>(string path) => new T[0];
+        public static T[] LoadAll<T>(string path) => folders.TryGetValue(path, out Object[] found) ? found.OfType<T>().ToArray() : new T[0];
         public static T Load<T>(string path) where T : Object => null;
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }

@@ -66,7 +66,8 @@ public class LobbyTests
         Press(handler);
         Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == titles.Split(',').Length));
         Assert.Equal(titles, string.Join(",", Cards().Select(card => card.title.text)));
-        Assert.Contains(Enumerable.Range(asked, Game.State()["requests"].Count - asked), i => Game.State()["requests"][i]["path"].ToString() == "/getrummyrooms");
+        LitJson.JsonData requests = Game.State()["requests"];
+        Assert.Contains(Enumerable.Range(asked, requests.Count - asked), i => requests[i]["path"].ToString() == "/getrummyrooms");
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
         Assert.Empty(Application.exceptions);
     }

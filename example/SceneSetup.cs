@@ -17,6 +17,17 @@ public static class SceneSetup
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
         { ScreenType.SETTINGS, new[] { typeof(Setting) } },
+        { ScreenType.PAYMENT, new[] { typeof(AddCashMenu), typeof(tyStoreManager) } },
+        { ScreenType.FORTUNE_WHEEL, new[] { typeof(FortuneWheelScript) } },
+        { ScreenType.IDENTITY_SCREEN, new[] { typeof(WebCamera), typeof(KYCVerification), typeof(KycFLow), typeof(KYCManagerNew) } },
+    };
+
+    /// <summary>The game's own components on the profile's sub-pages (PlayerProfileManager.subScreens), by page.</summary>
+    static readonly Dictionary<int, Type> profilePageManagers = new Dictionary<int, Type>
+    {
+        { 3, typeof(kyc_bank_details_verify) },
+        { 4, typeof(ReedemManager) },
+        { 5, typeof(transaction_manager) },
     };
 
     public static void BuildMainScene()
@@ -71,6 +82,29 @@ public static class SceneSetup
             script.registrationScreenName = subScreen;
             registration.registrationScreens[(int)subScreen] = screen;
         }
+
+        PlayerProfileManager profile = controller.screens[(int)ScreenType.PLAYER_PROFILE].GetComponent<PlayerProfileManager>();
+        profile.subScreens = Pages(profile.transform, "Page", 10);
+        profile.loadingScreen.SetActive(false);
+        foreach (KeyValuePair<int, Type> page in profilePageManagers)
+        {
+            profile.subScreens[page.Key].AddComponent(page.Value);
+        }
+
+        FortuneWheelScript wheel = controller.screens[(int)ScreenType.FORTUNE_WHEEL].GetComponent<FortuneWheelScript>();
+        for (int i = 0; i < 15; i++)
+        {
+            wheel.wheel.Find("Column" + i + "/Text").gameObject.AddComponent<UnityEngine.UI.Text>();
+        }
+
+        KYCVerification kyc = controller.screens[(int)ScreenType.IDENTITY_SCREEN].GetComponent<KYCVerification>();
+        kyc.screens = Pages(kyc.transform, "Step", 5);
+        kyc.fieldInput.placeholder = kyc.fieldInput.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>();
+        KycFLow kycFlow = kyc.GetComponent<KycFLow>();
+        kycFlow.AllScreens = Pages(kycFlow.transform, "FlowStep", 2);
+        kycFlow.DummyExamples = Pages(kycFlow.transform, "Example", 3);
+
+        controller.screens[(int)ScreenType.PAYMENT].GetComponent<tyStoreManager>().storePrefab = StorePrefab();
         return prefab;
     }
 
@@ -80,6 +114,16 @@ public static class SceneSetup
         prefab.AddComponent<InGameManager>();
         InGameUiManager uiManager = prefab.AddComponent<InGameUiManager>();
         uiManager.screenLayer = Layers(prefab.transform, 3);
+        return prefab;
+    }
+
+    static GameObject StorePrefab()
+    {
+        GameObject prefab = Scene.Prefab("Store");
+        TyInstoreManager store = prefab.AddComponent<TyInstoreManager>();
+        store.inSlider.minValue = 100;
+        store.inSlider.maxValue = 10000;
+        store.inSlider.wholeNumbers = true;
         return prefab;
     }
 
@@ -98,6 +142,17 @@ public static class SceneSetup
             layers[i] = parent.Find("Canvas/Layer" + (i + 1));
         }
         return layers;
+    }
+
+    static GameObject[] Pages(Transform parent, string name, int count)
+    {
+        GameObject[] pages = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            pages[i] = parent.Find(name + i).gameObject;
+            pages[i].SetActive(false);
+        }
+        return pages;
     }
 
     static Sprite[] BlankSprites(int count)

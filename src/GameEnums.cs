@@ -69,3 +69,12 @@ public enum CardType { SingleCard, DiscardedCard }
 
 /// <summary>A card's suit, as the server names it in cardType.</summary>
 public enum CardIcon { SPADE, HEART, CLUB, DIAMOND, JOKER }
+
+/// <summary>The KYC capture steps; the step index is cast to it, so the steps count from 0 and None comes last.</summary>
+public enum Sceeen_Capture { Front, Back, Face, None }
+
+/// <summary>The KYC file steps, numbered like Sceeen_Capture.</summary>
+public enum Screen_File { Front_File, Back_File, Face }
+
+/// <summary>How the KYC images are given: by the camera or from a file.</summary>
+public enum SelectionMethod { None, Capture, File }

@@ -188,11 +188,12 @@ public class KYCVerification : MonoBehaviour
     }
 
     /// <summary>
-    /// Only records which slot the next loaded image fills; the load callback reads it.
+    /// Records which slot the loaded image fills and opens the file picker; the load callback reads it.
     /// </summary>
     void LoadImageFromGallery(string name)
     {
         imageName = name;
+        NativeFilePicker.PickFile(OnImageLoadedFromGallary, "image/*");
     }
 
     /// <summary>
@@ -339,7 +340,9 @@ public class KYCVerification : MonoBehaviour
     public void OnImageLoadedFromGallary(string imagePath)
     {
 
-        Sprite image = null;
+        Texture2D texture = new Texture2D(2, 2);
+        texture.LoadImage(System.IO.File.ReadAllBytes(imagePath));
+        Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
         Debug.LogError("imageName = " + imageName);
         capturedImage.texture = image.texture;

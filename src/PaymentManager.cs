@@ -164,6 +164,9 @@ public class PaymentManager : MonoBehaviour
 
     public void ShowWebView()
     {
+        amountToAdd = int.Parse(amountField.text);
+        previousAmount = float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0]);
+        Application.OpenURL(WebsiteURL.Resolve(string.Format(GameConstants.PAYTM_PAYMENT_URL + "{0}/{1}/0/{2}", Utility.GetOrderId(), GlobalGameManager.USER_ID, amountToAdd)));
     }
 
     private void Update()

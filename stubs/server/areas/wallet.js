@@ -1,0 +1,116 @@
+// Stand-in for the game's server (not the real one): wallet, withdraw limit and redeem, fortune wheel, bonus and
+// coin packages; KYC, withdraw and the tournament list only where no other area file has answered them.
+// Test control: POST /_control/wallet {mobile, kyc?: {getKyc field: value}, lastSpinDate?: hours ago (null: never),
+// withdrawBlocked?: payouts blocked for this user, spinPrizes?: [n]}
+'use strict';
+
+const PHP = '/PhpApis/index.php';
+const KYC_FIELDS = ['adharCard_no', 'is_aadharVerified', 'panCard_no', 'is_panVerified', 'accno', 'acc_holderName',
+  'ifsc', 'bank_name', 'bank_city', 'is_bankVerified', 'kyc_status'];
+
+// "yyyy-MM-dd HH:mm:ss" in local time, as the client parses lastSpinDate.
+const stamp = (d) => {
+  const p = (n) => String(n).padStart(2, '0');
+  return `${d.getFullYear()}-${p(d.getMonth() + 1)}-${p(d.getDate())} ${p(d.getHours())}:${p(d.getMinutes())}:${p(d.getSeconds())}`;
+};
+const NO_SPIN = '0000-00-00 00:00:00';
+const DAY = 24 * 3600 * 1000;
+
+module.exports = (ctx) => {
+  const { api, php, ok, fail, byId, byMobile, num } = ctx;
+  const w = () => (ctx.state.wallet ||= { spinPrizes: [0, 10, 20, 50, 100, 5, 25, 0, 15, 30, 40, 75, 10, 20, 200], redeems: [], withdrawals: [] });
+  const kyc = (u) => (u.kyc ||= {});
+
+  // Login replies carry the day of the last spin (the wheel's availability).
+  for (const path of ['/getApiToken', '/login']) {
+    const login = api[path];
+    api[path] = (b) => {
+      const reply = login(b);
+      const u = reply.status && reply.result && byId(reply.result.userId);
+      if (u) reply.result.lastSpinDate = u.lastSpinDate || NO_SPIN;
+      return reply;
+    };
+  }
+
+  api['/getWithdrawAmountLimit'] = (b) => {
+    const u = byId(b.userId);
+    if (!u) return fail('Invalid User');
+    return ok('Withdraw amount limit', {
+      kycApproved: kyc(u).kyc_status === 'Verified' ? 'Yes' : 'No',
+      blockuser: u.blocked || u.withdrawBlocked ? 'Yes' : 'No',
+      withdrawAmountLimit: String(num(u.winWallet)),
+    });
+  };
+
+  api['/sendRedeemRequest'] = (b) => {
+    const u = byId(b.userId);
+    if (!u) return fail('Invalid User');
+    const amount = num(b.redeemAmount);
+    if (amount <= 0) return fail('Please enter valid redeem amount');
+    if (amount > num(u.winWallet)) return fail('Redeem amount is more than your withdrawable amount');
+    u.winWallet = String(num(u.winWallet) - amount);
+    w().redeems.push({ userId: String(u.userId), amount: String(amount) });
+    return ok('Redeem request sent successfully');
+  };
+
+  api['/getSpinPrices'] = () => ok('Spin prices', { result: w().spinPrizes.map((v) => ({ value: String(v) })) });
+
+  api['/addSpinWheel'] = (b) => {
+    const u = byId(b.userId);
+    if (!u) return fail('Invalid User');
+    if (u.lastSpinDate && Date.now() - new Date(u.lastSpinDate.replace(' ', 'T')).getTime() < DAY)
+      return fail('Spin is not available yet');
+    u.lastSpinDate = stamp(new Date());
+    u.mainWallet = String(num(u.mainWallet) + num(b.coins));
+    return ok(`${num(b.coins)} coins added to your wallet`);
+  };
+
+  api['/bonusAdd'] = (b) => {
+    const u = byId(b.userId);
+    if (!u) return fail('Invalid User');
+    u.mainWallet = String(num(u.mainWallet) + num(b.amount));
+    return ok('Bonus added successfully');
+  };
+
+  api['/getcoinpackages'] = (b) => (byId(b.userId) ? ok('Coin packages', { result: [100, 500, 1000].map((c) => ({ coins: String(c) })) }) : fail('Invalid User'));
+
+  // The transaction screen posts to the tournament list's address.
+  api['/getrummyroomstourna'] ||= () => ({ message: 'Success', result: [] });
+
+  // KYC and withdraw: accounts.js answers these where it is present.
+  php[PHP + '/Kyc/getKyc'] ||= (b) => {
+    const u = byId(b.userId);
+    if (!u || !u.kyc) return fail('KYC details not found');
+    return ok('KYC details', { data: Object.fromEntries(KYC_FIELDS.map((k) => [k, String(u.kyc[k] ?? '')])) });
+  };
+
+  php[PHP + '/Kyc/addKyc'] ||= (b) => {
+    const u = byId(b.userId);
+    if (!u) return fail('Invalid User');
+    const k = kyc(u);
+    if (b.aadharNo) Object.assign(k, { adharCard_no: b.aadharNo, is_aadharVerified: 'Pending', kyc_status: 'Pending' });
+    if (b.panNo) Object.assign(k, { panCard_no: b.panNo, is_panVerified: 'Pending', kyc_status: 'Pending' });
+    if (b.accno) Object.assign(k, { accno: b.accno, acc_holderName: b.accHolderName, ifsc: b.ifsc, bank_name: b.bankName, bank_city: b.bankCity, is_bankVerified: 'Pending' });
+    return ok('kyc added succesfully');
+  };
+
+  php[PHP + '/Withdraw/addWithdrawAmount'] ||= (b) => {
+    const u = byId(b.userId);
+    if (!u) return fail('Invalid User');
+    const amount = num(b.withdrawAmount);
+    if (amount <= 0 || amount > num(u.winWallet)) return fail('Insufficient win balance');
+    u.winWallet = String(num(u.winWallet) - amount);
+    w().withdrawals.push({ userId: String(u.userId), mobile: b.userMobileNo, orderId: b.orderId, paymentType: b.paymentType, amount: String(amount) });
+    return ok('Withdraw request added successfully');
+  };
+
+  api['/_control/wallet'] = (b) => {
+    const u = byMobile(b.mobile);
+    if (!u) return [404, fail('Invalid User')];
+    if (b.kyc) Object.assign(kyc(u), b.kyc);
+    if ('lastSpinDate' in b) u.lastSpinDate = b.lastSpinDate === null ? '' : stamp(new Date(Date.now() - num(b.lastSpinDate) * 3600 * 1000));
+    if ('withdrawBlocked' in b) u.withdrawBlocked = !!b.withdrawBlocked;
+    if (b.spinPrizes) w().spinPrizes = b.spinPrizes;
+    return ok('Wallet updated', { user: u, wallet: w() });
+  };
+};

@@ -17,7 +17,7 @@ public static class SceneSetup
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
         { ScreenType.SETTINGS, new[] { typeof(Setting) } },
-        { ScreenType.PAYMENT, new[] { typeof(AddCashMenu), typeof(tyStoreManager) } },
+        { ScreenType.PAYMENT, new[] { typeof(AddCashMenu), typeof(PaymentManager), typeof(tyStoreManager) } },
         { ScreenType.FORTUNE_WHEEL, new[] { typeof(FortuneWheelScript) } },
         { ScreenType.IDENTITY_SCREEN, new[] { typeof(WebCamera), typeof(KYCVerification), typeof(KycFLow), typeof(KYCManagerNew) } },
     };
@@ -42,6 +42,7 @@ public static class SceneSetup
         globalGameManager.gameScensPrefabs = new[] { MainMenuPrefab(), GamePlayPrefab() };
         manager.AddComponent<SoundManager>();
         manager.AddComponent<WebServices>();
+        manager.AddComponent<NativeFunctionalityIntegration>().webViewPrefab = WebViewPrefab();
         manager.SetActive(true);
     }
 
@@ -124,6 +125,13 @@ public static class SceneSetup
         store.inSlider.minValue = 100;
         store.inSlider.maxValue = 10000;
         store.inSlider.wholeNumbers = true;
+        return prefab;
+    }
+
+    static GameObject WebViewPrefab()
+    {
+        GameObject prefab = Scene.Prefab("WebView");
+        prefab.AddComponent<VoxelBusters.NativePlugins.WebView>();
         return prefab;
     }
 

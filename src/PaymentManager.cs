@@ -166,7 +166,7 @@ public class PaymentManager : MonoBehaviour
     {
         amountToAdd = int.Parse(amountField.text);
         previousAmount = float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0]);
-        Application.OpenURL(WebsiteURL.Resolve(string.Format(GameConstants.PAYTM_PAYMENT_URL + "{0}/{1}/0/{2}", Utility.GetOrderId(), GlobalGameManager.USER_ID, amountToAdd)));
+        NativeFunctionalityIntegration.SharedInstance.OpenWebView(WebsiteURL.Resolve(string.Format(GameConstants.PAYTM_PAYMENT_URL + "{0}/{1}/0/{2}", Utility.GetOrderId(), GlobalGameManager.USER_ID, amountToAdd)));
     }
 
     private void Update()

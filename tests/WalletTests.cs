@@ -53,6 +53,8 @@ public class WalletTests
         Game.State()["requests"].Cast<JsonData>().Where(r => r["path"].ToString().EndsWith(path) && r["body"].Keys.Contains("userId")
             && r["body"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString()).ToArray();
 
+    int Logins() => Game.State()["requests"].Cast<JsonData>().Count(r => r["path"].ToString() == "/getApiToken" && r["body"]["email"].ToString() == mobile);
+
     JsonData User() => Game.State()["users"].Cast<JsonData>().First(u => u["mobile"].ToString() == mobile);
 
     [Fact]
@@ -127,6 +129,37 @@ public class WalletTests
         Assert.Equal(new[] { "paytm", "200", "9876543210" }, new[] { paytm["paymentType"].ToString(), paytm["withdrawAmount"].ToString(), paytm["userMobileNo"].ToString() });
         Assert.False(panel.activeSelf);
         Assert.Equal("150", User()["winWallet"].ToString());
+    }
+
+    [Fact]
+    public void E3_PurchaseOpensThePaymentPageAndABonusFollowsACredit()
+    {
+        LogIn();
+        PaymentManager payment = Open<PaymentManager>(MainMenuButtonEvent.ADD_CASH);
+        Assert.True(Game.Until(() => Received("getKyc").Length > 0));
+        foreach ((string amount, string message) in new[] { ("", "Please enter valid amount"), ("99", "The amount should be at least 100") })
+        {
+            payment.amountField.text = amount;
+            payment.OnClickOnPurchase();
+            Assert.True(Shows(message));
+            MessageScript.instance.OnClickOnOk();
+            Assert.True(Game.Until(() => MessageScript.instance == null));
+        }
+        string page = "^http://" + Game.Host + "/PhpApis/index.php/Paytm/pay_by_paytm/[0-9a-f]{32}/" + GlobalGameManager.USER_ID + "/0/300$";
+        foreach (string wallet in new[] { "500", "800" }) // unpaid, then credited by the payment service
+        {
+            payment.amountField.text = "300";
+            payment.OnClickOnPurchase();
+            Assert.True(Game.Until(() => VoxelBusters.NativePlugins.NativeDevice.webViews.Values.Any(url => System.Text.RegularExpressions.Regex.IsMatch(url, page))));
+            Game.Post("/_control/user", new { mobile, mainWallet = wallet });
+            int logins = Logins();
+            payment.DestroyWebView();
+            Assert.True(Game.Until(() => Logins() > logins && VoxelBusters.NativePlugins.NativeDevice.webViews.Count == 0));
+            Game.Until(() => false, 0.5);
+        }
+        Assert.Single(Received("bonusAdd"));
+        Assert.Equal("300", Received("bonusAdd")[0]["body"]["amount"].ToString());
+        Assert.True(Game.Until(() => MainMenuController.instance.coinText.text == "1.1K"));
     }
 
     [Fact]

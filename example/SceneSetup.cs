@@ -25,6 +25,17 @@ public static class SceneSetup
         { ScreenType.PRIVATE_ROOM, new[] { typeof(PrivateTableMainMenu) } },
         { ScreenType.TABLE_SELECTION, new[] { typeof(TableSelectionManager) } },
         { ScreenType.GAMES, new[] { typeof(GameScrollView) } },
+        { ScreenType.PAYMENT, new[] { typeof(AddCashMenu), typeof(PaymentManager), typeof(tyStoreManager) } },
+        { ScreenType.FORTUNE_WHEEL, new[] { typeof(FortuneWheelScript) } },
+        { ScreenType.IDENTITY_SCREEN, new[] { typeof(WebCamera), typeof(KYCVerification), typeof(KycFLow), typeof(KYCManagerNew) } },
+    };
+
+    /// <summary>The game's own components on the profile's sub-pages (PlayerProfileManager.subScreens), by page.</summary>
+    static readonly Dictionary<int, Type> profilePageManagers = new Dictionary<int, Type>
+    {
+        { 3, typeof(kyc_bank_details_verify) },
+        { 4, typeof(ReedemManager) },
+        { 5, typeof(transaction_manager) },
     };
 
     public static void BuildMainScene()
@@ -83,6 +94,29 @@ public static class SceneSetup
         }
         LeaderboardAndSupport(controller);
         LobbyScreens(controller);
+
+        PlayerProfileManager profile = controller.screens[(int)ScreenType.PLAYER_PROFILE].GetComponent<PlayerProfileManager>();
+        profile.subScreens = Pages(profile.transform, "Page", 10);
+        profile.loadingScreen.SetActive(false);
+        foreach (KeyValuePair<int, Type> page in profilePageManagers)
+        {
+            profile.subScreens[page.Key].AddComponent(page.Value);
+        }
+
+        FortuneWheelScript wheel = controller.screens[(int)ScreenType.FORTUNE_WHEEL].GetComponent<FortuneWheelScript>();
+        for (int i = 0; i < 15; i++)
+        {
+            wheel.wheel.Find("Column" + i + "/Text").gameObject.AddComponent<UnityEngine.UI.Text>();
+        }
+
+        KYCVerification kyc = controller.screens[(int)ScreenType.IDENTITY_SCREEN].GetComponent<KYCVerification>();
+        kyc.screens = Pages(kyc.transform, "Step", 5);
+        kyc.fieldInput.placeholder = kyc.fieldInput.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>();
+        KycFLow kycFlow = kyc.GetComponent<KycFLow>();
+        kycFlow.AllScreens = Pages(kycFlow.transform, "FlowStep", 2);
+        kycFlow.DummyExamples = Pages(kycFlow.transform, "Example", 3);
+
+        controller.screens[(int)ScreenType.PAYMENT].GetComponent<tyStoreManager>().storePrefab = StorePrefab();
         return prefab;
     }
 
@@ -145,6 +179,16 @@ public static class SceneSetup
         return prefab;
     }
 
+    static GameObject StorePrefab()
+    {
+        GameObject prefab = Scene.Prefab("Store");
+        TyInstoreManager store = prefab.AddComponent<TyInstoreManager>();
+        store.inSlider.minValue = 100;
+        store.inSlider.maxValue = 10000;
+        store.inSlider.wholeNumbers = true;
+        return prefab;
+    }
+
     static GameObject WebViewPrefab()
     {
         GameObject prefab = Scene.Prefab("WebView");
@@ -167,6 +211,17 @@ public static class SceneSetup
             layers[i] = parent.Find("Canvas/Layer" + (i + 1));
         }
         return layers;
+    }
+
+    static GameObject[] Pages(Transform parent, string name, int count)
+    {
+        GameObject[] pages = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            pages[i] = parent.Find(name + i).gameObject;
+            pages[i].SetActive(false);
+        }
+        return pages;
     }
 
     static Sprite[] BlankSprites(int count)

@@ -74,12 +74,54 @@ public static class SceneSetup
         return prefab;
     }
 
+    /// <summary>The game's own components that each table screen prefab carries beside its ScreenScript.</summary>
+    static readonly Dictionary<InGameScreens, Type[]> inGameScreenManagers = new Dictionary<InGameScreens, Type[]>
+    {
+        { InGameScreens.MessageScreen, new[] { typeof(MessageScript) } },
+        { InGameScreens.OpenCardHistory, new[] { typeof(OpenCardHistoryUIManager) } },
+        { InGameScreens.PLAY_WITH_FRIENDS, new[] { typeof(PlayWithFriendsModeManager) } },
+        { InGameScreens.Scoreboard, new[] { typeof(ScoreboardManager) } },
+    };
+
     static GameObject GamePlayPrefab()
     {
         GameObject prefab = Scene.Prefab("GamePlay");
-        prefab.AddComponent<InGameManager>();
+        prefab.AddComponent<SocketController>();
+        InGameManager inGameManager = prefab.AddComponent<InGameManager>();
+        inGameManager.playerPrefab = Scene.Prefab("Player");
+        inGameManager.playerPrefab.AddComponent<Player>();
         InGameUiManager uiManager = prefab.AddComponent<InGameUiManager>();
         uiManager.screenLayer = Layers(prefab.transform, 3);
+        prefab.AddComponent<CardsManager>();
+        prefab.AddComponent<card_managment_hack>();
+        prefab.AddComponent<DiscardedCardHistoryManager>();
+        prefab.AddComponent<Timer>();
+
+        InGameScreens[] types = (InGameScreens[])Enum.GetValues(typeof(InGameScreens));
+        uiManager.screens = new GameObject[types.Length];
+        foreach (InGameScreens type in types)
+        {
+            GameObject screen = Scene.Prefab(type.ToString());
+            ScreenScript script = screen.AddComponent<ScreenScript>();
+            script.uiScreen = UIHandllerScreen.InGame;
+            script.inGameScreenType = type;
+            if (inGameScreenManagers.TryGetValue(type, out Type[] managers))
+            {
+                foreach (Type managerType in managers)
+                {
+                    screen.AddComponent(managerType);
+                }
+            }
+            uiManager.screens[(int)type] = screen;
+        }
+
+        PlayWithFriendsModeManager friends = uiManager.screens[(int)InGameScreens.PLAY_WITH_FRIENDS].GetComponent<PlayWithFriendsModeManager>();
+        string[] subScreens = Enum.GetNames(typeof(PlayWithFriendsScreen));
+        friends.screens = new GameObject[subScreens.Length];
+        for (int i = 0; i < subScreens.Length; i++)
+        {
+            friends.screens[i] = friends.transform.Find(subScreens[i]).gameObject;
+        }
         return prefab;
     }
 

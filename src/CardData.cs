@@ -12,4 +12,5 @@ public class CardData
     public CardIcon cardIcon;
     public int cardNumber;
     public Sprite cardsSprite;
+    public bool isDiscarded;
 }

@@ -57,7 +57,23 @@ public enum RequestType
 
 public enum RegistrationScreens { REGISTER, LOGIN, CHANGE_PASSWORD, FORGOT_PASSWORD, ENTER_OTP, CHANGE_EMAIL, ENTER_MOBILE }
 
-public enum InGameScreens { MessageScreen, SocketMessage, OpenCardHistory, PLAY_WITH_FRIENDS }
+/// <summary>Indexes InGameUiManager.screens.</summary>
+public enum InGameScreens { MessageScreen, SocketMessage, OpenCardHistory, PLAY_WITH_FRIENDS, Scoreboard }
+
+/// <summary>Indexes PlayWithFriendsModeManager.screens.</summary>
+public enum PlayWithFriendsScreen { RoomCode, JoinRoom, RoomDetails }
+
+public enum SocketState { NULL, Connecting, ReConnecting, WaitingForOpponent, Game_Running }
+
+/// <summary>What a queued socket response is (SocketController.HandleSocketResponse).</summary>
+public enum SocketEvetns
+{
+    CONNECT, RECONNECT_ATTEMPT, DISCONNECT, PLAY_GAME, ON_TURN_CHANGE, MATCH_MAKING_COUNT_DOWN, ON_Lobby_waiting,
+    PLAYER_TURN_COUNT_DOWN, JOKER_CARD_DETAILS, SHOW_CARD_TIME, TABLE_RESULT, NEXT_ROUND_COUNT_DOWN, GAME_OVER_COUNT_DOWN,
+    DISCARDED_CARD_DATA, BOTS_DETAILS, OnReconnected, TOSS_DATA, TOSS_TIMER, ON_CHAT_RESPONSE_FOUND,
+    ON_PRIVATE_ROOM_DETAILS_FOUND, ON_REMATCH_TIMER_FOUND, ON_REMATCH_DETAILS_FOUND, ON_FORCE_LEFT_RESPONSE_FOUND,
+    ON_LAST_ROUND_RESULT_FOUND
+}
 
 /// <summary>The profile page to open; none opens the profile itself.</summary>
 public enum profile_screens_enums { none, support, withdraw, transaction, kyc }

@@ -309,11 +309,11 @@ public class SocketController : MonoBehaviour
 			if (GlobalGameManager.instance.GetGameMode() != GameMode.TOURNAMENT)
 			{
                 Debug.LogError("URL calling");
-				this.socketManager = new SocketManager(new Uri("http://203.0.113.10:3006/socket.io/"), socketOptions);
+				this.socketManager = new SocketManager(new Uri(WebsiteURL.Resolve("http://203.0.113.10:3006/socket.io/")), socketOptions);
 			}
 			else
 			{
-				this.socketManager = new SocketManager(new Uri("http://203.0.113.10:3007/socket.io/"), socketOptions);
+				this.socketManager = new SocketManager(new Uri(WebsiteURL.Resolve("http://203.0.113.10:3007/socket.io/")), socketOptions);
 			}
 		}
 		this.socketManager.Socket.On(SocketIOEventTypes.Connect, new SocketIOCallback(this.OnServerConnect));
@@ -382,7 +382,7 @@ public class SocketController : MonoBehaviour
 		case SocketEvetns.CONNECT:
 		{
 			SocketState socketState = this.socketState;
-			if (socketState != SocketState.NULL)
+			if (socketState != SocketState.NULL && socketState != SocketState.Connecting)
 			{
 				if (socketState == SocketState.ReConnecting)
 				{
@@ -489,7 +489,7 @@ public class SocketController : MonoBehaviour
 			InGameManager.instance.OnTossDataFound(socketResponse.data);
 			return;
 		case SocketEvetns.ON_CHAT_RESPONSE_FOUND:
-			ChatManager.OnChatDataFound(socketResponse.data);
+			SupportManager.OnChatDataFound(socketResponse.data);
 			return;
 		case SocketEvetns.ON_PRIVATE_ROOM_DETAILS_FOUND:
 			if (PlayWithFriendsModeManager.instance == null)

@@ -81,7 +81,8 @@ public class InGameManager : MonoBehaviour
             myCards.Add(card);
             Instantiate(cardPrefab, myCardsContainer).GetComponent<Image>().sprite = card.cardsSprite;
         }
-        tableStatusText.text = myCards.Count > 0 ? "" : "Waiting for players";
+        if (myCards.Count == 0)
+            tableStatusText.text = "Waiting for players";
     }
 
     /// <summary>Whose turn it is, the closed deck's size and the open card; a dropped card goes to the history.</summary>

@@ -33,7 +33,14 @@ public class TableTests
     {
         JsonData received = Game.State()["table"]["received"];
         return Enumerable.Range(0, received.Count).Select(i => received[i])
-            .Where(r => r["event"].ToString() == eventName && r["data"].ToJson().Contains("\"" + GlobalGameManager.USER_ID + "\"")).ToArray();
+            .Where(r => r["event"].ToString() == eventName && Sender(r["data"]) == GlobalGameManager.USER_ID.ToString()).ToArray();
+    }
+
+    static string Sender(JsonData data)
+    {
+        foreach (string key in new[] { "userId", "from" })
+            if (data.IsObject && data.Keys.Contains(key)) return data[key].ToString();
+        return "";
     }
 
     static bool Dealt() => InGameManager.instance != null && InGameManager.instance.myCards.Count == 13;
@@ -75,6 +82,7 @@ public class TableTests
     static void SubmitCode(string code)
     {
         GlobalGameManager.instance.SetGameMode(GameMode.PLAY_WITH_FRIENDS);
+        Assert.True(Game.Until(() => !MainMenuController.instance.IsButtonLock()));
         MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.JOIN_ROOM);
         Assert.True(Game.Until(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[(int)PlayWithFriendsScreen.JoinRoom].activeSelf));
         PlayWithFriendsModeManager.instance.roomCodeInputField.text = code;
@@ -204,5 +212,146 @@ public class TableTests
                 break;
         }
         Assert.Empty(Application.exceptions);
+    }
+
+    [Fact]
+    public void HostCreatesPrivateRoomAndSeesItsCode()
+    {
+        LogIn("9100000201", "Yash");
+        GlobalGameManager.instance.SetGameMode(GameMode.PLAY_WITH_FRIENDS);
+        GlobalGameManager.IsRoomJoiner = false;
+        MainMenuController.instance.StartGame(PointRoom(GameMode.PLAY_WITH_FRIENDS));
+        Assert.True(Game.Until(() => PlayWithFriendsModeManager.instance != null && ScreenText(PlayWithFriendsScreen.RoomCode, "RoomCode/Text").text.Length > 0, 20));
+        string code = ScreenText(PlayWithFriendsScreen.RoomCode, "RoomCode/Text").text;
+        Assert.Equal("POINT", ScreenText(PlayWithFriendsScreen.RoomCode, "Heading").text);
+        Assert.Equal(code, SocketController.instance.GetTableId());
+        Assert.True(Game.Until(() => !InGameUiManager.instance.IsButtonLock()));
+        PlayWithFriendsModeManager.instance.HandleEvents("play");
+        Assert.True(Game.Until(() => Received("joinPrivateRoom").Length == 1));
+        Assert.Equal(code, Received("joinPrivateRoom")[0]["data"]["tableId"].ToString());
+    }
+
+    [Fact]
+    public void JoinerEntersCodeSeesRoomAndIsDealtWithTheHost()
+    {
+        LogIn("9100000202", "Zoya");
+        Friend host = new Friend();
+        string code = host.CreateRoom("5");
+        SubmitCode(code);
+        Assert.True(Game.Until(() => ScreenText(PlayWithFriendsScreen.RoomDetails, "Entry").text == "Point : 5", 20));
+        Assert.Equal("Players : 2", ScreenText(PlayWithFriendsScreen.RoomDetails, "Players").text);
+        Assert.True(Game.Until(() => !InGameUiManager.instance.IsButtonLock()));
+        PlayWithFriendsModeManager.instance.HandleEvents("play");
+        Assert.True(Game.Until(() => Received("joinPrivateRoom").Length == 1));
+        host.socket.Emit("joinPrivateRoom", new Dictionary<string, object> { { "userId", "777" }, { "tableId", code }, { "privateName", "Host" }, { "privateAvatarIndex", "1" } });
+        Assert.True(Game.Until(Dealt, 10));
+        Assert.Equal("Host", InGameManager.instance.GetPlayerObject(777).GetPlayerData().userName);
+    }
+
+    [Theory]
+    [InlineData("", "Please enter room Id")]
+    [InlineData("999999", "Invalid room code")]
+    [InlineData("rich", "You don't have sufficent coins to play this game")]
+    public void PrivateCodeRefusals(string code, string message)
+    {
+        LogIn("91000003" + code.Length.ToString("00"), "Anil");
+        if (code == "rich")
+        {
+            code = new Friend().CreateRoom("100000");
+            SubmitCode(code);
+            Assert.True(Game.Until(() => ScreenText(PlayWithFriendsScreen.RoomDetails, "Entry").text == "Point : 100000", 20));
+            Assert.True(Game.Until(() => !InGameUiManager.instance.IsButtonLock()));
+            PlayWithFriendsModeManager.instance.HandleEvents("play");
+        }
+        else
+        {
+            SubmitCode(code);
+        }
+        Assert.True(Game.Until(() => Message(message), 10));
+        Assert.Empty(Received("joinPrivateRoom"));
+    }
+
+    [Fact]
+    public void DiscardHistoryAndLastDealsScoreboard()
+    {
+        LogIn("9100000401", "Bina");
+        RoomData pool = PointRoom();
+        pool.gameType = GameType.POOL;
+        pool.gameOrPoint = 101;
+        Play(pool);
+        Assert.True(Game.Until(() => InGameManager.instance.openCard != null && InGameManager.instance.players.Count == 2));
+        InGameUiManager.instance.ToggleScreen(InGameScreens.OpenCardHistory, true);
+        Assert.True(Game.Until(() => OpenCardHistoryUIManager.instance != null && OpenCardHistoryUIManager.instance.playerRecordsParentTransform.childCount == 2));
+        Assert.Contains(OpenCardHistoryUIManager.instance.playerRecordsParentTransform.GetComponentsInChildren<Text>(), t => t.text == "Bina");
+        OpenCardHistoryUIManager.instance.ClosePanel();
+
+        SocketController.instance.SendAllCards(Cards(20), true);
+        Assert.True(Game.Until(() => InGameManager.instance.resultText.text.Contains("Bina 20 drop")));
+        InGameUiManager.instance.ToggleScreen(InGameScreens.Scoreboard, true);
+        Assert.True(Game.Until(() => ScoreboardManager.instance != null && ScoreboardManager.instance.totalContainer.childCount == 2));
+        Assert.Contains(ScoreboardManager.instance.totalContainer.GetComponentsInChildren<Text>(), t => t.text == "20");
+        Assert.Equal("1", ScoreboardManager.instance.playersContainer.GetChild(0).Find("dealNumber").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void DroppedSocketReconnectsToTheSameTable()
+    {
+        LogIn("9100000501", "Chandra");
+        Play(PointRoom());
+        string table = SocketController.instance.GetTableId();
+        Post("/_control/dropSocket", new { userId = GlobalGameManager.USER_ID.ToString() });
+        Assert.True(Game.Until(() => Message("Poor Network connection, Please check your internet connection")));
+        Assert.True(Game.Until(() => SocketController.instance.GetSocketState() == SocketState.Game_Running, 20));
+        Assert.Single(Received("userReconnect"));
+        Assert.Equal(table, SocketController.instance.GetTableId());
+        Assert.True(Dealt() || InGameManager.instance.myCards.Count == 14);
+    }
+
+    [Fact]
+    public void PreviousTableThatIsGoneLeavesForTheMainMenu()
+    {
+        LogIn("9100000502", "Dev");
+        PlayerPrefs.SetString("TableId", "424242");
+        PlayerPrefs.SetString("PreviousMatchDetails", JsonUtility.ToJson(PointRoom()));
+        MainMenuController.instance.OnClickOnCurrentGame();
+        Assert.True(Game.Until(() => Received("userReconnect").Length == 1, 20));
+        Assert.True(Game.Until(() => Message("Match Data not found.")));
+        Assert.Empty(Received("joinRoom"));
+        Assert.True(Game.Until(BackOnMainMenu, 10));
+    }
+
+    [Fact]
+    public void ReconnectThatFailsOffersRetryOrCancel()
+    {
+        LogIn("9100000503", "Esha");
+        Play(PointRoom());
+        try
+        {
+            Post("/_control/refuseSockets", new { refuse = true });
+            Time.timeScale = 10;
+            Post("/_control/dropSocket", new { userId = GlobalGameManager.USER_ID.ToString() });
+            Assert.True(Game.Until(() => Message("ReConnect Attempt failed, please check your network connection"), 20));
+        }
+        finally
+        {
+            Time.timeScale = 1;
+            Post("/_control/refuseSockets", new { refuse = false });
+        }
+        MessageScript.instance.OnClickOnNo();
+        Assert.True(Game.Until(BackOnMainMenu, 10));
+        Assert.NotEqual("", PlayerPrefs.GetString("TableId"));
+    }
+
+    [Fact]
+    public void ChatFromAnotherPlayerReachesSupportHistory()
+    {
+        LogIn("9100000601", "Farah");
+        Play(PointRoom());
+        SocketController.instance.SendChatMessage(777, "chat", "from me");
+        new Friend().socket.Emit("sendMessage", new Dictionary<string, object>
+            { { "from", "777" }, { "to", GlobalGameManager.USER_ID.ToString() }, { "title", "chat" }, { "desc", "Hello Farah" }, { "tableId", SocketController.instance.GetTableId() } });
+        Assert.True(Game.Until(() => SupportManager.GetSupportHistory().Any(m => m.message == "Hello Farah" && m.senderId == 777)));
+        Assert.DoesNotContain(SupportManager.GetSupportHistory(), m => m.message == "from me");
+        Assert.Contains(Received("sendMessage"), r => r["data"]["desc"].ToString() == "from me");
     }
 }

@@ -16,7 +16,7 @@ public static class SceneSetup
         { ScreenType.MESSAGE, new[] { typeof(MessageScript) } },
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
-        { ScreenType.SETTINGS, new[] { typeof(Setting) } },
+        { ScreenType.SETTINGS, new[] { typeof(Setting), typeof(SettingsScript) } },
     };
 
     public static void BuildMainScene()
@@ -78,6 +78,7 @@ public static class SceneSetup
     {
         GameObject prefab = Scene.Prefab("GamePlay");
         prefab.AddComponent<InGameManager>();
+        prefab.AddComponent<Timer>();
         InGameUiManager uiManager = prefab.AddComponent<InGameUiManager>();
         uiManager.screenLayer = Layers(prefab.transform, 3);
         return prefab;

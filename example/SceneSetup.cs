@@ -16,6 +16,7 @@ public static class SceneSetup
         { ScreenType.MESSAGE, new[] { typeof(MessageScript) } },
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
+        // Both settings panels close ScreenType.SETTINGS: Setting under Panel/, SettingsScript under Black_BG/.
         { ScreenType.SETTINGS, new[] { typeof(Setting), typeof(SettingsScript) } },
     };
 
@@ -78,7 +79,7 @@ public static class SceneSetup
     {
         GameObject prefab = Scene.Prefab("GamePlay");
         prefab.AddComponent<InGameManager>();
-        prefab.AddComponent<Timer>();
+        prefab.AddComponent<Timer>(); // the table's turn timer
         InGameUiManager uiManager = prefab.AddComponent<InGameUiManager>();
         uiManager.screenLayer = Layers(prefab.transform, 3);
         return prefab;

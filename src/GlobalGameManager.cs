@@ -242,6 +242,7 @@ public class GlobalGameManager : MonoBehaviour
         playerPersonalDetails.userName = "Guest";
         playerPersonalDetails.IsOtpVerified = false;
         playerPersonalDetails.referralCode = "------";
+        playerPersonalDetails.mainWallet = playerPersonalDetails.winWallet = "0";
         USER_ID = 0;
         for (int i = 0; i < playerPersonalDetails.gamePoints.Length; i++)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
@@ -326,6 +327,8 @@ public class CoreTests
     public void LogOutAfterConfirmClearsTheAccount()
     {
         LogIn("9300000801", "Leaver");
+        Text totalMoney = (Text)typeof(MainMenuController).GetField("mTotalMoney", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Menu);
+        Assert.Equal("500", totalMoney.text);
         Menu.OnClickOnLogOut();
         Assert.True(Game.Until(() => Message == "Are you sure you want to logout?"));
         MessageScript.instance.OnClickOnYes();
@@ -335,6 +338,7 @@ public class CoreTests
         Assert.Equal("Guest", Menu.userName.text);
         Assert.Equal("0", Menu.coinText.text);
         Assert.Equal("------", Menu.ReferralCodeText.text);
+        Assert.Equal("0", totalMoney.text);
         Assert.False(JsonUtility.FromJson<PlayerPersonalDetails>(PlayerPrefs.GetString("PersonalDetails")).IsOtpVerified);
     }
 

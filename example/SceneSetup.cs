@@ -16,7 +16,8 @@ public static class SceneSetup
         { ScreenType.MESSAGE, new[] { typeof(MessageScript) } },
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
         { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
-        { ScreenType.SETTINGS, new[] { typeof(Setting) } },
+        // Both settings panels close ScreenType.SETTINGS: Setting under Panel/, SettingsScript under Black_BG/.
+        { ScreenType.SETTINGS, new[] { typeof(Setting), typeof(SettingsScript) } },
         { ScreenType.SUPPORT, new[] { typeof(SupportMessageUiManager) } },
         { ScreenType.LEADERBOARD, new[] { typeof(LeaderboardScreen) } },
         { ScreenType.TOURNAMENT, new[] { typeof(Tournament_List_manager), typeof(tournament_winning_screen) } },
@@ -186,12 +187,12 @@ public static class SceneSetup
         InGameManager inGameManager = prefab.AddComponent<InGameManager>();
         inGameManager.playerPrefab = Scene.Prefab("Player");
         inGameManager.playerPrefab.AddComponent<Player>();
+        prefab.AddComponent<Timer>(); // the table's turn timer
         InGameUiManager uiManager = prefab.AddComponent<InGameUiManager>();
         uiManager.screenLayer = Layers(prefab.transform, 3);
         prefab.AddComponent<CardsManager>();
         prefab.AddComponent<card_managment_hack>();
         prefab.AddComponent<DiscardedCardHistoryManager>();
-        prefab.AddComponent<Timer>();
 
         InGameScreens[] types = (InGameScreens[])Enum.GetValues(typeof(InGameScreens));
         uiManager.screens = new GameObject[types.Length];

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandIn;
 
 /// <summary>
@@ -71,7 +72,42 @@ public static class SceneSetup
             script.registrationScreenName = subScreen;
             registration.registrationScreens[(int)subScreen] = screen;
         }
+        ForgotPasswordScreen(registration.registrationScreens[(int)RegistrationScreens.FORGOT_PASSWORD]);
+        ButtonScript verify = registration.registrationScreens[(int)RegistrationScreens.ENTER_OTP].transform.Find("Verify").gameObject.AddComponent<ButtonScript>();
+        verify.eventName = RegistrationButtonEvents.VERIFY_OTP;
+        verify.screenName = RegistrationScreens.ENTER_OTP;
+        ProfileScreen(controller.screens[(int)ScreenType.PLAYER_PROFILE].GetComponent<PlayerProfileManager>());
         return prefab;
+    }
+
+    /// <summary>The forgot-password sub-screen: mobile entry shown, the OTP and new-password panels hidden.</summary>
+    static void ForgotPasswordScreen(GameObject screen)
+    {
+        forgot_password_controller forgot = screen.AddComponent<forgot_password_controller>();
+        forgot.forgot_password_object_enter_mobile = new[] { screen.transform.Find("EmailId").gameObject, screen.transform.Find("Submit").gameObject };
+        forgot.enter_otp_screen.SetActive(false);
+        forgot.change_password_screen.SetActive(false);
+    }
+
+    /// <summary>The profile's pages (ten, by index), its wallet texts by GamePoints, and the panels hidden at first.</summary>
+    static void ProfileScreen(PlayerProfileManager profile)
+    {
+        profile.subScreens = new GameObject[10];
+        for (int i = 0; i < profile.subScreens.Length; i++)
+        {
+            profile.subScreens[i] = profile.transform.Find("Pages/Page" + i).gameObject;
+        }
+        string[] points = Enum.GetNames(typeof(GamePoints));
+        profile.gamePointsText = new Text[points.Length];
+        for (int i = 0; i < points.Length; i++)
+        {
+            profile.gamePointsText[i] = profile.transform.Find("GamePoints/" + points[i]).GetComponent<Text>();
+        }
+        profile.loadingScreen.SetActive(false);
+        profile.enterPaytmNumber.SetActive(false);
+        profile.adhaarFrontImageObject.SetActive(false);
+        profile.adhaarBackImageObject.SetActive(false);
+        profile.PanImageObject.SetActive(false);
     }
 
     static GameObject GamePlayPrefab()

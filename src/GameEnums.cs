@@ -69,3 +69,9 @@ public enum CardType { SingleCard, DiscardedCard }
 
 /// <summary>A card's suit, as the server names it in cardType.</summary>
 public enum CardIcon { SPADE, HEART, CLUB, DIAMOND, JOKER }
+
+/// <summary>The kind of KYC document a picker may choose.</summary>
+public enum FileType { IMAGE, PDF }
+
+/// <summary>Which KYC proof a picked document is.</summary>
+public enum ProofType { ADHAR_PDF, ADHAR_IMG_FRONT, ADHAR_IMG_BACK, PAN_DL_PDF, PAN_DL_IMG }

@@ -413,7 +413,7 @@ public class PlayerProfileManager : MonoBehaviour
 		wWWForm.AddField("mobile", mobileNoInputField.text);
 		wWWForm.AddField("country_name", countrySelectionDropDown.captionText.text);
 		Debug.LogError("form data " + userNameInputField.text);
-		WWW www = new WWW(GameConstants.GAME_URLS[9], wWWForm);
+		WWW www = new WWW(WebsiteURL.Resolve(GameConstants.GAME_URLS[9]), wWWForm);
 		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
 		StartCoroutine(WaitForFormData(www, RequestType.UpdateUserProfile));
 	}
@@ -569,7 +569,9 @@ public class PlayerProfileManager : MonoBehaviour
 	public void OnImageLoadedFromGallary(string imagePath)
 	{
 		Debug.LogError("0");
-		Sprite image = null;
+		Texture2D texture = new Texture2D(2, 2);
+		texture.LoadImage(System.IO.File.ReadAllBytes(imagePath));
+		Sprite image = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
 		Debug.LogError("1");
 		switch (imageName)
 		{

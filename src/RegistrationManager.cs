@@ -269,9 +269,9 @@ public class RegistrationManager : MonoBehaviour
                 break;
 
             case RegistrationButtonEvents.RE_SEND_OTP:
-                if (string.IsNullOrEmpty(playerPersonalDetails.emailId))
+                if (string.IsNullOrEmpty(playerPersonalDetails.mobileNo))
                 {
-                    Debug.LogError("Null Reference Exception player email id is not valid to send otp.");
+                    Debug.LogError("Null Reference Exception player mobile number is not valid to send otp.");
                     return;
                 }
                 ReSendOtp(playerPersonalDetails.mobileNo);
@@ -840,6 +840,23 @@ public class RegistrationManager : MonoBehaviour
     }
     private void RegisterWithFacebook(string mobileNumber)
     {
+        RegistrationData registrationData = new RegistrationData
+        {
+            mobile = mobileNumber,
+            registrationType = "Facebook",
+            socialId = playerPersonalDetails.socialId,
+            deviceId = GlobalGameManager.instance.GetDeviceId(),
+            referalCode = "",
+            deviceName = SystemInfo.deviceName != "" ? SystemInfo.deviceName : "Undefined",
+            deviceOs = SystemInfo.operatingSystem,
+            deviceRam = SystemInfo.systemMemorySize.ToString(),
+            deviceModel = SystemInfo.deviceModel,
+            deviceProcessor = SystemInfo.processorType
+        };
+        playerPersonalDetails.mobileNo = mobileNumber;
+        GlobalGameManager.instance.SetPlayerPersonalDetails(playerPersonalDetails);
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
+        WebServices.instance.SendRequest(RequestType.Registration, JsonMapper.ToJson(registrationData), true, true, OnServerResponseFound);
     }
     public void ReSendOtp(string mobile)
     {

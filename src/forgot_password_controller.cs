@@ -67,7 +67,7 @@ public class forgot_password_controller : MonoBehaviour
         form.AddField("user_id", userid);
         form.AddField("newPassword", new_password.text);
         form.AddField("confirmPassword", confirm_password.text);
-        UnityWebRequest request = UnityWebRequest.Post("http://203.0.113.10:3001/changePasswordv1", form);
+        UnityWebRequest request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/changePasswordv1"), form);
         yield return request.SendWebRequest();
         MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, false, false);
         string message = JsonMapper.ToObject(request.downloadHandler.text)["message"].ToString();

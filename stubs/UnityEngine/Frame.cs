@@ -42,6 +42,7 @@ namespace UnityStandIn
             deltaTime = now - frameTime;
             frameTime = now;
             frameCount++;
+            UseMainThreadContext();
             while (posted.TryDequeue(out Action action)) Safe(action);
 
             List<MonoBehaviour> live = Scene.AllComponents().OfType<MonoBehaviour>().ToList();

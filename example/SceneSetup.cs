@@ -103,6 +103,7 @@ public static class SceneSetup
         {
             profile.gamePointsText[i] = profile.transform.Find("GamePoints/" + points[i]).GetComponent<Text>();
         }
+        profile.countrySelectionDropDown.captionText = profile.countrySelectionDropDown.transform.Find("Label").GetComponent<Text>();
         profile.loadingScreen.SetActive(false);
         profile.enterPaytmNumber.SetActive(false);
         profile.adhaarFrontImageObject.SetActive(false);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandIn;
 
 /// <summary>
@@ -96,9 +97,12 @@ public static class SceneSetup
         LeaderboardAndSupport(controller);
         LobbyScreens(controller);
 
+        ForgotPasswordScreen(registration.registrationScreens[(int)RegistrationScreens.FORGOT_PASSWORD]);
+        ButtonScript verify = registration.registrationScreens[(int)RegistrationScreens.ENTER_OTP].transform.Find("Verify").gameObject.AddComponent<ButtonScript>();
+        verify.eventName = RegistrationButtonEvents.VERIFY_OTP;
+        verify.screenName = RegistrationScreens.ENTER_OTP;
         PlayerProfileManager profile = controller.screens[(int)ScreenType.PLAYER_PROFILE].GetComponent<PlayerProfileManager>();
-        profile.subScreens = Pages(profile.transform, "Page", 10);
-        profile.loadingScreen.SetActive(false);
+        ProfileScreen(profile);
         foreach (KeyValuePair<int, Type> page in profilePageManagers)
         {
             profile.subScreens[page.Key].AddComponent(page.Value);
@@ -179,6 +183,38 @@ public static class SceneSetup
         { InGameScreens.PLAY_WITH_FRIENDS, new[] { typeof(PlayWithFriendsModeManager) } },
         { InGameScreens.Scoreboard, new[] { typeof(ScoreboardManager) } },
     };
+
+
+    /// <summary>The forgot-password sub-screen: mobile entry shown, the OTP and new-password panels hidden.</summary>
+    static void ForgotPasswordScreen(GameObject screen)
+    {
+        forgot_password_controller forgot = screen.AddComponent<forgot_password_controller>();
+        forgot.forgot_password_object_enter_mobile = new[] { screen.transform.Find("EmailId").gameObject, screen.transform.Find("Submit").gameObject };
+        forgot.enter_otp_screen.SetActive(false);
+        forgot.change_password_screen.SetActive(false);
+    }
+
+    /// <summary>The profile's pages (ten, by index), its wallet texts by GamePoints, and the panels hidden at first.</summary>
+    static void ProfileScreen(PlayerProfileManager profile)
+    {
+        profile.subScreens = new GameObject[10];
+        for (int i = 0; i < profile.subScreens.Length; i++)
+        {
+            profile.subScreens[i] = profile.transform.Find("Pages/Page" + i).gameObject;
+        }
+        string[] points = Enum.GetNames(typeof(GamePoints));
+        profile.gamePointsText = new Text[points.Length];
+        for (int i = 0; i < points.Length; i++)
+        {
+            profile.gamePointsText[i] = profile.transform.Find("GamePoints/" + points[i]).GetComponent<Text>();
+        }
+        profile.countrySelectionDropDown.captionText = profile.countrySelectionDropDown.transform.Find("Label").GetComponent<Text>();
+        profile.loadingScreen.SetActive(false);
+        profile.enterPaytmNumber.SetActive(false);
+        profile.adhaarFrontImageObject.SetActive(false);
+        profile.adhaarBackImageObject.SetActive(false);
+        profile.PanImageObject.SetActive(false);
+    }
 
     static GameObject GamePlayPrefab()
     {

@@ -94,3 +94,9 @@ public enum Screen_File { Front_File, Back_File, Face }
 
 /// <summary>How the KYC images are given: by the camera or from a file.</summary>
 public enum SelectionMethod { None, Capture, File }
+
+/// <summary>The kind of KYC document a picker may choose.</summary>
+public enum FileType { IMAGE, PDF }
+
+/// <summary>Which KYC proof a picked document is.</summary>
+public enum ProofType { ADHAR_PDF, ADHAR_IMG_FRONT, ADHAR_IMG_BACK, PAN_DL_PDF, PAN_DL_IMG }

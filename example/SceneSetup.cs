@@ -69,18 +69,9 @@ public static class SceneSetup
         controller.screens = new GameObject[types.Length];
         foreach (ScreenType type in types)
         {
-            GameObject screen = Scene.Prefab(type.ToString());
-            ScreenScript script = screen.AddComponent<ScreenScript>();
-            script.uiScreen = UIHandllerScreen.MainMenu;
+            ScreenScript script = ScreenPrefab(type.ToString(), UIHandllerScreen.MainMenu, screenManagers.GetValueOrDefault(type));
             script.screenType = type;
-            if (screenManagers.TryGetValue(type, out Type[] managers))
-            {
-                foreach (Type managerType in managers)
-                {
-                    screen.AddComponent(managerType);
-                }
-            }
-            controller.screens[(int)type] = screen;
+            controller.screens[(int)type] = script.gameObject;
         }
 
         RegistrationManager registration = controller.screens[(int)ScreenType.REGISTRATION].GetComponent<RegistrationManager>();
@@ -88,11 +79,9 @@ public static class SceneSetup
         registration.registrationScreens = new GameObject[subScreens.Length];
         foreach (RegistrationScreens subScreen in subScreens)
         {
-            GameObject screen = Scene.Prefab(subScreen.ToString());
-            ScreenScript script = screen.AddComponent<ScreenScript>();
-            script.uiScreen = UIHandllerScreen.Registration;
+            ScreenScript script = ScreenPrefab(subScreen.ToString(), UIHandllerScreen.Registration, null);
             script.registrationScreenName = subScreen;
-            registration.registrationScreens[(int)subScreen] = screen;
+            registration.registrationScreens[(int)subScreen] = script.gameObject;
         }
         LeaderboardAndSupport(controller);
         LobbyScreens(controller);
@@ -234,18 +223,9 @@ public static class SceneSetup
         uiManager.screens = new GameObject[types.Length];
         foreach (InGameScreens type in types)
         {
-            GameObject screen = Scene.Prefab(type.ToString());
-            ScreenScript script = screen.AddComponent<ScreenScript>();
-            script.uiScreen = UIHandllerScreen.InGame;
+            ScreenScript script = ScreenPrefab(type.ToString(), UIHandllerScreen.InGame, inGameScreenManagers.GetValueOrDefault(type));
             script.inGameScreenType = type;
-            if (inGameScreenManagers.TryGetValue(type, out Type[] managers))
-            {
-                foreach (Type managerType in managers)
-                {
-                    screen.AddComponent(managerType);
-                }
-            }
-            uiManager.screens[(int)type] = screen;
+            uiManager.screens[(int)type] = script.gameObject;
         }
 
         PlayWithFriendsModeManager friends = uiManager.screens[(int)InGameScreens.PLAY_WITH_FRIENDS].GetComponent<PlayWithFriendsModeManager>();
@@ -273,6 +253,19 @@ public static class SceneSetup
         GameObject prefab = Scene.Prefab("WebView");
         prefab.AddComponent<VoxelBusters.NativePlugins.WebView>();
         return prefab;
+    }
+
+    /// <summary>A screen prefab: its ScreenScript, then the game's components that the screen carries.</summary>
+    static ScreenScript ScreenPrefab(string name, UIHandllerScreen uiScreen, Type[] managers)
+    {
+        GameObject screen = Scene.Prefab(name);
+        ScreenScript script = screen.AddComponent<ScreenScript>();
+        script.uiScreen = uiScreen;
+        foreach (Type managerType in managers ?? Type.EmptyTypes)
+        {
+            screen.AddComponent(managerType);
+        }
+        return script;
     }
 
     static GameObject Inactive(string name)

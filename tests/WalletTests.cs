@@ -205,6 +205,7 @@ public class WalletTests
     KYCVerification OpenKyc(bool adhaar)
     {
         PlayerProfileManager profile = Open<PlayerProfileManager>(MainMenuButtonEvent.PLAYER_PROFILE);
+        Assert.True(Game.Until(() => Received("getKyc").Length > 0 && !Game.Shows(ScreenType.LOADING)));
         Game.Until(() => false, 0.6);
         profile.IsEditingAdhaar(adhaar);
         KYCVerification kyc = Open<KYCVerification>(MainMenuButtonEvent.IDENTITY);

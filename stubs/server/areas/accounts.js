@@ -109,6 +109,7 @@ module.exports = (ctx) => {
     return ['Rejected', 'Pending'].find((s) => ids.includes(s)) || '';
   };
   const publicKyc = (k) => { const { documents, ...rest } = k; return rest; };
+  ctx.kycOf = kycOf;
 
   php['/PhpApis/index.php/Kyc/getKyc'] = (b) => {
     const u = byId(b.userId);

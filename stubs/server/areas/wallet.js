@@ -1,12 +1,9 @@
 // Stand-in for the game's server (not the real one): wallet, withdraw limit and redeem, fortune wheel, bonus and
-// coin packages; KYC, withdraw and the tournament list only where no other area file has answered them.
+// coin packages; the tournament list only where no other area file has answered it. KYC and withdraw: accounts.js.
 // Test control: POST /_control/wallet {mobile, kyc?: {getKyc field: value}, lastSpinDate?: hours ago (null: never),
 // withdrawBlocked?: payouts blocked for this user, spinPrizes?: [n]}
 'use strict';
 
-const PHP = '/PhpApis/index.php';
-const KYC_FIELDS = ['adharCard_no', 'is_aadharVerified', 'panCard_no', 'is_panVerified', 'accno', 'acc_holderName',
-  'ifsc', 'bank_name', 'bank_city', 'is_bankVerified', 'kyc_status'];
 
 // "yyyy-MM-dd HH:mm:ss" in local time, as the client parses lastSpinDate.
 const stamp = (d) => {
@@ -18,8 +15,8 @@ const DAY = 24 * 3600 * 1000;
 
 module.exports = (ctx) => {
   const { api, php, ok, fail, byId, byMobile, num } = ctx;
-  const w = () => (ctx.state.wallet ||= { spinPrizes: [0, 10, 20, 50, 100, 5, 25, 0, 15, 30, 40, 75, 10, 20, 200], redeems: [], withdrawals: [] });
-  const kyc = (u) => (u.kyc ||= {});
+  const w = () => (ctx.state.wallet ||= { spinPrizes: [0, 10, 20, 50, 100, 5, 25, 0, 15, 30, 40, 75, 10, 20, 200], redeems: [] });
+  const kyc = (u) => ctx.kycOf(u); // the KYC record that accounts.js keeps
 
   // Login replies carry the day of the last spin (the wheel's availability).
   for (const path of ['/getApiToken', '/login']) {
@@ -76,33 +73,6 @@ module.exports = (ctx) => {
 
   // The transaction screen posts to the tournament list's address.
   api['/getrummyroomstourna'] ||= () => ({ message: 'Success', result: [] });
-
-  // KYC and withdraw: accounts.js answers these where it is present.
-  php[PHP + '/Kyc/getKyc'] ||= (b) => {
-    const u = byId(b.userId);
-    if (!u || !u.kyc) return fail('KYC details not found');
-    return ok('KYC details', { data: Object.fromEntries(KYC_FIELDS.map((k) => [k, String(u.kyc[k] ?? '')])) });
-  };
-
-  php[PHP + '/Kyc/addKyc'] ||= (b) => {
-    const u = byId(b.userId);
-    if (!u) return fail('Invalid User');
-    const k = kyc(u);
-    if (b.aadharNo) Object.assign(k, { adharCard_no: b.aadharNo, is_aadharVerified: 'Pending', kyc_status: 'Pending' });
-    if (b.panNo) Object.assign(k, { panCard_no: b.panNo, is_panVerified: 'Pending', kyc_status: 'Pending' });
-    if (b.accno) Object.assign(k, { accno: b.accno, acc_holderName: b.accHolderName, ifsc: b.ifsc, bank_name: b.bankName, bank_city: b.bankCity, is_bankVerified: 'Pending' });
-    return ok('kyc added succesfully');
-  };
-
-  php[PHP + '/Withdraw/addWithdrawAmount'] ||= (b) => {
-    const u = byId(b.userId);
-    if (!u) return fail('Invalid User');
-    const amount = num(b.withdrawAmount);
-    if (amount <= 0 || amount > num(u.winWallet)) return fail('Insufficient win balance');
-    u.winWallet = String(num(u.winWallet) - amount);
-    w().withdrawals.push({ userId: String(u.userId), mobile: b.userMobileNo, orderId: b.orderId, paymentType: b.paymentType, amount: String(amount) });
-    return ok('Withdraw request added successfully');
-  };
 
   api['/_control/wallet'] = (b) => {
     const u = byMobile(b.mobile);

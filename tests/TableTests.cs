@@ -97,7 +97,7 @@ public class TableTests
     [Fact]
     public void StartGameJoinsRoomAndGetsDealtThirteenCards()
     {
-        LogIn("9100000001", "Tara");
+        LogIn("9200000001", "Tara");
         MainMenuController.instance.StartGame(PointRoom());
         Assert.True(Game.Until(Dealt, 20));
         Assert.Single(Received("joinRoom"));
@@ -110,7 +110,7 @@ public class TableTests
     [Fact]
     public void TournamentPlayJoinsTheLobbyOnItsOwnPort()
     {
-        LogIn("9100000002", "Uma");
+        LogIn("9200000002", "Uma");
         MainMenuController.instance.StartGame(PointRoom(GameMode.TOURNAMENT));
         Assert.True(Game.Until(() => InGameManager.instance != null && Status == "Tournament starts in", 20));
         Assert.True(Game.Until(Dealt, 20));
@@ -121,7 +121,7 @@ public class TableTests
     [Fact]
     public void TableEventsReachTheirHandlers()
     {
-        LogIn("9100000003", "Vikram");
+        LogIn("9200000003", "Vikram");
         MainMenuController.instance.StartGame(PointRoom());
         Assert.True(Game.Until(() => InGameManager.instance != null && Status == "Match starts in", 20));
         Assert.True(Game.Until(MyTurn, 20));
@@ -137,7 +137,7 @@ public class TableTests
     [Fact]
     public void DrawDropShowAndDeclareFinishTheDeal()
     {
-        LogIn("9100000004", "Wasim");
+        LogIn("9200000004", "Wasim");
         Play(PointRoom());
         Assert.True(Game.Until(MyTurn, 20));
         SocketController.instance.SendCardGetRequest(InGameManager.instance.openCard.serverCardObject, CardType.SingleCard);
@@ -167,7 +167,7 @@ public class TableTests
     [InlineData("leftFromTable")]
     public void TableActionsGetTheirAnswers(string action)
     {
-        LogIn("91000001" + action.Length.ToString("00"), "Xena");
+        LogIn("92000001" + action.Length.ToString("00"), "Xena");
         Play(PointRoom());
         SocketController socket = SocketController.instance;
         InGameManager table = InGameManager.instance;
@@ -217,7 +217,7 @@ public class TableTests
     [Fact]
     public void HostCreatesPrivateRoomAndSeesItsCode()
     {
-        LogIn("9100000201", "Yash");
+        LogIn("9200000201", "Yash");
         GlobalGameManager.instance.SetGameMode(GameMode.PLAY_WITH_FRIENDS);
         GlobalGameManager.IsRoomJoiner = false;
         MainMenuController.instance.StartGame(PointRoom(GameMode.PLAY_WITH_FRIENDS));
@@ -234,7 +234,7 @@ public class TableTests
     [Fact]
     public void JoinerEntersCodeSeesRoomAndIsDealtWithTheHost()
     {
-        LogIn("9100000202", "Zoya");
+        LogIn("9200000202", "Zoya");
         Friend host = new Friend();
         string code = host.CreateRoom("5");
         SubmitCode(code);
@@ -254,7 +254,7 @@ public class TableTests
     [InlineData("rich", "You don't have sufficent coins to play this game")]
     public void PrivateCodeRefusals(string code, string message)
     {
-        LogIn("91000003" + code.Length.ToString("00"), "Anil");
+        LogIn("92000003" + code.Length.ToString("00"), "Anil");
         if (code == "rich")
         {
             code = new Friend().CreateRoom("100000");
@@ -274,7 +274,7 @@ public class TableTests
     [Fact]
     public void DiscardHistoryAndLastDealsScoreboard()
     {
-        LogIn("9100000401", "Bina");
+        LogIn("9200000401", "Bina");
         RoomData pool = PointRoom();
         pool.gameType = GameType.POOL;
         pool.gameOrPoint = 101;
@@ -296,7 +296,7 @@ public class TableTests
     [Fact]
     public void DroppedSocketReconnectsToTheSameTable()
     {
-        LogIn("9100000501", "Chandra");
+        LogIn("9200000501", "Chandra");
         Play(PointRoom());
         string table = SocketController.instance.GetTableId();
         Post("/_control/dropSocket", new { userId = GlobalGameManager.USER_ID.ToString() });
@@ -310,7 +310,7 @@ public class TableTests
     [Fact]
     public void PreviousTableThatIsGoneLeavesForTheMainMenu()
     {
-        LogIn("9100000502", "Dev");
+        LogIn("9200000502", "Dev");
         PlayerPrefs.SetString("TableId", "424242");
         PlayerPrefs.SetString("PreviousMatchDetails", JsonUtility.ToJson(PointRoom()));
         MainMenuController.instance.OnClickOnCurrentGame();
@@ -323,7 +323,7 @@ public class TableTests
     [Fact]
     public void ReconnectThatFailsOffersRetryOrCancel()
     {
-        LogIn("9100000503", "Esha");
+        LogIn("9200000503", "Esha");
         Play(PointRoom());
         try
         {
@@ -345,7 +345,7 @@ public class TableTests
     [Fact]
     public void ChatFromAnotherPlayerReachesSupportHistory()
     {
-        LogIn("9100000601", "Farah");
+        LogIn("9200000601", "Farah");
         Play(PointRoom());
         SocketController.instance.SendChatMessage(777, "chat", "from me");
         new Friend().socket.Emit("sendMessage", new Dictionary<string, object>

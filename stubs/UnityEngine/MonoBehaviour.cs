@@ -16,7 +16,6 @@ namespace UnityEngine
             }
             return Frame.StartRoutine(this, routine);
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Scene.Call(this, methodName));
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void StopCoroutine(IEnumerator routine) => Frame.StopRoutines(this, routine);
         public void StopCoroutine(string methodName) => Frame.StopRoutines(this, null);

@@ -50,7 +50,7 @@ namespace UnityStandIn
             try
             {
                 object result = method.Invoke(target, null);
-                if (result is IEnumerator routine && target is MonoBehaviour mb && name != "StartCoroutine") return mb.StartCoroutine(routine);
+                if (result is IEnumerator routine && target is MonoBehaviour mb) return mb.StartCoroutine(routine);
                 return result;
             }
             catch (TargetInvocationException e)

@@ -16,7 +16,7 @@ public static class SceneSetup
     {
         { ScreenType.MESSAGE, new[] { typeof(MessageScript) } },
         { ScreenType.REGISTRATION, new[] { typeof(RegistrationManager) } },
-        { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager) } },
+        { ScreenType.PLAYER_PROFILE, new[] { typeof(PlayerProfileManager), typeof(RGPlayerProfileManager) } },
         // Both settings panels close ScreenType.SETTINGS: Setting under Panel/, SettingsScript under Black_BG/.
         { ScreenType.SETTINGS, new[] { typeof(Setting), typeof(SettingsScript) } },
         { ScreenType.SUPPORT, new[] { typeof(SupportMessageUiManager) } },

@@ -731,6 +731,7 @@ public class MainMenuController : MonoBehaviour
                         {
 
                         isSupportProfile = true;
+                        profile_screen_type = profile_screens_enums.support;
                         ToggleScreen(ScreenType.PLAYER_PROFILE, true);
 
                         }

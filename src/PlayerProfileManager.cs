@@ -723,7 +723,7 @@ public class PlayerProfileManager : MonoBehaviour
 					obj2.transform.Find("rewardPoint").GetComponent<Text>().text = jsonData12["result"][l]["singupAmt"].ToString();
 					DateTime dateTime = DateTime.Parse(jsonData12["result"][l]["date"].ToString());
 					Debug.Log(dateTime);
-					obj2.transform.Find("date").GetComponent<Text>().text = dateTime.Date + ":" + dateTime.Month + ":" + dateTime.Year;
+					obj2.transform.Find("date").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
 				}
 				break;
 			}
@@ -746,7 +746,7 @@ public class PlayerProfileManager : MonoBehaviour
 					obj.transform.Find("winloss").GetComponent<Text>().text = jsonData10["result"][j]["isWin"].ToString() + "\n(" + ((jsonData10["result"][j]["isWin"].ToString() == "Win") ? "+" : "-") + jsonData10["result"][j]["winOrLossAmount"].ToString() + ")";
 					DateTime dateTime = DateTime.Parse(jsonData10["result"][j]["dateAndTime"].ToString());
 					Debug.Log(dateTime);
-					obj.transform.Find("date").GetComponent<Text>().text = dateTime.Date + ":" + dateTime.Month + ":" + dateTime.Year;
+					obj.transform.Find("date").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
 				}
 				break;
 			}
@@ -790,7 +790,7 @@ public class PlayerProfileManager : MonoBehaviour
 					obj3.transform.Find("status").GetComponent<Text>().text = jsonData14["response"][num]["status"].ToString();
 					DateTime dateTime = DateTime.Parse(jsonData14["response"][num]["created"].ToString());
 					Debug.Log(dateTime);
-					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.Date + ":" + dateTime.Month + ":" + dateTime.Year;
+					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
 					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.ToString();
 				}
 				break;

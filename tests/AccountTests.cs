@@ -290,6 +290,8 @@ public class AccountTests
         Profile.OnClickOnArrowButtons(9);
         Assert.True(Game.Until(() => Profile.referalPointContainer.childCount == 1));
         Assert.Equal("Ravi", Profile.referalPointContainer.GetChild(0).Find("username").GetComponent<Text>().text);
+        DateTime joined = DateTime.Parse(User("9100000011")["created"].ToString());
+        Assert.Equal($"{joined.Day}:{joined.Month}:{joined.Year}", Profile.referalPointContainer.GetChild(0).Find("date").GetComponent<Text>().text);
         Profile.OnClickOnArrowButtons(6);
         Assert.True(Game.Until(() => Profile.gameHistoryContainer.childCount == 1));
         Assert.Equal("Win\n(+40)", Profile.gameHistoryContainer.GetChild(0).Find("winloss").GetComponent<Text>().text);
@@ -421,19 +423,7 @@ public class AccountTests
     [Fact]
     public void B10_AlternativeProfileRefreshesAndUploadsAPickedKycDocument()
     {
-        Game.MakeAccount("9100000016", "secret1", "Lata");
-        Game.ClearSaves();
-        Game.SaveLogin("9100000016", "secret1");
-        Game.Start();
-        Assert.True(AtMainMenu("Lata"));
-        GameObject prefab = Scene.Prefab("PLAYER_PROFILE");
-        ScreenScript script = prefab.AddComponent<ScreenScript>();
-        script.uiScreen = UIHandllerScreen.MainMenu;
-        script.screenType = ScreenType.PLAYER_PROFILE;
-        prefab.AddComponent<RGPlayerProfileManager>();
-        MainMenuController.instance.screens[(int)ScreenType.PLAYER_PROFILE] = prefab;
-        MainMenuController.instance.ToggleScreen(ScreenType.PLAYER_PROFILE, true);
-        Assert.True(Game.Until(() => RGPlayerProfileManager.instance != null));
+        OpenProfile("9100000016", "Lata");
         RGPlayerProfileManager rg = RGPlayerProfileManager.instance;
         Text Label(string name) => rg.transform.Find(name).GetComponent<Text>();
         Assert.True(Game.Until(() => Label("KycVerification").text == "KYC Pending"));

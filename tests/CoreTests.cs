@@ -210,11 +210,16 @@ public class CoreTests
     public void MenuButtonOpensItsScreen(MainMenuButtonEvent button, ScreenType screen)
     {
         MenuOf("9300000501", "Menu");
+        if (button == MainMenuButtonEvent.SUPPORT_BUTTON)
+        {
+            MenuButtonOpensItsScreen(MainMenuButtonEvent.Withdrawl, screen); // the page chosen last is Withdrawl's
+            Assert.True(Game.Until(() => !Menu.IsButtonLock()));
+        }
         Menu.HandleUiEvents(button);
         Assert.True(Game.Until(() => Game.Shows(screen)));
         if (button == MainMenuButtonEvent.Withdrawl) Assert.Equal(profile_screens_enums.withdraw, Menu.profile_screen_type);
         if (button == MainMenuButtonEvent.Transaction) Assert.Equal(profile_screens_enums.transaction, Menu.profile_screen_type);
-        if (button == MainMenuButtonEvent.SUPPORT_BUTTON) Assert.True(Menu.isSupportProfile);
+        if (button == MainMenuButtonEvent.SUPPORT_BUTTON) Assert.True(Game.Until(() => PlayerProfileManager.instance?.subScreens[9].activeSelf == true));
         if (screen == ScreenType.PLAYER_PROFILE)
         {
             Assert.True(Game.Until(() => !Menu.IsButtonLock()));
@@ -438,6 +443,8 @@ public class CoreTests
         SoundManager.instance.PlayCardMoveSound();
         SoundManager.instance.ToggleWinningSound(true);
         SoundManager.instance.ToggleTimerSound(true);
+        SoundManager.instance.ToggleTimerSound(true);
+        Assert.Single(Scene.AllObjects(), o => o.name == "timerSoundPrefab(Clone)");
         string[] names = { "clickSoundPrefab(Clone)", "cardMoveSoundPrefab(Clone)", "winningSoundPrefab(Clone)", "timerSoundPrefab(Clone)" };
         Assert.All(names, n => Assert.Contains(Scene.AllObjects(), o => o.name == n));
         SoundManager.instance.ToggleWinningSound(false);

@@ -70,9 +70,10 @@ namespace UnityEngine
     public partial class AudioSource : Behaviour
     {
         public AudioClip clip = new AudioClip();
-        public bool loop, mute, playOnAwake;
+        public bool loop, mute, playOnAwake = true;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
+        void OnEnable() { if (playOnAwake) Play(); }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;

@@ -312,6 +312,20 @@ public class AddCashMenu : MonoBehaviour {
                 kycStatus.isKycVerified = kycStatusData != null ? kycStatusData.ToString() : "";
             }
         }
+        else if (requestCode == RequestType.WithdrawAmount)
+        {
+            MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
+            JsonData response = JsonMapper.ToObject(serverResponse);
+            string message = response["msg"].ToString();
+            if (!response["status"].Equals(true))
+            {
+                MainMenuController.instance.ShowMessage(message, null, "OK");
+            }
+            else if (message.Contains("Withdraw amount successfully"))
+            {
+                MainMenuController.instance.ShowMessage("Withdraw request submitted successfully.", UpdateData, "OK");
+            }
+        }
     }
 
     public void CheckIfAmountAdded(float newAmount)

@@ -48,7 +48,7 @@ public class PaymentManager : MonoBehaviour
 
     public void OnClickOnCancelPurchase()
     {
-        MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true, true, "", false, true);
+        MainMenuController.instance.ToggleScreen(ScreenType.PAYMENT, false, true, "", false, true);
 
     }
 

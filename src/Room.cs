@@ -295,9 +295,8 @@ public class Room : MonoBehaviour
         if (is2player)
         {
             RoomHandler.instance.slider_minus_btn.interactable = true;
-            // This only checks currunt_index against the list count before incrementing. Stopping
-            // at the last stake depends on the plus button being disabled at that point.
-            if (roomValues2.Count > currunt_index)
+            // Steps only while a higher stake is left in the list.
+            if (roomValues2.Count > currunt_index + 1)
             {
                 currunt_index++;
 
@@ -350,7 +349,7 @@ public class Room : MonoBehaviour
         else
         {
             RoomHandler.instance.slider_minus_btn.interactable = true;
-            if (roomValues6.Count > currunt_index)
+            if (roomValues6.Count > currunt_index + 1)
             {
                 currunt_index++;
 
@@ -515,8 +514,6 @@ public class Room : MonoBehaviour
             // The six-player list must not be empty, because roomValues6[0] is read below.
             int max = roomValues6.Count;
             index_vals = new List<float>();
-            // The slider is moved to 0, but currunt_index and the plus and minus buttons are left
-            // as they were, so the next step continues from the old currunt_index.
             RoomHandler.instance.value_slider.value = 0;
             index_vals.Add(0);
             if (max == 2)
@@ -547,6 +544,7 @@ public class Room : MonoBehaviour
             // The stake resets to the first entry of the new list and the entry amount is
             // recomputed.
             valuesIndex = 0;
+            ShowFirstStake(roomValues6);
 
             roomData.playersCount = "6";
             roomData.values = roomValues6[valuesIndex];
@@ -605,6 +603,7 @@ public class Room : MonoBehaviour
             }
            
             valuesIndex = 0;
+            ShowFirstStake(roomValues2);
 
             roomData.playersCount = "2";
             roomData.values = roomValues2[valuesIndex];
@@ -625,6 +624,19 @@ public class Room : MonoBehaviour
                     break;
             }
         }
+    }
+
+    /// <summary>
+    /// Puts the slider, its buttons and the preview back on the first stake of the list, as Init does.
+    /// </summary>
+    void ShowFirstStake(List<string> values)
+    {
+        currunt_index = 0;
+        RoomHandler.instance.slider_minus_btn.interactable = false;
+        RoomHandler.instance.slider_plus_btn.interactable = values.Count > 1;
+        RoomHandler.instance.curunt_val.text = values[0];
+        RoomHandler.instance.curunt_entry.text = GlobalGameManager.instance.gameType == GameType.POINT ? (float.Parse(values[0]) * 80).ToString() : values[0];
+        RoomHandler.instance.max_val.text = values[values.Count - 1];
     }
 
     public void OnChangeValues(bool isIncrement)

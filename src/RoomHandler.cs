@@ -105,7 +105,7 @@ public class RoomHandler : MonoBehaviour
         MainMenuController.instance.ToggleButtonLock(true);
 
 
-        MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true, true);
+        MainMenuController.instance.ToggleScreen(ScreenType.ROOM_SELECTION, false, true);
     }
 
 
@@ -308,9 +308,10 @@ public class RoomHandler : MonoBehaviour
 
                         //playerscount
                         data.playersCount = jsonObject["result"][i]["RUMMYROOM_PLAYER"].ToString();
+                        data.isPractiseGame = (int)jsonObject["result"][i]["RUMMYROOM_ISPRACTICE"];
 
-                     // Only rooms of the game type chosen in GlobalGameManager are kept.
-                     if (GlobalGameManager.instance.gameType == data.gameType)
+                     // Only rooms of the game type and the practice or cash choice made in GlobalGameManager are kept.
+                     if (GlobalGameManager.instance.gameType == data.gameType && data.isPractiseGame == (GlobalGameManager.instance.isPractice ? 1 : 0))
                         {
 
                             temp_downloadedRoomDetails.Add(data);

@@ -56,19 +56,39 @@ public class LobbyTests
     }
 
     [Theory]
-    [InlineData("OnlineClickOnPlay_point_cash", "POINTS")]
-    [InlineData("OnlineClickOnPlay_pool_free", "101,201")]
-    [InlineData("OnlineClickOnPlay_Deal_cash", "Bo2,Bo3")]
-    public void C2_RoomListShowsOneCardPerStakeGroupOfTheType(string handler, string titles)
+    [InlineData("OnlineClickOnPlay_point_cash", "POINTS", "2,5")]
+    [InlineData("OnlineClickOnPlay_pool_free", "101,201", "10")]
+    [InlineData("OnlineClickOnPlay_Deal_cash", "Bo2,Bo3", "30")]
+    public void C2_RoomListShowsOneCardPerStakeGroupOfTheTypeAndPracticeChoice(string handler, string titles, string firstCardStakes)
     {
         StartLoggedIn("9500000002", "Omar");
         int asked = Game.State()["requests"].Count;
         Press(handler);
         Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == titles.Split(',').Length));
         Assert.Equal(titles, string.Join(",", Cards().Select(card => card.title.text)));
+        Assert.Equal(firstCardStakes, string.Join(",", Cards()[0].GetRoomData().totalPlayers2));
+        Assert.True(Game.Until(Unlocked));
+        RoomHandler.instance.OnClickClose();
+        Assert.True(Game.Until(() => !Game.Shows(ScreenType.ROOM_SELECTION)));
         LitJson.JsonData requests = Game.State()["requests"];
         Assert.Contains(Enumerable.Range(asked, requests.Count - asked), i => requests[i]["path"].ToString() == "/getrummyrooms");
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
+        Assert.Empty(Application.exceptions);
+    }
+
+    [Fact]
+    public void C3_PlusOnAOneStakeFreeCardThenPlayJoinsAsPractice()
+    {
+        StartLoggedIn("9500000010", "Uma");
+        Press("OnlineClickOnPlay_point_free");
+        Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == 1));
+        Press(RoomHandler.instance.slider_plus_btn);
+        Assert.Equal("1", RoomHandler.instance.curunt_val.text);
+        Press(RoomHandler.instance.PlayButton);
+        Assert.True(Game.Until(() => InGameManager.instance != null && InGameManager.instance.myCards.Count == 13, 20));
+        LitJson.JsonData received = Game.State()["table"]["received"];
+        Assert.Contains(Enumerable.Range(0, received.Count).Select(i => received[i]), r => r["event"].ToString() == "joinRoom"
+            && r["data"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString() && r["data"]["ispractice"].ToString() == "1");
         Assert.Empty(Application.exceptions);
     }
 
@@ -79,14 +99,17 @@ public class LobbyTests
         Press("OnlineClickOnPlay_Deal_cash");
         Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == 2));
         RoomHandler handler = RoomHandler.instance;
-        Assert.Equal("15", handler.curunt_val.text);
+        Assert.Equal("45", handler.curunt_val.text);
 
         Press(handler.slider_plus_btn);
-        Assert.Equal("45", handler.curunt_val.text);
-        Assert.Equal("45", handler.curunt_entry.text);
+        Assert.Equal("90", handler.curunt_val.text);
+        Assert.Equal("90", handler.curunt_entry.text);
         Assert.False(handler.slider_plus_btn.interactable);
         Press(handler.playerselect_btn.GetComponent<Button>());
         Assert.Same(handler.on_6players_sprite, handler.playerselect_btn.sprite);
+        Assert.Equal("45", handler.curunt_val.text);
+        Press(handler.slider_minus_btn);
+        Assert.Equal("45", handler.curunt_val.text);
         Press(handler.PlayButton);
 
         Assert.True(Game.Until(() => GlobalGameManager.instance.GetRoomDetails() != null && GlobalGameManager.instance.GetRoomDetails().title == "Bo3"));
@@ -96,7 +119,7 @@ public class LobbyTests
         Assert.Equal("6", room.playersCount);
         Assert.Equal("45", room.values);
         Assert.Equal("45", room.requireAmountForEntry);
-        Assert.Equal("10", Cards()[0].GetRoomData().values);
+        Assert.Equal("30", Cards()[0].GetRoomData().values);
         Assert.Empty(Application.exceptions);
     }
 

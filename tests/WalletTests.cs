@@ -105,11 +105,15 @@ public class WalletTests
         amount.text = "150";
         menu.WithdrawAmount();
         Assert.True(Shows("Please choose your withdraw method."));
+        Game.Until(() => false, 0.6); // the pop-up's opening animation
         MessageScript.instance.OnClickOnNo(); // "Bank Transfer"
-        Assert.True(Game.Until(() => MessageScript.instance == null));
-        Assert.True(Game.Until(() => Received("addWithdrawAmount").Length == 1));
+        Assert.True(Shows("Withdraw request submitted successfully."));
+        MessageScript submitted = MessageScript.instance; // the closing pop-up's OnDisable clears instance later
+        Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
         JsonData bank = Received("addWithdrawAmount")[0]["body"];
         Assert.Equal(new[] { "bank", "150", mobile }, new[] { bank["paymentType"].ToString(), bank["withdrawAmount"].ToString(), bank["userMobileNo"].ToString() });
+        submitted.OnClickOnOk();
+        Assert.True(Game.Until(() => submitted == null && Field<Text>(menu, "mWinBalance").text == "350"));
 
         amount.text = "200";
         menu.WithdrawAmount();
@@ -160,6 +164,9 @@ public class WalletTests
         Assert.Single(Received("bonusAdd"));
         Assert.Equal("300", Received("bonusAdd")[0]["body"]["amount"].ToString());
         Assert.True(Game.Until(() => MainMenuController.instance.coinText.text == "1.1K"));
+        Assert.True(Game.Shows(ScreenType.PAYMENT));
+        payment.OnClickOnCancelPurchase();
+        Assert.True(Game.Until(() => !Game.Shows(ScreenType.PAYMENT) && Game.Shows(ScreenType.MAIN_MENU)));
     }
 
     [Fact]
@@ -245,7 +252,8 @@ public class WalletTests
         Assert.True(Shows("kyc added succesfully"));
         JsonData sent = Received("addKyc")[0]["body"];
         Assert.Equal("Meera Rao", sent["aadharUserName"].ToString());
-        Assert.Equal(camera ? "" : Convert.ToBase64String(new byte[] { 137, 80, 78, 71, (byte)'b' }), sent["aadharBackImg"].ToString());
+        byte[] back = Convert.FromBase64String(sent["aadharBackImg"].ToString());
+        Assert.Equal(camera ? new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 } : new byte[] { 137, 80, 78, 71, (byte)'b' }, back.Take(camera ? 8 : 5));
         MessageScript.instance.OnClickOnOk();
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.IDENTITY_SCREEN) && Game.Shows(ScreenType.MAIN_MENU)));
     }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
@@ -182,12 +183,46 @@ namespace UnityEngine
             bytes = data ?? new byte[0];
             return bytes.Length > 0;
         }
-        public byte[] EncodeToPNG() => bytes;
+        /// <summary>The pixels set on it, as a real PNG (RGBA, top row first); else the bytes given to LoadImage.</summary>
+        public byte[] EncodeToPNG()
+        {
+            if (pixels == null) return bytes;
+            MemoryStream raw = new MemoryStream();
+            using (ZLibStream zlib = new ZLibStream(raw, CompressionLevel.Optimal, true))
+                for (int y = height - 1; y >= 0; y--)
+                {
+                    zlib.WriteByte(0);
+                    for (int x = 0; x < width; x++)
+                        foreach (float channel in new[] { pixels[y * width + x].r, pixels[y * width + x].g, pixels[y * width + x].b, pixels[y * width + x].a })
+                            zlib.WriteByte((byte)Math.Round(Math.Clamp(channel, 0f, 1f) * 255));
+                }
+            MemoryStream png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            PngChunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
+            PngChunk(png, "IDAT", raw.ToArray());
+            PngChunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static byte[] BigEndian(int value) => new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+        static void PngChunk(Stream png, string type, byte[] data)
+        {
+            byte[] typed = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in typed)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            png.Write(BigEndian(data.Length));
+            png.Write(typed);
+            png.Write(BigEndian((int)~crc));
+        }
         public byte[] EncodeToJPG() => bytes;
         public byte[] EncodeToJPG(int quality) => bytes;
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
-        public void SetPixel(int x, int y, Color color) { }
+        Color[] pixels;
+        public void SetPixel(int x, int y, Color color) => (pixels ??= new Color[width * height])[y * width + x] = color;
         public Color GetPixel(int x, int y) => Color.white;
         public bool Resize(int width, int height)
         {

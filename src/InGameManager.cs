@@ -37,9 +37,10 @@ public class InGameManager : MonoBehaviour
         }
     }
 
-    /// <summary>Stops the table's timers and waits when the game closes.</summary>
+    /// <summary>Stops the table's timers and waits when the game closes, and ends a tournament's play.</summary>
     public void FlushGameData()
     {
+        GlobalGameManager.instance.is_Tournament_play = false;
         StopAllCoroutines();
         CancelInvoke();
         if (Timer.instance != null)

@@ -122,10 +122,13 @@ public class TableTests
     public void TableEventsReachTheirHandlers()
     {
         LogIn("9200000003", "Vikram");
-        MainMenuController.instance.StartGame(PointRoom());
+        RoomData room = PointRoom();
+        room.playersCount = "6"; // five bots: the toss is mostly a bot's
+        MainMenuController.instance.StartGame(room);
         Assert.True(Game.Until(() => InGameManager.instance != null && Status == "Match starts in", 20));
+        Assert.True(Game.Until(() => Status.EndsWith(" plays first"), 20));
+        Assert.Contains(InGameManager.instance.players, p => Status == p.GetPlayerData().userName + " plays first");
         Assert.True(Game.Until(MyTurn, 20));
-        Assert.EndsWith(" plays first", Status);
         Assert.NotNull(CardsManager.wildJokerCard);
         Assert.Equal("Your turn", InGameManager.instance.turnText.text);
         Assert.NotEqual("", InGameManager.instance.remainingCardsText.text);
@@ -139,6 +142,7 @@ public class TableTests
     {
         LogIn("9200000004", "Wasim");
         Play(PointRoom());
+        string finished = SocketController.instance.GetTableId();
         Assert.True(Game.Until(MyTurn, 20));
         SocketController.instance.SendCardGetRequest(InGameManager.instance.openCard.serverCardObject, CardType.SingleCard);
         Assert.True(Game.Until(() => InGameManager.instance.myCards.Count == 14));
@@ -154,6 +158,8 @@ public class TableTests
         Assert.True(Game.Until(BackOnMainMenu, 10));
         Assert.Single(Received("leftFromTable"));
         Assert.Equal("", PlayerPrefs.GetString("TableId"));
+        Play(PointRoom());
+        Assert.NotEqual(finished, SocketController.instance.GetTableId());
     }
 
     [Theory]

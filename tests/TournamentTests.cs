@@ -40,23 +40,27 @@ public class TournamentTests
         Assert.Equal("1", room.roomId);
         Assert.Equal("80", room.requireAmountForEntry);
         Assert.True((bool)Internal("is_Tournament_play"));
-        Assert.Empty(Application.exceptions);
-    }
 
-    [Fact]
-    public void WinnersScreenShowsTheTableResult()
-    {
-        StartLoggedIn("9000000802", "Uma");
-        SetInternal("tournamnet_reponce_winner", "[{\"status\":1,\"data\":[{\"userId\":7,\"userName\":\"Bo\",\"winamt\":200,\"winpos\":2},"
-            + "{\"userId\":3,\"userName\":\"Uma\",\"winamt\":500,\"winpos\":1}]}]");
+        // The deal is dropped, the bot wins, and the table sends TournamentWinning before the game closes.
+        Assert.True(Game.Until(() => InGameManager.instance != null && InGameManager.instance.myCards.Count == 13, 20));
+        ServerCardObject[] hand = InGameManager.instance.myCards.Select(c => c.serverCardObject).ToArray();
+        SocketController.instance.SendAllCards(new SendCardData { point = 20, cards = hand, cardGroup = new ResultStatus { groups = new int[0], result = "" } }, true);
+        Assert.True(Game.Until(() => InGameManager.instance == null && MainMenuController.instance != null && Game.Shows(ScreenType.MAIN_MENU), 15));
+        Assert.False((bool)Internal("is_Tournament_play"));
         Press(MainMenuButtonEvent.TOURNAMENT, ScreenType.TOURNAMENT);
         tournament_winning_screen winners = Screen<tournament_winning_screen>();
         Assert.True(Game.Until(() => winners.Context.childCount == 2));
         Transform first = winners.Context.GetChild(0);
-        Assert.Equal(new[] { "1", "Uma", "Win", "500" }, new[] { "serial_no", "Name_", "ResultMessage", "Coins" }.Select(n => TextOf(first, n)));
-        Assert.False(first.Find("Cards").gameObject.activeSelf);
-        Assert.Equal("Bo", TextOf(winners.Context.GetChild(1), "Name_"));
-        Assert.Equal("", Internal("tournamnet_reponce_winner"));
+        Assert.Equal(new[] { "1", "Bot 1", "Win", "500" }, new[] { "serial_no", "Name_", "ResultMessage", "Coins" }.Select(n => TextOf(first, n)));
+        Assert.Equal(new[] { "Tara", "0" }, new[] { "Name_", "Coins" }.Select(n => TextOf(winners.Context.GetChild(1), n)));
+
+        // A cash game afterwards goes to the cash socket.
+        Press(MainMenuButtonEvent.TOURNAMENT, ScreenType.TOURNAMENT, false);
+        MainMenuController.instance.StartGame(new RoomData { roomId = "3", title = "POINTS", playersCount = "2", values = "2", requireAmountForEntry = "160",
+            maxPointLimit = "80", gameMode = GameMode.ONLINE, gameType = GameType.POINT });
+        Assert.True(Game.Until(() => Game.State()["table"]["received"].Cast<JsonData>().Any(r => r["event"].ToString() == "joinRoom" && (int)r["port"] == 3006
+            && r["data"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString()), 20));
+        Assert.Empty(Application.exceptions);
     }
 
     [Fact]
@@ -208,5 +212,4 @@ public class TournamentTests
 
     static FieldInfo InternalField(string name) => typeof(GlobalGameManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
     static object Internal(string name) => InternalField(name).GetValue(GlobalGameManager.instance);
-    static void SetInternal(string name, object value) => InternalField(name).SetValue(GlobalGameManager.instance, value);
 }

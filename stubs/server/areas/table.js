@@ -81,9 +81,9 @@ module.exports = (ctx) => {
     t.open.push(t.deck.pop());
     const toss = playing.map((s) => ({ userId: s.userId, card: t.deck[Math.floor(Math.random() * t.deck.length)] }));
     t.turn = t.seats.indexOf(playing[Math.floor(Math.random() * playing.length)]);
+    everyone(t);
     all(t, 'tosData', { winnerId: t.seats[t.turn].userId, players: toss });
     all(t, 'jocker', { card: t.joker });
-    everyone(t);
     turn(t, 0);
   }
 
@@ -132,12 +132,12 @@ module.exports = (ctx) => {
     all(t, 'gameOverTime', { time: WAIT });
     if (t.tournament) {
       const ranked = [...t.seats].sort((a, b) => a.total - b.total);
-      all(t, 'TournamentWinning', { status: 1, data: ranked.map((s, i) => ({ userId: s.userId, userName: s.userName, winamt: i ? 0 : t.value, winpos: i + 1 })) });
+      all(t, 'TournamentWinning', { status: 1, data: ranked.map((s, i) => ({ userId: s.userId, userName: s.userName, winamt: i ? 0 : t.prize, winpos: i + 1 })) });
     }
   }
 
   function joinPublic(socket, d, fields) {
-    const match = (t) => !t.private && !t.started && t.roomId === fields.roomId && t.value === fields.value && t.players === fields.players && t.tournament === fields.tournament && t.seats.length < t.players;
+    const match = (t) => !t.private && !t.started && !t.roundNo && t.roomId === fields.roomId && t.value === fields.value && t.players === fields.players && t.tournament === fields.tournament && t.seats.length < t.players;
     const t = T().tables.find(match) || newTable(fields);
     seat(t, socket, d.userId, d.userName);
     everyone(t);
@@ -178,7 +178,8 @@ module.exports = (ctx) => {
 
     on('joinRoom', (d) => joinPublic(socket, d, { roomId: String(d.roomId), value: String(d.value), players: Number(d.players) || 2,
       gameType: d.gameType || 'Point', gameOrpoint: Number(d.gameOrpoint) || 0, tournament: false }));
-    const lobby = (d) => joinPublic(socket, d, { roomId: String(d.tournamentId), value: '0', players: 2, gameType: 'Point', gameOrpoint: 0, tournament: true });
+    const lobby = (d) => joinPublic(socket, d, { roomId: String(d.tournamentId), value: '0', players: 2, gameType: 'Point', gameOrpoint: 0, tournament: true,
+      prize: ctx.tournamentById(d.tournamentId)?.winner ?? '0' });
     on('joinlobby', lobby);
     on('joinTournament', lobby);
 

@@ -17,6 +17,7 @@ module.exports = (ctx) => {
     { id: '2', title: 'Weekend Cup', pointValue: '2', entry: '50', winner: '2000', players: '6', start: at(24), winners: [] },
   ];
   const list = () => (ctx.state.tournaments ??= seed());
+  ctx.tournamentById = (id) => list().find((x) => x.id === String(id ?? ''));
   const joins = () => (ctx.state.tournamentJoins ??= []);
   const joined = (userId, id) => joins().some((j) => j.userId === String(userId) && j.tournamentId === String(id));
   const started = (t) => new Date(t.start.replace(' ', 'T')) <= new Date();
@@ -24,7 +25,7 @@ module.exports = (ctx) => {
   // Joining pays the entry from the main wallet. Returns the failure message, or null.
   function join(b) {
     const u = byId(b.userId);
-    const t = list().find((x) => x.id === String(b.tournamentId ?? ''));
+    const t = ctx.tournamentById(b.tournamentId);
     if (!u) return 'Invalid User';
     if (!t) return 'Tournament not found';
     if (joined(u.userId, t.id)) return 'You have already joined this tournament';

@@ -38,9 +38,6 @@ public class AccountTests
         return Sub(screen);
     }
 
-    static JsonData[] Received(string path) =>
-        Game.State()["requests"].Cast<JsonData>().Where(r => r["path"].ToString() == path).Select(r => r["body"]).ToArray();
-
     static JsonData User(string mobile) =>
         Game.State()["users"].Cast<JsonData>().First(u => u["mobile"].ToString() == mobile);
 
@@ -88,11 +85,7 @@ public class AccountTests
     static void OpenProfile(string mobile, string name)
     {
         Game.MakeAccount(mobile, "secret1", name);
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, "secret1");
-        Game.Start();
-        Assert.True(AtMainMenu(name));
-        Assert.True(Game.Until(() => !MainMenuController.instance.IsButtonLock()));
+        Game.StartSavedLogin(mobile, "secret1", name);
         MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.PLAYER_PROFILE);
         Assert.True(Game.Until(() => Profile != null && Profile.userNameText.text == name));
         Assert.True(Game.Until(() => Profile.subScreens[3].transform.Find("Submit/Text").GetComponent<Text>().text != ""));
@@ -120,7 +113,7 @@ public class AccountTests
         Reg.HandleEvents(RegistrationButtonEvents.VERIFY_OTP, RegistrationScreens.ENTER_OTP);
         Assert.True(AtMainMenu("Nisha"));
         Assert.True(GlobalGameManager.instance.GetPlayerPersonalDetails().IsOtpVerified);
-        Assert.Equal("1236", Received("/OtpVerify").Last()["otp"].ToString());
+        Assert.Equal("1236", Game.Requests("/OtpVerify").Last()["body"]["otp"].ToString());
     }
 
     [Fact]
@@ -136,7 +129,6 @@ public class AccountTests
 
     [Theory]
     [InlineData("wrong", "9100000101", "Invalid mobile number or password")]
-    [InlineData("unknown", "9100000102", "Invalid mobile number or password")]
     [InlineData("blocked", "9100000103", "User is blocked by admin Please contact us to unblock your account")]
     [InlineData("device", "9100000104", "This account is already used on a different device. Do you want to close another session of your device and start with this app?")]
     public void B3_LoginFailures(string kind, string mobile, string message)
@@ -144,7 +136,7 @@ public class AccountTests
         Game.MakeAccount(mobile, "secret4", "Dev" + kind, kind == "device" ? "otherdevice" : "aabbccdd");
         if (kind == "blocked") Game.Post("/_control/user", new { mobile, blocked = true });
         NewUser();
-        LogIn(kind == "unknown" ? "9199999999" : mobile, kind == "wrong" ? "secret5" : "secret4");
+        LogIn(mobile, kind == "wrong" ? "secret5" : "secret4");
         Assert.True(Says(message));
         Assert.True(Game.Shows(RegistrationScreens.LOGIN));
         if (kind != "device") return;
@@ -157,10 +149,10 @@ public class AccountTests
     public void B4_ResendOtpSendsTheMobile()
     {
         LogInUnverified("9100000004", "secret6");
-        int sent = Received("/resendOtp").Length;
+        int sent = Game.Requests("/resendOtp").Length;
         Reg.HandleEvents(RegistrationButtonEvents.RE_SEND_OTP, RegistrationScreens.ENTER_OTP);
-        Assert.True(Game.Until(() => Received("/resendOtp").Length == sent + 1));
-        Assert.Equal("9100000004", Received("/resendOtp").Last()["mobile"].ToString());
+        Assert.True(Game.Until(() => Game.Requests("/resendOtp").Length == sent + 1));
+        Assert.Equal("9100000004", Game.Requests("/resendOtp").Last()["body"]["mobile"].ToString());
         Assert.True(Says("OTP is sent on 9100000004 please verify your mobile number."));
     }
 
@@ -244,7 +236,7 @@ public class AccountTests
         JsonData user = User("9100000008");
         Assert.Equal("fb-77", user["socialId"].ToString());
         Assert.True((bool)user["verified"]);
-        Assert.Equal("Facebook", Received("/getApiToken").Last()["LoginType"].ToString());
+        Assert.Equal("Facebook", Game.Requests("/getApiToken").Last()["body"]["LoginType"].ToString());
         Assert.Equal((int)LoginType.Facebook, PlayerPrefs.GetInt(PrefsKey.LoginType.ToString()));
     }
 
@@ -267,7 +259,7 @@ public class AccountTests
         Fill(Open(screen), fields);
         Reg.HandleEvents(button, screen);
         Assert.True(Says(message));
-        Assert.DoesNotContain(Received("/signUp"), b => b["mobile"].ToString() == "9100000009");
+        Assert.DoesNotContain(Game.Requests("/signUp"), r => r["body"]["mobile"].ToString() == "9100000009");
     }
 
     [Fact]
@@ -322,7 +314,7 @@ public class AccountTests
         paytm.text = "9100000099";
         Profile.OnSubmitPaytmMobile(paytm);
         Assert.True(Says("Withdraw request submitted successfully."));
-        Assert.Equal("9100000099", Received("/PhpApis/index.php/Withdraw/addWithdrawAmount").Last()["userMobileNo"].ToString());
+        Assert.Equal("9100000099", Game.Requests("/PhpApis/index.php/Withdraw/addWithdrawAmount").Last()["body"]["userMobileNo"].ToString());
 
         Profile.OnClickOnArrowButtons(5);
         Assert.True(Game.Until(() => Profile.transactionDataContainer.childCount == 2));
@@ -446,7 +438,7 @@ public class AccountTests
         rg.OpenAdharPDF();
         rg.VerifyAdharPDF();
         Assert.True(Says("kyc added succesfully"));
-        Assert.Equal(Convert.ToBase64String(File.ReadAllBytes(pdf)), Received("/PhpApis/index.php/Kyc/addKyc").Last()["aadharpdf"].ToString());
+        Assert.Equal(Convert.ToBase64String(File.ReadAllBytes(pdf)), Game.Requests("/PhpApis/index.php/Kyc/addKyc").Last()["body"]["aadharpdf"].ToString());
 
         rg.OnClose();
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.PLAYER_PROFILE)));

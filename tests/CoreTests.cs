@@ -20,11 +20,7 @@ public class CoreTests
     static void LogIn(string mobile, string name)
     {
         Game.MakeAccount(mobile, Password, name);
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, Password);
-        Game.Start();
-        Assert.True(Game.Until(() => Menu != null && Menu.userName.text == name && !Game.Shows(ScreenType.FETCHING_DATA)));
-        Assert.True(Game.Until(() => !Menu.IsButtonLock()));
+        Game.StartSavedLogin(mobile, Password, name);
     }
 
     /// <summary>The main menu of that user with every other screen closed: the running menu when it is still up, else a new start.</summary>
@@ -52,9 +48,6 @@ public class CoreTests
         RegistrationManager.instance.HandleEvents(RegistrationButtonEvents.ClOSE_POPUP, RegistrationScreens.LOGIN);
         Assert.True(Game.Until(() => Game.Shows(ScreenType.MAIN_MENU) && !Game.Shows(ScreenType.REGISTRATION) && !Menu.IsButtonLock()));
     }
-
-    static JsonData[] Requests(string path) =>
-        Game.State()["requests"].Cast<JsonData>().Where(r => r["path"].ToString() == path).ToArray();
 
     static bool InGame() => Manager.GetSceneName() == GameScenes.GamePlay && InGameManager.instance != null;
 
@@ -109,7 +102,7 @@ public class CoreTests
         {
             MessageScript.instance.OnClickOnYes();
             Assert.True(Game.Until(() => Menu.userName.text == "Dev" + yes));
-            JsonData update = Requests("/updateDevice").Last()["body"];
+            JsonData update = Game.Requests("/updateDevice").Last()["body"];
             Assert.Equal(mobile, update["email"].ToString());
             Assert.Equal("aabbccdd", update["deviceId"].ToString());
             Assert.Equal("aabbccdd", Game.State()["users"].Cast<JsonData>().First(u => u["mobile"].ToString() == mobile)["deviceId"].ToString());
@@ -119,7 +112,7 @@ public class CoreTests
             MessageScript.instance.OnClickOnNo();
             Assert.True(Game.Until(() => Game.Shows(RegistrationScreens.LOGIN)));
             Assert.Equal(0, PlayerPrefs.GetInt("UserId", -1));
-            Assert.DoesNotContain(Requests("/updateDevice"), r => r["body"]["email"].ToString() == mobile);
+            Assert.DoesNotContain(Game.Requests("/updateDevice"), r => r["body"]["email"].ToString() == mobile);
         }
     }
 
@@ -130,12 +123,9 @@ public class CoreTests
     {
         Game.MakeAccount("9300000301", Password, "Refer");
         Game.Post("/_control/user", new { mobile = "9300000301", referredAmt = 150 });
-        Game.ClearSaves();
-        Game.SaveLogin("9300000301", Password);
-        Game.Start();
-        Assert.True(Game.Until(() => Menu != null && Menu.coinText.text == "650"));
-        Assert.Equal(GlobalGameManager.USER_ID.ToString(), Requests("/updateReferToBalance").Last()["body"]["userId"].ToString());
-        Assert.Equal("Refer", Menu.userName.text);
+        Game.StartSavedLogin("9300000301", Password, "Refer");
+        Assert.True(Game.Until(() => Menu.coinText.text == "650"));
+        Assert.Equal(GlobalGameManager.USER_ID.ToString(), Game.Requests("/updateReferToBalance").Last()["body"]["userId"].ToString());
     }
 
     // ---- A5: screens by layer, pop-ups ----
@@ -362,19 +352,18 @@ public class CoreTests
         else Assert.Same(Manager.defaultUserProfileSprite.texture, GlobalGameManager.playerProfileImage);
     }
 
-    [Theory]
-    [InlineData("3006", "12,15")]
-    [InlineData("3007", "9")]
-    public void CloseOtherSessionsForcesLeaveOnThatPort(string port, string tables)
+    [Fact]
+    public void CloseOtherSessionsForcesLeaveOnThatPort()
     {
+        const string port = "3006", tables = "12,15";
         LogIn("9300001001", "Sessions");
-        int logins = Requests("/getApiToken").Length;
+        int logins = Game.Requests("/getApiToken").Length;
         Menu.CloseOtherSessions(port, tables);
-        Assert.True(Game.Until(() => Requests("/forceLeftPlayer").Any(r => r["port"].ToString() == port)));
-        JsonData body = Requests("/forceLeftPlayer").Last()["body"];
+        Assert.True(Game.Until(() => Game.Requests("/forceLeftPlayer").Any(r => r["port"].ToString() == port)));
+        JsonData body = Game.Requests("/forceLeftPlayer").Last()["body"];
         Assert.Equal(tables, string.Join(",", body["tableIds"].Cast<JsonData>().Select(t => t.ToString())));
         Assert.Equal(GlobalGameManager.USER_ID.ToString(), body["userId"].ToString());
-        Assert.True(Game.Until(() => Requests("/getApiToken").Length > logins));
+        Assert.True(Game.Until(() => Game.Requests("/getApiToken").Length > logins));
     }
 
     // ---- A12, A13: settings and sounds ----

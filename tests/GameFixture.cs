@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -99,6 +100,31 @@ public static class Game
         PlayerPrefs.SetString(PrefsKey.PersonalDetails.ToString(), JsonUtility.ToJson(details));
         PlayerPrefs.SetString(PrefsKey.Settings.ToString(), JsonUtility.ToJson(new SettingsData { settings = new[] { true, true, true } }));
         PlayerPrefs.Save();
+    }
+
+    /// <summary>Starts with that login saved, as after an earlier run, and waits for its refreshed main menu with the buttons free.</summary>
+    public static void StartSavedLogin(string mobile, string password, string name)
+    {
+        ClearSaves();
+        SaveLogin(mobile, password);
+        Start();
+        Assert.True(Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == name && !Shows(ScreenType.FETCHING_DATA)));
+        Assert.True(Until(() => !MainMenuController.instance.IsButtonLock()));
+    }
+
+    /// <summary>The HTTP requests the server stand-in received on that path ({port, method, path, body}), or only those for that user id.</summary>
+    public static JsonData[] Requests(string path, string userId = null) => State()["requests"].Cast<JsonData>().Where(r => r["path"].ToString() == path
+        && (userId == null || r["body"].Keys.Contains("userId") && r["body"]["userId"].ToString() == userId)).ToArray();
+
+    /// <summary>The socket events of that name the table stand-in received from this player: {port, event, data}.</summary>
+    public static JsonData[] Emitted(string eventName) => State()["table"]["received"].Cast<JsonData>()
+        .Where(r => r["event"].ToString() == eventName && Sender(r["data"]) == GlobalGameManager.USER_ID.ToString()).ToArray();
+
+    static string Sender(JsonData data)
+    {
+        foreach (string key in new[] { "userId", "from" })
+            if (data.IsObject && data.Keys.Contains(key)) return data[key].ToString();
+        return "";
     }
 
     /// <summary>The screens open on the main menu's layers, registration sub-screens included.</summary>

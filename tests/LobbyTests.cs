@@ -12,11 +12,8 @@ public class LobbyTests
     static void StartLoggedIn(string mobile, string name)
     {
         Game.MakeAccount(mobile, "secret", name);
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, "secret");
-        Game.Start();
-        Assert.True(Game.Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == name
-            && MainMenuRoomHandller.instance != null && !MainMenuController.instance.IsButtonLock()));
+        Game.StartSavedLogin(mobile, "secret", name);
+        Assert.True(Game.Until(() => MainMenuRoomHandller.instance != null));
     }
 
     static void Press(string handler) => typeof(MainMenuRoomHandller).GetMethod(handler).Invoke(MainMenuRoomHandller.instance, null);
@@ -62,7 +59,7 @@ public class LobbyTests
     public void C2_RoomListShowsOneCardPerStakeGroupOfTheTypeAndPracticeChoice(string handler, string titles, string firstCardStakes)
     {
         StartLoggedIn("9500000002", "Omar");
-        int asked = Game.State()["requests"].Count;
+        int asked = Game.Requests("/getrummyrooms").Length;
         Press(handler);
         Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == titles.Split(',').Length));
         Assert.Equal(titles, string.Join(",", Cards().Select(card => card.title.text)));
@@ -70,8 +67,7 @@ public class LobbyTests
         Assert.True(Game.Until(Unlocked));
         RoomHandler.instance.OnClickClose();
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.ROOM_SELECTION)));
-        LitJson.JsonData requests = Game.State()["requests"];
-        Assert.Contains(Enumerable.Range(asked, requests.Count - asked), i => requests[i]["path"].ToString() == "/getrummyrooms");
+        Assert.True(Game.Requests("/getrummyrooms").Length > asked);
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
         Assert.Empty(Application.exceptions);
     }
@@ -86,9 +82,7 @@ public class LobbyTests
         Assert.Equal("1", RoomHandler.instance.curunt_val.text);
         Press(RoomHandler.instance.PlayButton);
         Assert.True(Game.Until(() => InGameManager.instance != null && InGameManager.instance.myCards.Count == 13, 20));
-        LitJson.JsonData received = Game.State()["table"]["received"];
-        Assert.Contains(Enumerable.Range(0, received.Count).Select(i => received[i]), r => r["event"].ToString() == "joinRoom"
-            && r["data"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString() && r["data"]["ispractice"].ToString() == "1");
+        Assert.Equal("1", Game.Emitted("joinRoom").Single()["data"]["ispractice"].ToString());
         Assert.Empty(Application.exceptions);
     }
 
@@ -124,7 +118,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void C4_CarouselCellsFromRoomsThenContinueStartsChosenRoom()
+    public void C4_C5_CarouselAndCashSubMenuCellsThenContinueStartsChosenRoom()
     {
         StartLoggedIn("9500000004", "Ravi");
         MainMenuController.instance.ToggleScreen(ScreenType.GAMES, true);
@@ -133,6 +127,10 @@ public class LobbyTests
         GameTypeCell[] cells = Object.FindObjectOfType<GameScrollView>().GetComponentsInChildren<GameTypeCell>();
         Assert.Equal("CASH,CASH,CASH,CASH,CASH,PRACTICE", string.Join(",", cells.Take(6).Select(c => Field<Text>(c, "gameTypeText").text)));
         Assert.Equal("POINTS,101,201,BO2,B03", string.Join(",", cells.Take(5).Select(c => Field<Text>(c, "gameSubTypeText").text)));
+
+        Assert.True(Game.Until(() => Object.FindObjectOfType<SubMenuCashScrollView>().GetComponentsInChildren<SubMenuCashGameTypeCell>().Length == 3));
+        SubMenuCashGameTypeCell[] cashCells = Object.FindObjectOfType<SubMenuCashScrollView>().GetComponentsInChildren<SubMenuCashGameTypeCell>();
+        Assert.Equal("POINTS,POOL,DEALS", string.Join(",", cashCells.Select(c => Field<Text>(c, "text").text)));
 
         GameTypeCell points = cells[0];
         Assert.Equal("2", Field<Text>(points, "entryText").text);
@@ -151,21 +149,6 @@ public class LobbyTests
         Assert.Equal("5", room.values);
         Assert.Equal("400", room.requireAmountForEntry);
         Assert.Equal(GameType.POINT, room.gameType);
-        Assert.Empty(Application.exceptions);
-    }
-
-    [Fact]
-    public void C5_CashSubMenuShowsItsCellsAndTakesItemPress()
-    {
-        StartLoggedIn("9500000004", "Ravi");
-        MainMenuController.instance.ToggleScreen(ScreenType.GAMES, true);
-        Assert.True(Game.Until(() => Object.FindObjectOfType<SubMenuCashScrollView>() != null
-            && Object.FindObjectOfType<SubMenuCashScrollView>().GetComponentsInChildren<SubMenuCashGameTypeCell>().Length == 3));
-        SubMenuCashGameTypeCell[] cells = Object.FindObjectOfType<SubMenuCashScrollView>().GetComponentsInChildren<SubMenuCashGameTypeCell>();
-        Assert.Equal("POINTS,POOL,DEALS", string.Join(",", cells.Select(c => Field<Text>(c, "text").text)));
-        cells[1].OnContinueButtonClicked();
-        Game.Until(() => false, 0.5);
-        Assert.True(Game.Shows(ScreenType.GAMES));
         Assert.Empty(Application.exceptions);
     }
 

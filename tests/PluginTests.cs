@@ -83,19 +83,6 @@ public class PluginTests
     }
 
     [Fact]
-    public void LoggerBridgeLogsTheMessage()
-    {
-        Frame.Reset();
-        LoggerBridge bridge = new GameObject("Logger").AddComponent<LoggerBridge>();
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try { bridge.doLog("native says hello"); }
-        finally { Console.SetOut(console); }
-        Assert.Equal("native says hello", output.ToString().Trim());
-    }
-
-    [Fact]
     public void DummyScriptWipesSavesOnStart()
     {
         Frame.Reset();

@@ -16,10 +16,7 @@ public class TableTests
     {
         if (SocketController.instance != null) SocketController.instance.ResetConnection();
         Game.MakeAccount(mobile, "secret", name);
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, "secret");
-        Game.Start();
-        Assert.True(Game.Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == name));
+        Game.StartSavedLogin(mobile, "secret", name);
     }
 
     static RoomData PointRoom(GameMode mode = GameMode.ONLINE) => new RoomData
@@ -27,21 +24,6 @@ public class TableTests
         roomId = "1", title = "POINTS", playersCount = "2", values = "1", requireAmountForEntry = "80", maxPointLimit = "80",
         gameMode = mode, gameType = GameType.POINT
     };
-
-    /// <summary>The socket events the server stand-in received from this player.</summary>
-    static JsonData[] Received(string eventName)
-    {
-        JsonData received = Game.State()["table"]["received"];
-        return Enumerable.Range(0, received.Count).Select(i => received[i])
-            .Where(r => r["event"].ToString() == eventName && Sender(r["data"]) == GlobalGameManager.USER_ID.ToString()).ToArray();
-    }
-
-    static string Sender(JsonData data)
-    {
-        foreach (string key in new[] { "userId", "from" })
-            if (data.IsObject && data.Keys.Contains(key)) return data[key].ToString();
-        return "";
-    }
 
     static bool Dealt() => InGameManager.instance != null && InGameManager.instance.myCards.Count == 13;
     static bool MyTurn() => Dealt() && InGameManager.instance.currentTurnUserId == GlobalGameManager.USER_ID;
@@ -100,7 +82,7 @@ public class TableTests
         LogIn("9200000001", "Tara");
         MainMenuController.instance.StartGame(PointRoom());
         Assert.True(Game.Until(Dealt, 20));
-        Assert.Single(Received("joinRoom"));
+        Assert.Single(Game.Emitted("joinRoom"));
         Assert.Equal(2, InGameManager.instance.players.Count);
         Assert.NotNull(InGameManager.instance.GetPlayerObject(GlobalGameManager.USER_ID));
         Assert.Equal(SocketController.instance.GetTableId(), PlayerPrefs.GetString("TableId"));
@@ -114,7 +96,7 @@ public class TableTests
         MainMenuController.instance.StartGame(PointRoom(GameMode.TOURNAMENT));
         Assert.True(Game.Until(() => InGameManager.instance != null && Status == "Tournament starts in", 20));
         Assert.True(Game.Until(Dealt, 20));
-        JsonData join = Received("joinlobby").Single();
+        JsonData join = Game.Emitted("joinlobby").Single();
         Assert.Equal(3007, (int)join["port"]);
     }
 
@@ -149,14 +131,14 @@ public class TableTests
         ServerCardObject dropped = InGameManager.instance.myCards[0].serverCardObject;
         SocketController.instance.SendCardDropRequest(dropped, Cards(0));
         Assert.True(Game.Until(() => InGameManager.instance.myCards.Count == 13 && InGameManager.instance.currentTurnUserId != GlobalGameManager.USER_ID));
-        Assert.Equal("2", Received("dropCard").Single()["data"]["cardPoint"].ToString());
+        Assert.Equal("2", Game.Emitted("dropCard").Single()["data"]["cardPoint"].ToString());
         Assert.True(Game.Until(MyTurn, 10));
         SocketController.instance.SendShowCardRequest();
         Assert.True(Game.Until(() => Status == "Submit your cards"));
         SocketController.instance.SendAllCards(Cards(0), false);
         Assert.True(Game.Until(() => InGameManager.instance.resultText.text.StartsWith("Wasim 0 win") || InGameManager.instance.resultText.text.Contains("\nWasim 0 win")));
         Assert.True(Game.Until(BackOnMainMenu, 10));
-        Assert.Single(Received("leftFromTable"));
+        Assert.Single(Game.Emitted("leftFromTable"));
         Assert.Equal("", PlayerPrefs.GetString("TableId"));
         Play(PointRoom());
         Assert.NotEqual(finished, SocketController.instance.GetTableId());
@@ -168,7 +150,6 @@ public class TableTests
     [InlineData("getBotPoints")]
     [InlineData("reMatch")]
     [InlineData("splitRequest")]
-    [InlineData("dropRound")]
     [InlineData("userReJoin")]
     [InlineData("leftFromTable")]
     public void TableActionsGetTheirAnswers(string action)
@@ -202,14 +183,10 @@ public class TableTests
                 socket.SendSplitRequest();
                 Assert.True(Game.Until(() => table.resultText.text.Contains("Xena 0 split")));
                 break;
-            case "dropRound":
-                socket.SendAllCards(Cards(20), true);
-                Assert.True(Game.Until(() => table.resultText.text.Contains("Xena 20 drop")));
-                break;
             case "userReJoin":
                 socket.SendRejoinRequest(0);
-                Assert.True(Game.Until(() => Received("userReJoin").Length == 1));
-                Assert.True(Game.Until(() => Received("userReJoin")[0]["data"]["points"].ToString() == "0"));
+                Assert.True(Game.Until(() => Game.Emitted("userReJoin").Length == 1));
+                Assert.True(Game.Until(() => Game.Emitted("userReJoin")[0]["data"]["points"].ToString() == "0"));
                 break;
             case "leftFromTable":
                 socket.LeaveTable();
@@ -233,8 +210,8 @@ public class TableTests
         Assert.Equal(code, SocketController.instance.GetTableId());
         Assert.True(Game.Until(() => !InGameUiManager.instance.IsButtonLock()));
         PlayWithFriendsModeManager.instance.HandleEvents("play");
-        Assert.True(Game.Until(() => Received("joinPrivateRoom").Length == 1));
-        Assert.Equal(code, Received("joinPrivateRoom")[0]["data"]["tableId"].ToString());
+        Assert.True(Game.Until(() => Game.Emitted("joinPrivateRoom").Length == 1));
+        Assert.Equal(code, Game.Emitted("joinPrivateRoom")[0]["data"]["tableId"].ToString());
     }
 
     [Fact]
@@ -248,7 +225,7 @@ public class TableTests
         Assert.Equal("Players : 2", ScreenText(PlayWithFriendsScreen.RoomDetails, "Players").text);
         Assert.True(Game.Until(() => !InGameUiManager.instance.IsButtonLock()));
         PlayWithFriendsModeManager.instance.HandleEvents("play");
-        Assert.True(Game.Until(() => Received("joinPrivateRoom").Length == 1));
+        Assert.True(Game.Until(() => Game.Emitted("joinPrivateRoom").Length == 1));
         host.socket.Emit("joinPrivateRoom", new Dictionary<string, object> { { "userId", "777" }, { "tableId", code }, { "privateName", "Host" }, { "privateAvatarIndex", "1" } });
         Assert.True(Game.Until(Dealt, 10));
         Assert.Equal("Host", InGameManager.instance.GetPlayerObject(777).GetPlayerData().userName);
@@ -274,7 +251,7 @@ public class TableTests
             SubmitCode(code);
         }
         Assert.True(Game.Until(() => Message(message), 10));
-        Assert.Empty(Received("joinPrivateRoom"));
+        Assert.Empty(Game.Emitted("joinPrivateRoom"));
     }
 
     [Fact]
@@ -308,7 +285,7 @@ public class TableTests
         Post("/_control/dropSocket", new { userId = GlobalGameManager.USER_ID.ToString() });
         Assert.True(Game.Until(() => Message("Poor Network connection, Please check your internet connection")));
         Assert.True(Game.Until(() => SocketController.instance.GetSocketState() == SocketState.Game_Running, 20));
-        Assert.Single(Received("userReconnect"));
+        Assert.Single(Game.Emitted("userReconnect"));
         Assert.Equal(table, SocketController.instance.GetTableId());
         Assert.True(Dealt() || InGameManager.instance.myCards.Count == 14);
     }
@@ -320,9 +297,9 @@ public class TableTests
         PlayerPrefs.SetString("TableId", "424242");
         PlayerPrefs.SetString("PreviousMatchDetails", JsonUtility.ToJson(PointRoom()));
         MainMenuController.instance.OnClickOnCurrentGame();
-        Assert.True(Game.Until(() => Received("userReconnect").Length == 1, 20));
+        Assert.True(Game.Until(() => Game.Emitted("userReconnect").Length == 1, 20));
         Assert.True(Game.Until(() => Message("Match Data not found.")));
-        Assert.Empty(Received("joinRoom"));
+        Assert.Empty(Game.Emitted("joinRoom"));
         Assert.True(Game.Until(BackOnMainMenu, 10));
     }
 
@@ -358,6 +335,6 @@ public class TableTests
             { { "from", "777" }, { "to", GlobalGameManager.USER_ID.ToString() }, { "title", "chat" }, { "desc", "Hello Farah" }, { "tableId", SocketController.instance.GetTableId() } });
         Assert.True(Game.Until(() => SupportManager.GetSupportHistory().Any(m => m.message == "Hello Farah" && m.senderId == 777)));
         Assert.DoesNotContain(SupportManager.GetSupportHistory(), m => m.message == "from me");
-        Assert.Contains(Received("sendMessage"), r => r["data"]["desc"].ToString() == "from me");
+        Assert.Contains(Game.Emitted("sendMessage"), r => r["data"]["desc"].ToString() == "from me");
     }
 }

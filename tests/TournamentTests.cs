@@ -58,8 +58,7 @@ public class TournamentTests
         Press(MainMenuButtonEvent.TOURNAMENT, ScreenType.TOURNAMENT, false);
         MainMenuController.instance.StartGame(new RoomData { roomId = "3", title = "POINTS", playersCount = "2", values = "2", requireAmountForEntry = "160",
             maxPointLimit = "80", gameMode = GameMode.ONLINE, gameType = GameType.POINT });
-        Assert.True(Game.Until(() => Game.State()["table"]["received"].Cast<JsonData>().Any(r => r["event"].ToString() == "joinRoom" && (int)r["port"] == 3006
-            && r["data"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString()), 20));
+        Assert.True(Game.Until(() => Game.Emitted("joinRoom").Any(r => (int)r["port"] == 3006), 20));
         Assert.Empty(Application.exceptions);
     }
 
@@ -173,17 +172,14 @@ public class TournamentTests
         }
         Game.Until(() => false, 0.5);
         Assert.Equal(history, SupportManager.GetSupportHistory().Count);
-        Assert.DoesNotContain(Game.State()["requests"].Cast<JsonData>(), r => r["path"].ToString() == "/addSupport" && r["body"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString());
+        Assert.Empty(Game.Requests("/addSupport", GlobalGameManager.USER_ID.ToString()));
     }
 
     /// <summary>A fresh account, logged in from its saved details, with the main menu's buttons free again.</summary>
     static void StartLoggedIn(string mobile, string name)
     {
         Game.MakeAccount(mobile, "secret", name);
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, "secret");
-        Game.Start();
-        Assert.True(Game.Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == name));
+        Game.StartSavedLogin(mobile, "secret", name);
     }
 
     /// <summary>Presses a main-menu button once its lock is off, and waits until the screen is shown (or gone).</summary>

@@ -21,11 +21,7 @@ public class WalletTests
         Game.MakeAccount(mobile, "secret1", "Meera");
         Game.Post("/_control/user", new { mobile, winWallet });
         Game.Post("/_control/wallet", new { mobile, kyc, lastSpinDate = lastSpinHours });
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, "secret1");
-        Game.Start();
-        Assert.True(Game.Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == "Meera"));
-        Game.Until(() => false, 0.6); // the menu's button lock
+        Game.StartSavedLogin(mobile, "secret1", "Meera");
     }
 
     static readonly object verified = new { kyc_status = "Verified", is_bankVerified = "Verified", accno = "123456789012" };
@@ -49,11 +45,9 @@ public class WalletTests
         return Game.Until(() => seen.Add(Message ?? "") && false || seen.Contains(message));
     }
 
-    JsonData[] Received(string path) =>
-        Game.State()["requests"].Cast<JsonData>().Where(r => r["path"].ToString().EndsWith(path) && r["body"].Keys.Contains("userId")
-            && r["body"]["userId"].ToString() == GlobalGameManager.USER_ID.ToString()).ToArray();
+    static JsonData[] Received(string path) => Game.Requests(path, GlobalGameManager.USER_ID.ToString());
 
-    int Logins() => Game.State()["requests"].Cast<JsonData>().Count(r => r["path"].ToString() == "/getApiToken" && r["body"]["email"].ToString() == mobile);
+    int Logins() => Game.Requests("/getApiToken").Count(r => r["body"]["email"].ToString() == mobile);
 
     JsonData User() => Game.State()["users"].Cast<JsonData>().First(u => u["mobile"].ToString() == mobile);
 
@@ -86,7 +80,7 @@ public class WalletTests
     {
         LogIn("300", amount == "no kyc" ? null : verified);
         AddCashMenu menu = Open<AddCashMenu>(MainMenuButtonEvent.ADD_CASH);
-        Assert.True(Game.Until(() => Received("getKyc").Length > 0 && Field<Text>(menu, "mWinBalance").text == "300"));
+        Assert.True(Game.Until(() => Received("/PhpApis/index.php/Kyc/getKyc").Length > 0 && Field<Text>(menu, "mWinBalance").text == "300"));
         Game.Until(() => false, 0.3);
         Field<InputField>(menu, "mWithdrawInputField").text = amount;
         if (amount == "offline") Application.internetReachability = NetworkReachability.NotReachable;
@@ -110,7 +104,7 @@ public class WalletTests
         Assert.True(Shows("Withdraw request submitted successfully."));
         MessageScript submitted = MessageScript.instance; // the closing pop-up's OnDisable clears instance later
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
-        JsonData bank = Received("addWithdrawAmount")[0]["body"];
+        JsonData bank = Received("/PhpApis/index.php/Withdraw/addWithdrawAmount")[0]["body"];
         Assert.Equal(new[] { "bank", "150", mobile }, new[] { bank["paymentType"].ToString(), bank["withdrawAmount"].ToString(), bank["userMobileNo"].ToString() });
         submitted.OnClickOnOk();
         Assert.True(Game.Until(() => submitted == null && Field<Text>(menu, "mWinBalance").text == "350"));
@@ -128,8 +122,8 @@ public class WalletTests
         Assert.True(Shows("Please enter valid mobile number"));
         number.text = "9876543210";
         menu.OnSubmitPaytmMobile(number);
-        Assert.True(Game.Until(() => Received("addWithdrawAmount").Length == 2));
-        JsonData paytm = Received("addWithdrawAmount")[1]["body"];
+        Assert.True(Game.Until(() => Received("/PhpApis/index.php/Withdraw/addWithdrawAmount").Length == 2));
+        JsonData paytm = Received("/PhpApis/index.php/Withdraw/addWithdrawAmount")[1]["body"];
         Assert.Equal(new[] { "paytm", "200", "9876543210" }, new[] { paytm["paymentType"].ToString(), paytm["withdrawAmount"].ToString(), paytm["userMobileNo"].ToString() });
         Assert.False(panel.activeSelf);
         Assert.Equal("150", User()["winWallet"].ToString());
@@ -140,7 +134,7 @@ public class WalletTests
     {
         LogIn();
         PaymentManager payment = Open<PaymentManager>(MainMenuButtonEvent.ADD_CASH);
-        Assert.True(Game.Until(() => Received("getKyc").Length > 0));
+        Assert.True(Game.Until(() => Received("/PhpApis/index.php/Kyc/getKyc").Length > 0));
         foreach ((string amount, string message) in new[] { ("", "Please enter valid amount"), ("99", "The amount should be at least 100") })
         {
             payment.amountField.text = amount;
@@ -161,8 +155,8 @@ public class WalletTests
             Assert.True(Game.Until(() => Logins() > logins && VoxelBusters.NativePlugins.NativeDevice.webViews.Count == 0));
             Game.Until(() => false, 0.5);
         }
-        Assert.Single(Received("bonusAdd"));
-        Assert.Equal("300", Received("bonusAdd")[0]["body"]["amount"].ToString());
+        Assert.Single(Received("/bonusAdd"));
+        Assert.Equal("300", Received("/bonusAdd")[0]["body"]["amount"].ToString());
         Assert.True(Game.Until(() => MainMenuController.instance.coinText.text == "1.1K"));
         Assert.True(Game.Shows(ScreenType.PAYMENT));
         payment.OnClickOnCancelPurchase();
@@ -178,7 +172,7 @@ public class WalletTests
         redeem.inputField.text = "120";
         redeem.OnClickOnWithdraw();
         Assert.True(Shows("Redeem request sent successfully"));
-        Assert.Equal("120", Received("sendRedeemRequest")[0]["body"]["redeemAmount"].ToString());
+        Assert.Equal("120", Received("/sendRedeemRequest")[0]["body"]["redeemAmount"].ToString());
         Assert.Equal("180", User()["winWallet"].ToString());
     }
 
@@ -198,7 +192,7 @@ public class WalletTests
             redeem.OnClickOnWithdraw();
         }
         Assert.True(Shows(message));
-        Assert.Empty(Received("sendRedeemRequest"));
+        Assert.Empty(Received("/sendRedeemRequest"));
     }
 
     [Fact]
@@ -206,13 +200,13 @@ public class WalletTests
     {
         LogIn();
         Open<transaction_manager>(MainMenuButtonEvent.Transaction);
-        Assert.True(Game.Until(() => Game.State()["requests"].Cast<JsonData>().Any(r => r["path"].ToString() == "/getrummyroomstourna")));
+        Assert.True(Game.Until(() => Game.Requests("/getrummyroomstourna", GlobalGameManager.USER_ID.ToString()).Length > 0));
     }
 
     KYCVerification OpenKyc(bool adhaar)
     {
         PlayerProfileManager profile = Open<PlayerProfileManager>(MainMenuButtonEvent.PLAYER_PROFILE);
-        Assert.True(Game.Until(() => Received("getKyc").Length > 0 && !Game.Shows(ScreenType.LOADING)));
+        Assert.True(Game.Until(() => Received("/PhpApis/index.php/Kyc/getKyc").Length > 0 && !Game.Shows(ScreenType.LOADING)));
         Game.Until(() => false, 0.6);
         profile.IsEditingAdhaar(adhaar);
         KYCVerification kyc = Open<KYCVerification>(MainMenuButtonEvent.IDENTITY);
@@ -250,7 +244,7 @@ public class WalletTests
         Assert.Equal("123456789012", kyc.previewIDNumber.text);
         kyc.OnSubmitDetails();
         Assert.True(Shows("kyc added succesfully"));
-        JsonData sent = Received("addKyc")[0]["body"];
+        JsonData sent = Received("/PhpApis/index.php/Kyc/addKyc")[0]["body"];
         Assert.Equal("Meera Rao", sent["aadharUserName"].ToString());
         byte[] back = Convert.FromBase64String(sent["aadharBackImg"].ToString());
         Assert.Equal(camera ? new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 } : new byte[] { 137, 80, 78, 71, (byte)'b' }, back.Take(camera ? 8 : 5));
@@ -301,7 +295,7 @@ public class WalletTests
         Game.Until(() => false, 0.6);
         profile.OnClickOnArrowButtons(3);
         kyc_bank_details_verify bank = profile.subScreens[3].GetComponent<kyc_bank_details_verify>();
-        Assert.True(Game.Until(() => Received("getKyc").Length >= 2));
+        Assert.True(Game.Until(() => Received("/PhpApis/index.php/Kyc/getKyc").Length >= 2));
         Game.Until(() => false, 0.3);
         return bank;
     }
@@ -319,7 +313,7 @@ public class WalletTests
         Assert.True(Shows("Bank details submitted successfully"));
         MessageScript.instance.OnClickOnOk();
         Assert.True(Game.Until(() => bank.status_bank_kyc.text == "Pending"));
-        Assert.Equal("999988887777", Received("addKyc")[0]["body"]["accno"].ToString());
+        Assert.Equal("999988887777", Received("/PhpApis/index.php/Kyc/addKyc")[0]["body"]["accno"].ToString());
     }
 
     [Theory]
@@ -339,7 +333,7 @@ public class WalletTests
         bank.bank_city.text = city;
         bank.OnBankDetailsSubmit();
         Assert.True(Shows(message));
-        Assert.Empty(Received("addKyc"));
+        Assert.Empty(Received("/PhpApis/index.php/Kyc/addKyc"));
     }
 
     [Fact]
@@ -352,7 +346,7 @@ public class WalletTests
         Assert.Equal("25", wheel.wheel.GetChild(14).Find("Text").GetComponent<Text>().text);
         wheel.OnClickOnButton("spin");
         Assert.True(Game.Until(() => Message == "25 coins added to your wallet", 10));
-        Assert.Equal("25", Received("addSpinWheel")[0]["body"]["coins"].ToString());
+        Assert.Equal("25", Received("/addSpinWheel")[0]["body"]["coins"].ToString());
         MessageScript.instance.OnClickOnOk();
         Assert.True(Game.Until(() => !Game.Shows(ScreenType.FORTUNE_WHEEL) && MainMenuController.instance.coinText.text == "525"));
     }
@@ -374,7 +368,7 @@ public class WalletTests
         Assert.StartsWith("Please come back after 22:59:", wheel.remainingTimeText.text);
         wheel.OnClickOnButton("spin");
         Game.Until(() => false, 6);
-        Assert.Empty(Received("addSpinWheel"));
+        Assert.Empty(Received("/addSpinWheel"));
     }
 
     [Fact]

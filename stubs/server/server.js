@@ -1,9 +1,8 @@
 // Stand-in for the game's server (not the real one): REST API, tournament API, PHP API and socket.io ports in one process, in memory.
 // Start: `node server.js` (HOST overrides 127.0.0.1). State starts empty; each request is printed (port, method, path, body).
 // Test control (for the test suite only):
-//   POST /_control/user  {mobile, blocked?, verified?, referredAmt?, deviceId?, mainWallet?, winWallet?, privilage?} sets fields of an existing user
+//   POST /_control/user  {mobile, blocked?, verified?, referredAmt?, deviceId?, mainWallet?, winWallet?} sets fields of an existing user
 //   GET  /_control/state  dumps {users, forceLeft, progress, requests}
-//   POST /_control/reset  empties the state
 'use strict';
 const http = require('http');
 const { Server } = require('socket.io');
@@ -12,9 +11,7 @@ const path = require('path');
 
 const HOST = process.env.HOST || '127.0.0.1';
 const OTP = '1236'; // the client's own pre-filled OTP
-let state;
-const reset = () => (state = { users: [], forceLeft: [], progress: {}, requests: [] });
-reset();
+const state = { users: [], forceLeft: [], progress: {}, requests: [] };
 
 const ok = (message, extra) => ({ success: '1', status: true, message, ...extra });
 const fail = (message, extra) => ({ success: '0', status: false, message, response: message, ...extra });
@@ -110,15 +107,14 @@ const api = {
     const u = byMobile(b.mobile);
     if (!u) return [404, fail('Invalid User')];
     for (const k of ['blocked', 'verified']) if (k in b) u[k] = !!b[k];
-    for (const k of ['referredAmt', 'deviceId', 'mainWallet', 'winWallet', 'privilage']) if (k in b) u[k] = String(b[k]);
+    for (const k of ['referredAmt', 'deviceId', 'mainWallet', 'winWallet']) if (k in b) u[k] = String(b[k]);
     return ok('User updated', { user: u });
   },
   '/_control/state': () => state,
-  '/_control/reset': () => (reset(), ok('State cleared')),
 };
 
-// Tournament API (port 3032): empty answers for now. PHP API (port 80): no routes yet, 404 JSON.
-const tournament = { fallback: () => ({}) };
+// Tournament API (port 3032) and PHP API (port 80): their routes come from areas/; any other path is a 404 JSON.
+const tournament = {};
 const php = {};
 
 function parseBody(raw, type) {
@@ -149,7 +145,7 @@ function handler(port, routes) {
       console.log(`[${port}] ${req.method} ${path} ${JSON.stringify(body)}`);
       if (!path.startsWith('/_control/')) state.requests.push({ port, method: req.method, path, body });
       let status = 200, reply;
-      const route = routes[path] || routes.fallback;
+      const route = routes[path];
       try {
         reply = route ? route(body) : [404, fail('Not found: ' + path)];
       } catch (e) {
@@ -164,7 +160,7 @@ function handler(port, routes) {
 }
 
 // Each file in areas/ adds the routes and socket events of one part of the game: module.exports = (ctx) => {...}.
-const ctx = { get state() { return state; }, ok, fail, byMobile, byId, num, api, tournament, php, sockets: [] };
+const ctx = { state, ok, fail, byMobile, byId, num, api, tournament, php, sockets: [] };
 for (const file of fs.readdirSync(path.join(__dirname, 'areas')).filter((f) => f.endsWith('.js')).sort()) require('./areas/' + file)(ctx);
 
 // Socket ports: socket.io on /socket.io/, the REST routes on other paths.

@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not the real one): wallet, withdraw limit and redeem, fortune wheel, bonus and
-// coin packages; the tournament list only where no other area file has answered it. KYC and withdraw: accounts.js.
+// coin packages. KYC and withdraw: accounts.js.
 // Test control: POST /_control/wallet {mobile, kyc?: {getKyc field: value}, lastSpinDate?: hours ago (null: never),
 // withdrawBlocked?: payouts blocked for this user, spinPrizes?: [n]}
 'use strict';
@@ -70,9 +70,6 @@ module.exports = (ctx) => {
   };
 
   api['/getcoinpackages'] = (b) => (byId(b.userId) ? ok('Coin packages', { result: [100, 500, 1000].map((c) => ({ coins: String(c) })) }) : fail('Invalid User'));
-
-  // The transaction screen posts to the tournament list's address.
-  api['/getrummyroomstourna'] ||= () => ({ message: 'Success', result: [] });
 
   api['/_control/wallet'] = (b) => {
     const u = byMobile(b.mobile);

@@ -10,9 +10,9 @@ using UnityStandIn;
 
 namespace BestHTTP.SocketIO
 {
-    public enum SocketIOEventTypes { Unknown = -1, Connect, Disconnect, Event, Ack, Error, BinaryEvent, BinaryAck }
+    public enum SocketIOEventTypes { Connect, Disconnect, Event, Ack, Error }
 
-    public enum SocketIOErrors { Unknown = -1, UnknownTransport, UnknownSid, BadHandshakeMethod, BadRequest, Internal, User, Custom }
+    public enum SocketIOErrors { UnknownTransport, UnknownSid, BadHandshakeMethod, BadRequest, Internal, User, Custom }
 
     public sealed class Error
     {

@@ -7,20 +7,14 @@ using UnityStandIn;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InBack = 26, OutBack = 27 }
+    public enum Ease { InBack = 26, OutBack = 27 }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public partial class Tween
     {
         internal Action onComplete;
-        internal bool killed;
         public Ease ease;
         public bool IsComplete { get; internal set; }
-        public void Kill(bool complete = false)
-        {
-            killed = true;
-            if (complete) onComplete?.Invoke();
-        }
     }
 
     public partial class Tweener : Tween
@@ -30,7 +24,6 @@ namespace DG.Tweening
             double end = Frame.Now + duration;
             Frame.updaters.Add(() =>
             {
-                if (killed) return false;
                 if (Frame.Now < end) return true;
                 apply();
                 IsComplete = true;

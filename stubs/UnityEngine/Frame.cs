@@ -16,9 +16,7 @@ namespace UnityStandIn
     public static partial class Frame
     {
         public static readonly Stopwatch clock = Stopwatch.StartNew();
-        internal static double frameTime, deltaTime;
         internal static double Now => clock.Elapsed.TotalSeconds;
-        internal static int frameCount;
         public static bool quitRequested;
         static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
         static readonly List<(Coroutine routine, double until)> routines = new List<(Coroutine, double)>();
@@ -39,9 +37,6 @@ namespace UnityStandIn
         public static void Step()
         {
             double now = clock.Elapsed.TotalSeconds;
-            deltaTime = now - frameTime;
-            frameTime = now;
-            frameCount++;
             UseMainThreadContext();
             while (posted.TryDequeue(out Action action)) Safe(action);
 
@@ -88,14 +83,6 @@ namespace UnityStandIn
                 Step();
             }
             return true;
-        }
-
-        public static void RunFor(double seconds) => RunUntil(() => false, seconds);
-
-        /// <summary>Runs the game until Application.Quit.</summary>
-        public static void Run()
-        {
-            while (!quitRequested) Step();
         }
 
         /// <summary>Empties the scene and every queue, as a fresh start of the program would.</summary>

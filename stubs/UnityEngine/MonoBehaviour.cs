@@ -16,9 +16,6 @@ namespace UnityEngine
             }
             return Frame.StartRoutine(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopCoroutine(IEnumerator routine) => Frame.StopRoutines(this, routine);
-        public void StopCoroutine(string methodName) => Frame.StopRoutines(this, null);
         public void StopAllCoroutines() => Frame.StopRoutines(this, null);
 
         public void Invoke(string methodName, float time) => Frame.AddInvoke(this, methodName, time, -1);
@@ -26,7 +23,6 @@ namespace UnityEngine
         public void CancelInvoke() => Frame.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Frame.CancelInvoke(this, methodName);
         public bool IsInvoking(string methodName) => Frame.IsInvoking(this, methodName);
-        public bool IsInvoking() => Frame.IsInvoking(this, null);
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -45,14 +41,7 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
     public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-    public sealed partial class WaitForFixedUpdate : YieldInstruction { }
     public abstract partial class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -60,23 +49,10 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
     }
-    public sealed partial class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed partial class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
 
     public partial class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1f : 0f;
         public event Action<AsyncOperation> completed;
         internal void Complete()
         {
@@ -87,13 +63,6 @@ namespace UnityEngine
 
     public static partial class Time
     {
-        public static float time => (float)Frame.frameTime;
-        public static float deltaTime => (float)Frame.deltaTime * timeScale;
-        public static float unscaledDeltaTime => (float)Frame.deltaTime;
-        public static float unscaledTime => (float)Frame.frameTime;
-        public static float realtimeSinceStartup => (float)Frame.clock.Elapsed.TotalSeconds;
-        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
-        public static int frameCount => Frame.frameCount;
     }
 }

@@ -3,11 +3,10 @@ namespace UnityEngine.SceneManagement
 {
     public static partial class SceneManager
     {
-        public static int sceneCount => 1;
     }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On }
+    public enum ShadowCastingMode { }
 }

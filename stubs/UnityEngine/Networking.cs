@@ -18,11 +18,10 @@ namespace UnityEngine.Networking
 
     public partial class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
         public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
         static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-        Dictionary<string, string> responseHeaders = new Dictionary<string, string>();
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
 
         public string url, method;
@@ -38,8 +37,6 @@ namespace UnityEngine.Networking
         public float uploadProgress => isDone ? 1f : 0f;
         public float downloadProgress => isDone ? 1f : 0f;
 
-        public UnityWebRequest() : this(null, kHttpVerbGET) { }
-        public UnityWebRequest(string url) : this(url, kHttpVerbGET) { }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
         {
@@ -48,15 +45,10 @@ namespace UnityEngine.Networking
         }
 
         public static UnityWebRequest Get(string url) => new UnityWebRequest(url, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        public static UnityWebRequest Post(string url, string postData) =>
-            new UnityWebRequest(url, kHttpVerbPOST, new DownloadHandlerBuffer(),
-                new UploadHandlerRaw(Encoding.UTF8.GetBytes(Uri.EscapeDataString(postData ?? ""))) { contentType = "application/x-www-form-urlencoded" });
         public static UnityWebRequest Post(string url, WWWForm form) =>
             new UnityWebRequest(url, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(form.data) { contentType = form.contentType });
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
-        public string GetResponseHeader(string name) => responseHeaders.TryGetValue(name, out string v) ? v : null;
-        public void Abort() => cancel.Cancel();
         public void Dispose() => cancel.Dispose();
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -67,7 +59,6 @@ namespace UnityEngine.Networking
                 long code = 0;
                 byte[] body = new byte[0];
                 string failure = null;
-                Dictionary<string, string> replyHeaders = new Dictionary<string, string>();
                 try
                 {
                     using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), url);
@@ -87,14 +78,12 @@ namespace UnityEngine.Networking
                     using HttpResponseMessage reply = await client.SendAsync(message, limit.Token);
                     code = (long)reply.StatusCode;
                     body = await reply.Content.ReadAsByteArrayAsync();
-                    foreach (var h in reply.Headers.Concat(reply.Content.Headers)) replyHeaders[h.Key] = string.Join(",", h.Value);
                 }
                 catch (OperationCanceledException) { failure = cancel.IsCancellationRequested ? "Request aborted" : "Request timeout"; }
                 catch (Exception e) { failure = "Cannot connect to destination host (" + e.Message + ")"; }
                 Frame.Post(() =>
                 {
                     responseCode = code;
-                    responseHeaders = replyHeaders;
                     downloadHandler?.Receive(body);
                     if (failure != null) { error = failure; result = Result.ConnectionError; }
                     else if (code >= 400) { error = "HTTP/1.1 " + code; result = Result.ProtocolError; }
@@ -138,7 +127,6 @@ namespace UnityEngine.Networking
     {
         public Texture2D texture { get; private set; }
         public DownloadHandlerTexture() { }
-        public DownloadHandlerTexture(bool readable) { }
         internal override void Receive(byte[] bytes)
         {
             base.Receive(bytes);
@@ -151,7 +139,6 @@ namespace UnityEngine.Networking
     public static partial class UnityWebRequestTexture
     {
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
-        public static UnityWebRequest GetTexture(string uri, bool nonReadable) => GetTexture(uri);
     }
 }
 
@@ -159,7 +146,7 @@ namespace UnityEngine
 {
     using UnityEngine.Networking;
 
-    /// <summary>Fields sent url-encoded, or as multipart form data once a file is added.</summary>
+    /// <summary>Fields sent url-encoded.</summary>
     public partial class WWWForm
     {
         readonly List<(string name, byte[] value, string fileName, string mime)> fields = new List<(string, byte[], string, string)>();
@@ -167,12 +154,9 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) => fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) =>
-            fields.Add((fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
 
         bool multipart => fields.Any(f => f.fileName != null);
         public string contentType => multipart ? "multipart/form-data; boundary=" + Boundary : "application/x-www-form-urlencoded";
-        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", contentType } };
         public byte[] data
         {
             get
@@ -197,33 +181,14 @@ namespace UnityEngine
     public partial class WWW : CustomYieldInstruction, IDisposable
     {
         readonly UnityWebRequest request;
-        public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)
         {
             request = form == null ? UnityWebRequest.Get(url) : UnityWebRequest.Post(url, form);
             request.SendWebRequest();
         }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-        {
-            request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(postData));
-            foreach (KeyValuePair<string, string> h in headers) request.SetRequestHeader(h.Key, h.Value);
-            request.SendWebRequest();
-        }
-        public string url => request.url;
         public bool isDone => request.isDone;
         public float progress => isDone ? 1f : 0f;
-        public string error => request.error;
         public string text => isDone ? request.downloadHandler.text : "";
-        public byte[] bytes => isDone ? request.downloadHandler.data : new byte[0];
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D();
-                t.LoadImage(bytes);
-                return t;
-            }
-        }
         public override bool keepWaiting => !isDone;
         public void Dispose() => request.Dispose();
     }

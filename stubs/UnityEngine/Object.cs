@@ -16,12 +16,10 @@ namespace UnityEngine
         readonly int instanceId = ++lastId;
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => instanceId;
         public override string ToString() => name + " (" + GetType().Name + ")";
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => instanceId;
 
-        public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b)
         {
             if (ReferenceEquals(a, b)) return true;
@@ -33,25 +31,16 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Scene.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Scene.Clone(original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Scene.Clone(original, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T clone = (T)Scene.Clone(original, null);
             Scene.Place(clone, position, rotation);
             return clone;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T clone = (T)Scene.Clone(original, parent);
-            Scene.Place(clone, position, rotation);
-            return clone;
-        }
-        public static Object Instantiate(Object original) => Scene.Clone(original, null);
 
         public static void Destroy(Object obj) => Scene.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Scene.Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => Scene.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Scene.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -68,7 +57,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -76,10 +64,6 @@ namespace UnityEngine
             transform.owner = this;
             components.Add(transform);
             Scene.roots.Add(this);
-        }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
         }
 
         public GameObject gameObject => this;
@@ -116,29 +100,7 @@ namespace UnityEngine
             if (found == null && Scene.IsEngineComponent(type)) found = AddComponent(type);
             return found;
         }
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T found = t.gameObject.components.OfType<T>().FirstOrDefault();
-                if (found != null) return found;
-            }
-            return default;
-        }
-
-        public static GameObject Find(string name)
-        {
-            GameObject found = Scene.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-            return found ?? new GameObject(name);
-        }
-        public static GameObject FindWithTag(string tag) => Scene.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public bool CompareTag(string other) => tag == other;
-        public void SendMessage(string methodName) => Scene.CallOnAll(this, methodName, false);
     }
 
     public partial class Component : Object
@@ -147,15 +109,8 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public bool CompareTag(string other) => owner.tag == other;
-        public void SendMessage(string methodName) => Scene.CallOnAll(owner, methodName, false);
     }
 
     public partial class Behaviour : Component
@@ -185,7 +140,6 @@ namespace UnityEngine
 
         public Transform parent { get => parent_; set => SetParent(value); }
         public int childCount => children.Count;
-        public Transform root => parent_ == null ? this : parent_.root;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Vector3 position
@@ -194,11 +148,8 @@ namespace UnityEngine
             set => localPosition = parent_ == null ? value : value - parent_.position;
         }
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => localScale;
         public void Rotate(Vector3 eulers) => localRotation = Quaternion.Euler(localRotation.eulerAngles + eulers);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -213,17 +164,6 @@ namespace UnityEngine
             if (!wasActive && nowActive) Scene.Activate(go);
             else if (wasActive && !nowActive) Scene.Deactivate(go);
         }
-        public int GetSiblingIndex() => parent_ == null ? 0 : parent_.children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (parent_ == null) return;
-            parent_.children.Remove(this);
-            parent_.children.Insert(Math.Max(0, Math.Min(index, parent_.children.Count)), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
-        public bool IsChildOf(Transform other) => this == other || (parent_ != null && parent_.IsChildOf(other));
 
         /// <summary>Finds a child by path; a missing path gets blank children of those names, as the scene would hold them.</summary>
         public Transform Find(string path)
@@ -242,7 +182,6 @@ namespace UnityEngine
             }
             return current;
         }
-        public Transform FindChild(string path) => Find(path);
 
         internal IEnumerable<Transform> SelfAndDescendants(bool includeInactive)
         {
@@ -259,12 +198,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition;
-        public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f), offsetMin, offsetMax;
         public Rect rect => new Rect(0, 0, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 }

@@ -10,8 +10,8 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
-    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum UserAuthorization { WebCam = 1 }
+    public enum FilterMode { Point }
 
     public static partial class Application
     {

@@ -59,10 +59,6 @@ namespace UnityStandIn
                 return null;
             }
         }
-        internal static void CallOnAll(GameObject go, string name, bool children)
-        {
-            foreach (Component c in go.components.ToList()) if (!(c is Behaviour b) || b.enabled) Call(c, name);
-        }
 
         internal static void Wake(Component c)
         {

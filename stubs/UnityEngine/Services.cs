@@ -15,19 +15,12 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception)
         {
             Application.exceptions.Add(exception);
             Console.WriteLine("Exception: " + exception);
         }
-        public static void Break() { }
     }
 
     /// <summary>Saved in a JSON file in the folder that PLAYERPREFS_DIR names (default: ~/.config/unity-stand-in).</summary>
@@ -40,13 +33,10 @@ namespace UnityEngine
             ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) : new Dictionary<string, object>();
 
         public static void SetInt(string key, int value) => Values[key] = (long)value;
-        public static void SetFloat(string key, float value) => Values[key] = (double)value;
         public static void SetString(string key, string value) => Values[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is long l ? (int)l : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is double d ? (float)d : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) => Values.Remove(key);
         public static void DeleteAll() => Values.Clear();
         public static void Save()
         {
@@ -58,8 +48,8 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+    public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown, LandscapeLeft }
 
     public static partial class Application
     {
@@ -67,15 +57,8 @@ namespace UnityEngine
         public static readonly List<string> openedURLs = new List<string>();
         public static readonly List<Exception> exceptions = new List<Exception>();
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static string version = "1.0";
-        public static string identifier = "com.example.cardgame";
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
         public static string persistentDataPath => Path.Combine(Path.GetTempPath(), "unity-stand-in");
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string temporaryCachePath => Path.GetTempPath();
 
         public static void OpenURL(string url)
         {
@@ -104,16 +87,13 @@ namespace UnityEngine
         public static bool fullScreen = true;
         public static int sleepTimeout;
         public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-        public static bool autorotateToPortrait, autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortraitUpsideDown;
         public static int width => 1080;
         public static int height => 1920;
-        public static float dpi => 320;
     }
 
     public static partial class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static partial class SystemInfo
@@ -123,7 +103,6 @@ namespace UnityEngine
         public static string operatingSystem => Environment.OSVersion.ToString();
         public static string processorType => Environment.ProcessorCount + " cores";
         public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
-        public static string deviceUniqueIdentifier => Environment.MachineName;
     }
 
     public static partial class Handheld
@@ -135,7 +114,6 @@ namespace UnityEngine
     public static partial class Resources
     {
         public static T[] LoadAll<T>(string path) => folders.TryGetValue(path, out Object[] found) ? found.OfType<T>().ToArray() : new T[0];
-        public static T Load<T>(string path) where T : Object => null;
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
@@ -157,14 +135,12 @@ namespace UnityEngine
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly(), ReferenceLoopHandling = ReferenceLoopHandling.Ignore };
 
         public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
-        public static string ToJson(object obj, bool prettyPrint) => JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type)
         {
             try { return JsonConvert.DeserializeObject(json, type, settings) ?? Activator.CreateInstance(type); }
             catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
         }
-        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
     }
 
     // ---- assets ----
@@ -217,49 +193,25 @@ namespace UnityEngine
             png.Write(typed);
             png.Write(BigEndian((int)~crc));
         }
-        public byte[] EncodeToJPG() => bytes;
-        public byte[] EncodeToJPG(int quality) => bytes;
         public void Apply() { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         Color[] pixels;
         public void SetPixel(int x, int y, Color color) => (pixels ??= new Color[width * height])[y * width + x] = color;
-        public Color GetPixel(int x, int y) => Color.white;
-        public bool Resize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            return true;
-        }
     }
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
     public partial class Sprite : Object
     {
         public Texture2D texture = new Texture2D();
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
     }
-    public partial class Material : Object { public Color color = Color.white; }
-    public partial class Font : Object { }
     public partial class AudioClip : Object { public float length = 1f; }
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 
     // ---- attributes ----
     [AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed partial class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed partial class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed partial class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public abstract partial class PropertyAttribute : Attribute { }
     public sealed partial class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public sealed partial class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    public sealed partial class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed partial class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public sealed partial class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-    public sealed partial class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
 }

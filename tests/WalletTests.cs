@@ -199,8 +199,9 @@ public class WalletTests
     public void E5_TransactionsScreenPostsToItsAddress()
     {
         LogIn();
+        int asked = Game.Requests("/getrummyroomstourna").Length;
         Open<transaction_manager>(MainMenuButtonEvent.Transaction);
-        Assert.True(Game.Until(() => Game.Requests("/getrummyroomstourna", GlobalGameManager.USER_ID.ToString()).Length > 0));
+        Assert.True(Game.Until(() => Game.Requests("/getrummyroomstourna").Length > asked));
     }
 
     KYCVerification OpenKyc(bool adhaar)

@@ -149,33 +149,13 @@ namespace UnityEngine
     /// <summary>Fields sent url-encoded.</summary>
     public partial class WWWForm
     {
-        readonly List<(string name, byte[] value, string fileName, string mime)> fields = new List<(string, byte[], string, string)>();
-        const string Boundary = "----StandInFormBoundary";
+        readonly List<(string name, string value)> fields = new List<(string, string)>();
 
-        public void AddField(string fieldName, string value) => fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null));
+        public void AddField(string fieldName, string value) => fields.Add((fieldName, value ?? ""));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 
-        bool multipart => fields.Any(f => f.fileName != null);
-        public string contentType => multipart ? "multipart/form-data; boundary=" + Boundary : "application/x-www-form-urlencoded";
-        public byte[] data
-        {
-            get
-            {
-                if (!multipart)
-                    return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(Encoding.UTF8.GetString(f.value)))));
-                List<byte> body = new List<byte>();
-                foreach (var f in fields)
-                {
-                    string head = "--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\""
-                        + (f.fileName != null ? "; filename=\"" + f.fileName + "\"\r\nContent-Type: " + f.mime : "") + "\r\n\r\n";
-                    body.AddRange(Encoding.UTF8.GetBytes(head));
-                    body.AddRange(f.value);
-                    body.AddRange(Encoding.UTF8.GetBytes("\r\n"));
-                }
-                body.AddRange(Encoding.UTF8.GetBytes("--" + Boundary + "--\r\n"));
-                return body.ToArray();
-            }
-        }
+        public string contentType => "application/x-www-form-urlencoded";
+        public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(f.value))));
     }
 
     public partial class WWW : CustomYieldInstruction, IDisposable

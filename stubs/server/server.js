@@ -117,19 +117,10 @@ const api = {
 const tournament = {};
 const php = {};
 
-function parseBody(raw, type) {
+function parseBody(raw) {
   let t = raw.trim();
   if (/^%(7B|5B)/i.test(t)) t = decodeURIComponent(t.replace(/\+/g, ' ')); // a URL-escaped JSON body
   if (t[0] === '{' || t[0] === '[') try { return JSON.parse(t); } catch { /* fall through */ }
-  const m = /multipart\/form-data.*boundary="?([^";]+)/i.exec(type);
-  if (m) {
-    const out = {};
-    for (const part of raw.split('--' + m[1])) {
-      const p = /name="([^"]+)"[^]*?\r\n\r\n([^]*)\r\n$/.exec(part);
-      if (p) out[p[1]] = p[2];
-    }
-    return out;
-  }
   return Object.fromEntries(new URLSearchParams(t));
 }
 
@@ -141,7 +132,7 @@ function handler(port, routes) {
     req.on('end', () => {
       const url = new URL(req.url, 'http://stand-in');
       const path = url.pathname.replace(/\/{2,}/g, '/').replace(/(.)\/$/, '$1');
-      const body = { ...Object.fromEntries(url.searchParams), ...parseBody(raw, req.headers['content-type'] || '') };
+      const body = { ...Object.fromEntries(url.searchParams), ...parseBody(raw) };
       console.log(`[${port}] ${req.method} ${path} ${JSON.stringify(body)}`);
       if (!path.startsWith('/_control/')) state.requests.push({ port, method: req.method, path, body });
       let status = 200, reply;

@@ -63,9 +63,7 @@ public class CoreTests
         Game.MakeAccount(mobile, Password, "Fail" + kind);
         if (kind == "blocked") Game.Post("/_control/user", new { mobile, blocked = true });
         if (kind == "unverified") Game.Post("/_control/user", new { mobile, verified = false });
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, kind == "wrongPassword" ? "wrong1" : Password);
-        Game.Start();
+        Game.StartSaved(mobile, kind == "wrongPassword" ? "wrong1" : Password);
         switch (kind)
         {
             case "blocked":
@@ -94,9 +92,7 @@ public class CoreTests
         string mobile = yes ? "9300000201" : "9300000202";
         Game.MakeAccount(mobile, Password, "Dev" + yes, deviceId: "otherphone");
         Game.Post("/_control/user", new { mobile, deviceId = "otherphone" });
-        Game.ClearSaves();
-        Game.SaveLogin(mobile, Password);
-        Game.Start();
+        Game.StartSaved(mobile, Password);
         Assert.True(Game.Until(() => Message.StartsWith("This account is already used on a different device.")));
         if (yes)
         {

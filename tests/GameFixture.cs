@@ -102,12 +102,18 @@ public static class Game
         PlayerPrefs.Save();
     }
 
-    /// <summary>Starts with that login saved, as after an earlier run, and waits for its refreshed main menu with the buttons free.</summary>
-    public static void StartSavedLogin(string mobile, string password, string name)
+    /// <summary>Starts with only that login saved, as after an earlier run.</summary>
+    public static void StartSaved(string mobile, string password)
     {
         ClearSaves();
         SaveLogin(mobile, password);
         Start();
+    }
+
+    /// <summary>Starts with that login saved and waits for its refreshed main menu with the buttons free.</summary>
+    public static void StartSavedLogin(string mobile, string password, string name)
+    {
+        StartSaved(mobile, password);
         Assert.True(Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == name && !Shows(ScreenType.FETCHING_DATA)));
         Assert.True(Until(() => !MainMenuController.instance.IsButtonLock()));
     }

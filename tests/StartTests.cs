@@ -21,9 +21,7 @@ public class StartTests
     public void SavedVerifiedUserSeesMainMenuFilledFromLogin()
     {
         Game.MakeAccount("9000000001", "secret1", "Asha");
-        Game.ClearSaves();
-        Game.SaveLogin("9000000001", "secret1");
-        Game.Start();
+        Game.StartSaved("9000000001", "secret1");
         Assert.True(Game.Until(() => MainMenuController.instance != null && MainMenuController.instance.userName.text == "Asha"));
         Assert.True(Game.Shows(ScreenType.MAIN_MENU));
         Assert.Equal("500", MainMenuController.instance.coinText.text);

@@ -168,8 +168,8 @@ namespace UnityEngine
                 for (int y = height - 1; y >= 0; y--)
                 {
                     zlib.WriteByte(0);
-                    for (int x = 0; x < width; x++)
-                        foreach (float channel in new[] { pixels[y * width + x].r, pixels[y * width + x].g, pixels[y * width + x].b, pixels[y * width + x].a })
+                    foreach (Color c in pixels.AsSpan(y * width, width))
+                        foreach (float channel in new[] { c.r, c.g, c.b, c.a })
                             zlib.WriteByte((byte)Math.Round(Math.Clamp(channel, 0f, 1f) * 255));
                 }
             MemoryStream png = new MemoryStream();

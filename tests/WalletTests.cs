@@ -155,6 +155,7 @@ public class WalletTests
             Assert.True(Game.Until(() => Logins() > logins && VoxelBusters.NativePlugins.NativeDevice.webViews.Count == 0));
             Game.Until(() => false, 0.5);
         }
+        Assert.True(Game.Until(() => Received("/bonusAdd").Length > 0)); // the credited login reply is handled on a later frame
         Assert.Single(Received("/bonusAdd"));
         Assert.Equal("300", Received("/bonusAdd")[0]["body"]["amount"].ToString());
         Assert.True(Game.Until(() => MainMenuController.instance.coinText.text == "1.1K"));

@@ -144,7 +144,7 @@ public class AddCashMenu : MonoBehaviour {
                 playerPersonalDetails.emailId = response["result"]["emailId"].ToString();
                 playerPersonalDetails.mobileNo = response["result"]["mobile"].ToString();
                 playerPersonalDetails.countryName = response["result"]["countryName"].ToString();
-                playerPersonalDetails.socialId = response["result"]["socialId"].ToString();
+                playerPersonalDetails.socialId = response["result"]["socialId"] != null ? response["result"]["socialId"].ToString() : "";
                 if (response["result"]["userProfile"] != null && response["result"]["userProfile"].ToString().Length > 69)
                 {
                     playerPersonalDetails.userProfileImageUrl = response["result"]["userProfile"].ToString();

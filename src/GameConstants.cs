@@ -62,13 +62,13 @@ public class GameConstants : MonoBehaviour
                                         ,NORMAL_GAMES_URL + "updateGameTable" /*update game settings such as table cloth*/
                                         ,NORMAL_GAMES_URL + "getSupport" /*get chat with server url*/
                                         ,NORMAL_GAMES_URL + "addSupport"
-                                        ,"http://203.0.113.10/PhpApis/index.php/Kyc/addKyc"    /*kyc url to add kyc*/
-                                        ,"http://203.0.113.10/PhpApis/index.php/Kyc/getKyc"   /*kyc url to get details of kyc*/
+                                        ,"https://203.0.113.10/PhpApis/index.php/Kyc/addKyc"    /*kyc url to add kyc*/
+                                        ,"https://203.0.113.10/PhpApis/index.php/Kyc/getKyc"   /*kyc url to get details of kyc*/
                                         ,NORMAL_GAMES_URL + "myReferrRecord"     /*get refferel to get  referral details*/
                                         ,NORMAL_GAMES_URL + "getGameHistory" /* hstory of earlier game url*/
                                         ,NORMAL_GAMES_URL + "updateDevice"
                                         ,NORMAL_GAMES_URL + "addSpinWheel"
-                                        ,"http://203.0.113.10/PhpApis/index.php/Withdraw/addWithdrawAmount"
+                                        ,"https://203.0.113.10/PhpApis/index.php/Withdraw/addWithdrawAmount"
                                         ,NORMAL_GAMES_URL + "getCoupons"
                                         ,NORMAL_GAMES_URL + "rummyleaderboard"
                                         ,NORMAL_GAMES_URL + "getTransactions"
@@ -86,11 +86,11 @@ public class GameConstants : MonoBehaviour
     };
 
     public const string GAME_PORTAL_URL = "";
-    public const string COMMON_API_URL = "http://203.0.113.10:3001";
-    public const string COMMON_API_URL_ = "http://203.0.113.10:3001";
+    public const string COMMON_API_URL = "https://203.0.113.10:3001";
+    public const string COMMON_API_URL_ = "https://203.0.113.10:3001";
     public const string NORMAL_GAMES_URL = COMMON_API_URL + "/";
-    public const string TOURNAMAMENT_URL = "http://203.0.113.20:3032/";
-    public const string PAYMENT_BASE_URL = "http://203.0.113.20/PhpApis/index.php";
+    public const string TOURNAMAMENT_URL = "https://203.0.113.20:3032/";
+    public const string PAYMENT_BASE_URL = "https://203.0.113.20/PhpApis/index.php";
     public const string PAYTM_PAYMENT_URL = PAYMENT_BASE_URL + "/Paytm/pay_by_paytm/";
 
     #endregion

@@ -101,7 +101,7 @@ public class GlobalGameManager : MonoBehaviour
 
     public string GetFacebookImageURL(string socialID)
     {
-        return "http://graph.facebook.com/" + socialID + "/picture?type=large";
+        return "https://graph.facebook.com/" + socialID + "/picture?type=large";
     }
     public GameMode GetGameMode()
     {
@@ -351,6 +351,7 @@ public class GlobalGameManager : MonoBehaviour
     }
     public void SetPlayerPersonalDetails(PlayerPersonalDetails playerDetails)
     {
+        playerPersonalDetails = playerDetails;
         int requiredLength = System.Enum.GetNames(typeof(GamePoints)).Length;
         if ((playerDetails.gamePoints == null) || (playerDetails.gamePoints.Length < requiredLength))
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 internal class PermissionCommand : ICommand
@@ -60,13 +61,17 @@ internal class Invoker
                 else
                 {
                     // if permission is taken, remove it from queue  
-                    requests.Dequeue();
+                    requests = new Queue<ICommand>(requests.Where(r => r != request));
                 }
                 yield return new WaitForEndOfFrame();
                 yield return request.IsAuthorized();
             }
             isAssDone = this.CheckIfAllOk();            
         }       
+        if (_onFinish != null)
+        {
+            _onFinish.Execute();
+        }
     }
 
     bool CheckIfAllOk()

@@ -320,9 +320,9 @@ public class MainMenuController : MonoBehaviour
         {
             return (ScreenType)screenLayer[3].GetChild(0).gameObject.GetComponent<ScreenScript>().GetScreenType();
         }
-        else if (screenLayer[3].childCount > 0)
+        else if (screenLayer[2].childCount > 0)
         {
-            return (ScreenType)screenLayer[3].GetChild(0).gameObject.GetComponent<ScreenScript>().GetScreenType();
+            return (ScreenType)screenLayer[2].GetChild(0).gameObject.GetComponent<ScreenScript>().GetScreenType();
 
         }
         else if (screenLayer[1].childCount > 0)
@@ -1077,7 +1077,7 @@ public class MainMenuController : MonoBehaviour
                             playerInfo.emailId = jsonData["result"]["emailId"].ToString();
                             playerInfo.mobileNo = jsonData["result"]["mobile"].ToString();
                             playerInfo.countryName = jsonData["result"]["countryName"].ToString();
-                            playerInfo.socialId = jsonData["result"]["socialId"].ToString();
+                            playerInfo.socialId = jsonData["result"]["socialId"] != null ? jsonData["result"]["socialId"].ToString() : "";
 
                             // The URL falls back to the social avatar when userProfile is absent.
                             // It ends up empty only when socialId is also missing or empty.
@@ -1302,11 +1302,16 @@ public class MainMenuController : MonoBehaviour
         }
         else if(requestType == RequestType.UpdateReferredAmount)
         {
-            // The reply content is not checked. Any reply removes the loader and triggers a fresh
-            // login so the credited balance is read back.
+            // Any reply removes the loader. A failed credit shows its message; a successful one
+            // triggers a fresh login so the credited balance is read back.
             instance.DestroyOldScreens(ScreenType.LOADING, false);
             PlayerPersonalDetails playerDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
             JsonData data = JsonMapper.ToObject(serverResponse);
+            if (!data["success"].ToString().Contains("1"))
+            {
+                instance.ShowMessage(data["message"].ToString());
+                return;
+            }
 
             LoginData loginData = new LoginData();
             LoginType loginType = GlobalGameManager.instance.GetLoginType();
@@ -1736,11 +1741,13 @@ public class MainMenuController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+#if UNITY_EDITOR
         if(Input.GetKeyDown(KeyCode.C))
         {
             PlayerPrefs.DeleteAll();
             print(PlayerPrefsData.HasKey(PrefsKey.Settings));
         }
+#endif
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {
             GlobalGameManager gameManager = GlobalGameManager.instance;
@@ -1788,9 +1795,9 @@ public class MainMenuController : MonoBehaviour
             UpdateDeviceIdData updateDeviceIdData = new UpdateDeviceIdData();
             LoginType loginType = GlobalGameManager.instance.GetLoginType();
 
-            updateDeviceIdData.email = mobile;
+            updateDeviceIdData.email = (loginType == LoginType.PHONE) ? mobile : GlobalGameManager.instance.GetPlayerPersonalDetails().socialId;
             updateDeviceIdData.password = (loginType == LoginType.PHONE) ? password : GlobalGameManager.instance.GetPlayerPersonalDetails().socialId;
-            updateDeviceIdData.LoginType = "phone";
+            updateDeviceIdData.LoginType = (loginType == LoginType.PHONE) ? "phone" : "Facebook";
             updateDeviceIdData.deviceId = GlobalGameManager.instance.GetDeviceId();
             updateDeviceIdData.playerId = "playerID";
 

@@ -818,7 +818,7 @@ public class PlayerProfileManager : MonoBehaviour
 						playerPersonalDetails.emailId = jsonData3["result"]["emailId"].ToString();
 						playerPersonalDetails.mobileNo = jsonData3["result"]["mobile"].ToString();
 						playerPersonalDetails.countryName = jsonData3["result"]["countryName"].ToString();
-						playerPersonalDetails.socialId = jsonData3["result"]["socialId"].ToString();
+						playerPersonalDetails.socialId = jsonData3["result"]["socialId"] != null ? jsonData3["result"]["socialId"].ToString() : "";
 						if (jsonData3["result"]["userProfile"] != null && jsonData3["result"]["userProfile"].ToString().Length > 69)
 						{
 							playerPersonalDetails.userProfileImageUrl = jsonData3["result"]["userProfile"].ToString();

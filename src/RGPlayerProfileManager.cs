@@ -178,7 +178,7 @@ public class RGPlayerProfileManager : MonoBehaviour
                     playerPersonalDetails.emailId = jsonData["result"]["emailId"].ToString();
                     playerPersonalDetails.mobileNo = jsonData["result"]["mobile"].ToString();
                     playerPersonalDetails.countryName = jsonData["result"]["countryName"].ToString();
-                    playerPersonalDetails.socialId = jsonData["result"]["socialId"].ToString();
+                    playerPersonalDetails.socialId = jsonData["result"]["socialId"] != null ? jsonData["result"]["socialId"].ToString() : "";
                     // An uploaded picture is used only if its URL is longer than 69 characters;
                     // otherwise a non-empty social id supplies a Facebook image URL. When neither
                     // applies, the previous URL is kept.

@@ -493,7 +493,7 @@ public class RegistrationManager : MonoBehaviour
                     playerPersonalDetails.IsOtpVerified = false;
                     GlobalGameManager.USER_ID = int.Parse(jsonResult["lastId"].ToString());
                     PlayerPrefsData.SaveData(PrefsKey.UserId, GlobalGameManager.USER_ID);
-                    appendOtp = "1236";
+                    appendOtp = "";
                     ToggleScreen(RegistrationScreens.ENTER_OTP, true);
                 }
                 else
@@ -522,7 +522,7 @@ public class RegistrationManager : MonoBehaviour
                     playerPersonalDetails.countryName = jsonResponse["result"]["countryName"].ToString();
 
 
-                    playerPersonalDetails.socialId = jsonResponse["result"]["socialId"].ToString();
+                    playerPersonalDetails.socialId = jsonResponse["result"]["socialId"] != null ? jsonResponse["result"]["socialId"].ToString() : "";
                     
 
                     if (jsonResponse["result"]["userProfile"] != null)
@@ -924,7 +924,7 @@ public class RegistrationManager : MonoBehaviour
                 uiObjects[0].inputField = spawnedObj.transform.Find("OTP").gameObject.GetComponent<InputField>();
                 defaultButton = spawnedObj.transform.Find("Verify").gameObject.GetComponent<Button>();
                 uiObjects[0].inputField.text = appendOtp;
-                spawnedObj.transform.Find("Verify").GetComponent<ButtonScript>().autoInvoke = true;
+                spawnedObj.transform.Find("Verify").GetComponent<ButtonScript>().autoInvoke = appendOtp.Length > 0;
                 break;
             case RegistrationScreens.CHANGE_EMAIL:
                 uiObjects.Clear();

@@ -120,7 +120,7 @@ public class ScreenScript : MonoBehaviour
         if (!isShowStartAnimation)
         {
             isHidingScreen = true;
-            if (!InGameUiManager.instance.CanQuickLauch(inGameScreenType))
+            if (InGameUiManager.instance == null || !InGameUiManager.instance.CanQuickLauch(inGameScreenType))
                 yield return new WaitForSeconds(0.6f);
             else
                 yield return new WaitForSeconds(0.01f);

@@ -247,7 +247,10 @@ public class SocketController : MonoBehaviour
 		{
 			InGameUiManager.instance.ShowMessage("Poor Network connection, Please check your internet connection", null, "OK");
 		}
-		InGameUiManager.instance.ShowSocketMessage("ReConnecting");
+		if (InGameUiManager.instance != null)
+		{
+			InGameUiManager.instance.ShowSocketMessage("ReConnecting");
+		}
 		this.SetSocketState(SocketState.ReConnecting);
 		this.ReConnect();
 		int reconnectTryCount = 30;//0.5 min.
@@ -265,7 +268,7 @@ public class SocketController : MonoBehaviour
 				this.ReConnect();
 			}
 		}
-		if (!this.socketManager.Socket.IsOpen)
+		if (!this.socketManager.Socket.IsOpen && InGameUiManager.instance != null)
 		{
 			InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage, false);
 			InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection", delegate
@@ -292,6 +295,10 @@ public class SocketController : MonoBehaviour
 
 	private void ReConnect()
 	{
+		if (this.socketManager != null)
+		{
+			this.socketManager.Close();
+		}
 		this.socketManager = null;
 		SocketOptions socketOptions = new SocketOptions
 		{
@@ -309,11 +316,11 @@ public class SocketController : MonoBehaviour
 			if (GlobalGameManager.instance.GetGameMode() != GameMode.TOURNAMENT)
 			{
                 Debug.LogError("URL calling");
-				this.socketManager = new SocketManager(new Uri(WebsiteURL.Resolve("http://203.0.113.10:3006/socket.io/")), socketOptions);
+				this.socketManager = new SocketManager(new Uri(WebsiteURL.Resolve("https://203.0.113.10:3006/socket.io/")), socketOptions);
 			}
 			else
 			{
-				this.socketManager = new SocketManager(new Uri(WebsiteURL.Resolve("http://203.0.113.10:3007/socket.io/")), socketOptions);
+				this.socketManager = new SocketManager(new Uri(WebsiteURL.Resolve("https://203.0.113.10:3007/socket.io/")), socketOptions);
 			}
 		}
 		this.socketManager.Socket.On(SocketIOEventTypes.Connect, new SocketIOCallback(this.OnServerConnect));

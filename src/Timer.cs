@@ -124,9 +124,9 @@ public class Timer : MonoBehaviour
                 if (OnTimeEndMethod != null)
                     OnTimeEndMethod();
             }
-            // Called on every tick from 10 down; SoundManager ignores repeats while the sound is
+            // Called on every tick from 10 down to 1; SoundManager ignores repeats while the sound is
             // still playing.
-            if (currentTime <= 10)
+            if (currentTime > 0 && currentTime <= 10)
             {
                 SoundManager.instance.ToggleTimerSound(true);
             }

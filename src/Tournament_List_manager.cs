@@ -27,7 +27,7 @@ public class Tournament_List_manager : MonoBehaviour
         Debug.LogError("joinned Tournament List start");
         WWWForm form = new WWWForm();
         form.AddField("userId", GlobalGameManager.USER_ID);
-        var request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/getmyrummytournament"),form);
+        var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/getmyrummytournament"),form);
         yield return request.SendWebRequest();
         Debug.LogError("My JOinned Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
@@ -50,7 +50,7 @@ public class Tournament_List_manager : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("userId", GlobalGameManager.USER_ID);
         form.AddField("tournamentId",tournamentid);
-        var request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/postjointournament"), form);
+        var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/postjointournament"), form);
         yield return request.SendWebRequest();
         Debug.LogError("Join Tournament Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
@@ -77,7 +77,7 @@ public class Tournament_List_manager : MonoBehaviour
 
         WWWForm form = new WWWForm();
         form.AddField("userId", GlobalGameManager.USER_ID);
-        var request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/getrummyroomstourna"), form);
+        var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/getrummyroomstourna"), form);
         yield return request.SendWebRequest();
         Debug.LogError("request Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;

@@ -18,7 +18,7 @@ public static class WebsiteURL
         return Regex.Replace(url, @"^(\w+://)[^/:]+", "${1}" + serverHost);
     }
 
-    /// <summary>The game server's address up to the port ("http://host:"), or the portal's address.</summary>
+    /// <summary>The game server's address up to the port ("https://host:"), or the portal's address.</summary>
     public static string GetBaseURL(bool isGameServer)
     {
         if (!isGameServer)

@@ -67,10 +67,12 @@ public class forgot_password_controller : MonoBehaviour
         form.AddField("user_id", userid);
         form.AddField("newPassword", new_password.text);
         form.AddField("confirmPassword", confirm_password.text);
-        UnityWebRequest request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/changePasswordv1"), form);
+        UnityWebRequest request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/changePasswordv1"), form);
         yield return request.SendWebRequest();
         MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, false, false);
-        string message = JsonMapper.ToObject(request.downloadHandler.text)["message"].ToString();
+        JsonData reply = string.IsNullOrEmpty(request.error) ? JsonMapper.ToObject(request.downloadHandler.text) : null;
+        string message = reply != null && reply.Keys.Contains("message") ? reply["message"].ToString() : "Server response not found.";
+        request.Dispose();
         if (!message.Contains("successfully"))
         {
             MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, false, false);

@@ -14,7 +14,7 @@ public class transaction_manager : MonoBehaviour
     }
     public IEnumerator gettournaments()
     {
-        var request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/getrummyroomstourna"), new WWWForm());
+        var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/getrummyroomstourna"), new WWWForm());
         yield return request.SendWebRequest();
         Debug.LogError("request sendwebrequest = " + request.downloadHandler.text);
     }

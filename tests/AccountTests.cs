@@ -101,6 +101,11 @@ public class AccountTests
         Assert.True(Game.Until(() => Game.Shows(RegistrationScreens.ENTER_OTP)));
         JsonData user = User("9100000001");
         Assert.Equal(user["userId"].ToString(), PlayerPrefs.GetInt(PrefsKey.UserId.ToString()).ToString());
+        Game.Until(() => false, 1);
+        Assert.Equal("", Sub(RegistrationScreens.ENTER_OTP).transform.Find("OTP").GetComponent<InputField>().text);
+        Assert.Empty(Game.Requests("/OtpVerify").Where(r => r["body"]["mobile"].ToString() == "9100000001"));
+        Fill(Sub(RegistrationScreens.ENTER_OTP), "OTP=" + Game.Otp("9100000001"));
+        Reg.HandleEvents(RegistrationButtonEvents.VERIFY_OTP, RegistrationScreens.ENTER_OTP);
         Assert.True(AtMainMenu("Meera"));
         Assert.True((bool)User("9100000001")["verified"]);
     }
@@ -109,11 +114,12 @@ public class AccountTests
     public void B2_UnverifiedLoginOpensOtpAndTypedOtpVerifies()
     {
         LogInUnverified("9100000002", "secret2");
-        Fill(Sub(RegistrationScreens.ENTER_OTP), "OTP=1236");
+        string otp = Game.Otp("9100000002");
+        Fill(Sub(RegistrationScreens.ENTER_OTP), "OTP=" + otp);
         Reg.HandleEvents(RegistrationButtonEvents.VERIFY_OTP, RegistrationScreens.ENTER_OTP);
         Assert.True(AtMainMenu("Nisha"));
         Assert.True(GlobalGameManager.instance.GetPlayerPersonalDetails().IsOtpVerified);
-        Assert.Equal("1236", Game.Requests("/OtpVerify").Last()["body"]["otp"].ToString());
+        Assert.Equal(otp, Game.Requests("/OtpVerify").Last()["body"]["otp"].ToString());
     }
 
     [Fact]
@@ -167,7 +173,7 @@ public class AccountTests
         forgot_password_controller forgot = forgot_password_controller.instance;
         Assert.True(Game.Until(() => forgot.enter_otp_screen.activeSelf));
         Assert.False(forgot.forgot_password_object_enter_mobile[0].activeSelf);
-        forgot.Otp_input.text = "1236";
+        forgot.Otp_input.text = Game.Otp("9100000005");
         forgot.varify_otp();
         Assert.True(Game.Until(() => forgot.change_password_screen.activeSelf));
         forgot.new_password.text = forgot.confirm_password.text = "newpass1";
@@ -232,6 +238,8 @@ public class AccountTests
         Reg.TrySocialLogin("fb-77", 1);
         Fill(Open(RegistrationScreens.ENTER_MOBILE), "Mobile=9100000008");
         Reg.HandleEvents(RegistrationButtonEvents.SUBMIT_MOBILE, RegistrationScreens.ENTER_MOBILE);
+        Fill(Open(RegistrationScreens.ENTER_OTP), "OTP=" + Game.Otp("9100000008"));
+        Reg.HandleEvents(RegistrationButtonEvents.VERIFY_OTP, RegistrationScreens.ENTER_OTP);
         Assert.True(Game.Until(() => Game.Shows(ScreenType.MAIN_MENU) && !Game.Shows(ScreenType.REGISTRATION)));
         JsonData user = User("9100000008");
         Assert.Equal("fb-77", user["socialId"].ToString());

@@ -112,6 +112,23 @@ public class CoreTests
         }
     }
 
+    [Fact]
+    public void SocialDeviceTakeoverSendsTheSocialId()
+    {
+        const string mobile = "9300000203";
+        Game.Post("/signUp", new { name = "DevSocial", userName = "DevSocial", mobile, password = "", registrationType = "Facebook", socialId = "fb-203", deviceId = "otherphone", referalCode = "" });
+        Game.Post("/OtpVerify", new { mobile, otp = Game.Otp(mobile) });
+        Game.StartSaved(mobile, "");
+        Assert.True(Game.Until(() => Message.StartsWith("This account is already used on a different device.")));
+        Manager.GetPlayerPersonalDetails().socialId = "fb-203";
+        Manager.SetLoginType(LoginType.Facebook);
+        MessageScript.instance.OnClickOnYes();
+        Assert.True(Game.Until(() => Menu.userName.text == "DevSocial"));
+        JsonData update = Game.Requests("/updateDevice").Last()["body"];
+        Assert.Equal("fb-203", update["email"].ToString());
+        Assert.Equal("Facebook", update["LoginType"].ToString());
+    }
+
     // ---- A4 ----
 
     [Fact]
@@ -122,6 +139,17 @@ public class CoreTests
         Game.StartSavedLogin("9300000301", Password, "Refer");
         Assert.True(Game.Until(() => Menu.coinText.text == "650"));
         Assert.Equal(GlobalGameManager.USER_ID.ToString(), Game.Requests("/updateReferToBalance").Last()["body"]["userId"].ToString());
+    }
+
+    [Fact]
+    public void ReferralCreditThatFailsIsShownAndNotRepeated()
+    {
+        Game.MakeAccount("9300000302", Password, "Held");
+        Game.Post("/_control/user", new { mobile = "9300000302", referredAmt = 150, referralOnHold = true });
+        Game.StartSaved("9300000302", Password);
+        Assert.True(Game.Until(() => Message == "Referral amount is on hold"));
+        Game.Until(() => false, 1);
+        Assert.Single(Game.Requests("/updateReferToBalance", GlobalGameManager.USER_ID.ToString()));
     }
 
     // ---- A5: screens by layer, pop-ups ----
@@ -420,6 +448,16 @@ public class CoreTests
     static int ClickSounds() => Scene.AllObjects().Count(o => o.name == "clickSoundPrefab(Clone)");
 
     [Fact]
+    public void CKeyLeavesTheSavedLoginAlone()
+    {
+        LogIn("9300001601", "Keys");
+        Input.pressed.Add(KeyCode.C);
+        try { Game.Until(() => false, 0.3); }
+        finally { Input.pressed.Remove(KeyCode.C); }
+        Assert.Contains("9300001601", PlayerPrefs.GetString(PrefsKey.PersonalDetails.ToString()));
+    }
+
+    [Fact]
     public void SoundsPlayAsShortLivedInstances()
     {
         LogIn("9300001301", "Noise");
@@ -464,6 +502,10 @@ public class CoreTests
         Timer.instance.ShowTimer(12);
         Assert.Equal("9", text.text);
         Assert.Equal(9 / 45f, bar.fillAmount);
+        bool stopped = false;
+        Timer.instance.ToggleTimer(true, 1, text, bar, () => { Timer.instance.ToggleTimer(false); stopped = true; });
+        Assert.True(Game.Until(() => stopped, 3));
+        Assert.DoesNotContain(Scene.AllObjects(), o => o.name == "timerSoundPrefab(Clone)");
     }
 
     [Fact]

@@ -13,12 +13,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the server stand-in once (or uses the one already listening), points the game at GAME_SERVER_HOST (default 127.0.0.1) and keeps
-/// PlayerPrefs in a temporary folder.
+/// Starts the server stand-in once (or uses the one already listening), points the game at GAME_SERVER_HOST (default 127.0.0.1), trusts
+/// the stand-in's certificate (GAME_SERVER_CERT, default its cert.pem) and keeps PlayerPrefs in a temporary folder.
 /// </summary>
 public sealed class GameFixture : IDisposable
 {
-    static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+    static readonly HttpClient http = new HttpClient(ServerTrust.Handler()) { Timeout = TimeSpan.FromSeconds(10) };
     readonly Process server;
 
     public GameFixture()
@@ -26,9 +26,11 @@ public sealed class GameFixture : IDisposable
         if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_HOST")))
             Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
         Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+        string dir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server"));
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_CERT")))
+            Environment.SetEnvironmentVariable("GAME_SERVER_CERT", Path.Combine(dir, "cert.pem"));
         if (!Answers())
         {
-            string dir = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/server"));
             ProcessStartInfo start = new ProcessStartInfo("node", "server.js") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
             start.Environment["HOST"] = Game.Host;
             server = Process.Start(start);
@@ -57,9 +59,9 @@ public class GameCollection : ICollectionFixture<GameFixture> { }
 /// <summary>Starts the program as Unity would and drives its frame loop; talks to the server stand-in.</summary>
 public static class Game
 {
-    static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+    static readonly HttpClient http = new HttpClient(ServerTrust.Handler()) { Timeout = TimeSpan.FromSeconds(10) };
     public static string Host => Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
-    public static string Api => "http://" + Host + ":3001";
+    public static string Api => "https://" + Host + ":3001";
 
     /// <summary>A new start: empty scene, the saved PlayerPrefs read again, then the main scene.</summary>
     public static void Start()
@@ -90,8 +92,12 @@ public static class Game
     public static void MakeAccount(string mobile, string password, string name, string deviceId = "aabbccdd")
     {
         Post("/signUp", new { userName = name, name, email = "", mobile, countryName = "India", password, registrationType = "phone", deviceId, socialId = "", referalCode = "" });
-        Post("/OtpVerify", new { mobile, otp = "1236" });
+        Post("/OtpVerify", new { mobile, otp = Otp(mobile) });
     }
+
+    /// <summary>The OTP that the server stand-in last sent to that mobile number or e-mail address.</summary>
+    public static string Otp(string mobileOrEmail) => State()["users"].Cast<JsonData>()
+        .First(u => u["mobile"].ToString() == mobileOrEmail || u["emailId"].ToString() == mobileOrEmail)["otp"].ToString();
 
     /// <summary>Saves a verified phone login as the program saves it after a login.</summary>
     public static void SaveLogin(string mobile, string password)

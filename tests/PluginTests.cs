@@ -119,6 +119,33 @@ public class PluginTests
         Assert.Same(copy, spawner.m_Copy);
     }
 
+    sealed class Request : ICommand
+    {
+        readonly Func<bool> ask;
+        bool authorized;
+        public int executed;
+        public Request(Func<bool> ask) { this.ask = ask; }
+        public void Execute() { executed++; authorized = ask(); }
+        public bool IsAuthorized() => authorized;
+    }
+
+    /// <summary>InitPermissionCache's Invoker asks until every request is granted, drops only granted ones, then runs its finish command.</summary>
+    [Fact]
+    public void PermissionInvokerWaitsForEveryGrantThenFinishes()
+    {
+        Type type = typeof(ICommand).Assembly.GetType("Invoker");
+        object invoker = Activator.CreateInstance(type, true);
+        bool grantLater = false;
+        Request later = new Request(() => grantLater), now = new Request(() => true), finish = new Request(() => true);
+        type.GetMethod("AddRquest").Invoke(invoker, new object[] { later });
+        type.GetMethod("AddRquest").Invoke(invoker, new object[] { now });
+        type.GetMethod("SetOnFinish").Invoke(invoker, new object[] { finish });
+        System.Collections.IEnumerator routine = (System.Collections.IEnumerator)type.GetMethod("AsksPermission").Invoke(invoker, null);
+        for (int step = 0; step < 100 && routine.MoveNext(); step++) grantLater = step >= 12;
+        Assert.True(later.IsAuthorized());
+        Assert.Equal(1, finish.executed);
+    }
+
     [Theory]
     [InlineData(NetworkReachability.NotReachable, true)]
     [InlineData(NetworkReachability.ReachableViaLocalAreaNetwork, false)]

@@ -45,7 +45,7 @@ public class TableTests
         public readonly Dictionary<string, JsonData> got = new Dictionary<string, JsonData>();
         public Friend()
         {
-            SocketManager manager = new SocketManager(new Uri("http://" + Game.Host + ":3006/socket.io/"), new SocketOptions { Reconnection = false });
+            SocketManager manager = new SocketManager(new Uri("https://" + Game.Host + ":3006/socket.io/"), new SocketOptions { Reconnection = false });
             socket = manager.Socket;
             foreach (string name in new[] { "getPrivateRoomDetails", "playerObject" })
                 socket.On(name, (s, p, args) => got[name] = JsonMapper.ToObject(JsonMapper.ToJson(args))[0]);

@@ -143,7 +143,7 @@ public class WalletTests
             MessageScript.instance.OnClickOnOk();
             Assert.True(Game.Until(() => MessageScript.instance == null));
         }
-        string page = "^http://" + Game.Host + "/PhpApis/index.php/Paytm/pay_by_paytm/[0-9a-f]{32}/" + GlobalGameManager.USER_ID + "/0/300$";
+        string page = "^https://" + Game.Host + "/PhpApis/index.php/Paytm/pay_by_paytm/[0-9a-f]{32}/" + GlobalGameManager.USER_ID + "/0/300$";
         foreach (string wallet in new[] { "500", "800" }) // unpaid, then credited by the payment service
         {
             payment.amountField.text = "300";

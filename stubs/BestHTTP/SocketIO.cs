@@ -1,11 +1,13 @@
 // Stand-in for BestHTTP's socket.io client (BestHTTP.SocketIO): the members the game calls, handing the real work on
-// to NuGet's SocketIOClient. Events reach the handlers on the frame loop's thread, each argument as the object tree
-// that BestHTTP gives (Dictionary<string, object>, List<object>, double, string, bool, null).
+// to NuGet's SocketIOClient, which trusts the server certificates that ServerTrust trusts. Events reach the handlers on
+// the frame loop's thread, each argument as the object tree that BestHTTP gives (Dictionary<string, object>,
+// List<object>, double, string, bool, null).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BestHTTP.SocketIO.Events;
+using Microsoft.Extensions.DependencyInjection;
 using UnityStandIn;
 
 namespace BestHTTP.SocketIO
@@ -68,6 +70,10 @@ namespace BestHTTP.SocketIO
                 ConnectionTimeout = options.Timeout,
                 Reconnection = options.Reconnection,
                 ReconnectionDelayMax = (int)options.ReconnectionDelayMax.TotalMilliseconds,
+            }, services =>
+            {
+                services.AddSingleton(_ => new System.Net.Http.HttpClient(ServerTrust.Handler()));
+                services.AddSingleton(new SocketIOClient.Protocol.WebSocket.WebSocketOptions { RemoteCertificateValidationCallback = (s, certificate, chain, errors) => ServerTrust.Trusts(certificate, errors) });
             });
             client.OnConnected += (s, e) => Frame.Post(() => { if (closed) return; IsOpen = true; Call(SocketIOEventTypes.Connect.ToString(), new Packet(SocketIOEventTypes.Connect, null)); });
             client.OnDisconnected += (s, reason) => Frame.Post(() => Disconnected(reason));

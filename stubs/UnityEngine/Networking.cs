@@ -1,5 +1,5 @@
-// Stand-in for Unity (UnityEngine.Networking, WWW, WWWForm): real HTTP through HttpClient; the reply is handed to
-// the frame loop's thread, where the request's operation completes, as in Unity.
+// Stand-in for Unity (UnityEngine.Networking, WWW, WWWForm): real HTTP(S) through HttpClient, trusting what ServerTrust
+// trusts; the reply is handed to the frame loop's thread, where the request's operation completes, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace UnityEngine.Networking
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError }
         public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
-        static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+        static readonly HttpClient client = new HttpClient(ServerTrust.Handler()) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
 

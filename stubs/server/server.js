@@ -1,16 +1,19 @@
 // Stand-in for the game's server (not the real one): REST API, tournament API, PHP API and socket.io ports in one process, in memory.
 // Start: `node server.js` (HOST overrides 127.0.0.1). State starts empty; each request is printed (port, method, path, body).
+// Every port speaks HTTPS with a self-signed certificate for HOST, made at each start; its PEM is written to cert.pem
+// beside this file, for the client to trust (GAME_SERVER_CERT).
 // Test control (for the test suite only):
-//   POST /_control/user  {mobile, blocked?, verified?, referredAmt?, deviceId?, mainWallet?, winWallet?} sets fields of an existing user
+//   POST /_control/user  {mobile, blocked?, verified?, referralOnHold?, referredAmt?, deviceId?, mainWallet?, winWallet?} sets fields of an existing user
 //   GET  /_control/state  dumps {users, forceLeft, progress, requests}
 'use strict';
-const http = require('http');
+const https = require('https');
+const selfsigned = require('selfsigned');
 const { Server } = require('socket.io');
 const fs = require('fs');
 const path = require('path');
 
 const HOST = process.env.HOST || '127.0.0.1';
-const OTP = '1236'; // the client's own pre-filled OTP
+const newOtp = () => String(1000 + Math.floor(Math.random() * 9000)); // a 4-digit code, sent by SMS (printed here)
 const state = { users: [], forceLeft: [], progress: {}, requests: [] };
 
 const ok = (message, extra) => ({ success: '1', status: true, message, ...extra });
@@ -37,14 +40,14 @@ function login(b) {
   return ok('Login successfully', {
     result: {
       userId: String(u.userId), userName: u.userName, emailId: u.emailId, mobile: u.mobile, countryName: u.countryName,
-      socialId: u.socialId, userProfile: u.userProfile, referalCode: u.referalCode, mainWallet: u.mainWallet,
+      socialId: u.socialId || null, userProfile: u.userProfile, referalCode: u.referalCode, mainWallet: u.mainWallet,
       referredAmt: u.referredAmt, winWallet: u.winWallet, privilage: u.privilage,
     },
   });
 }
 
 function sendOtp(u) {
-  u.otp = OTP;
+  u.otp = newOtp();
   console.log(`OTP for ${u.mobile}: ${u.otp}`);
   return `OTP is sent on ${u.mobile} please verify your mobile number.`;
 }
@@ -60,7 +63,7 @@ const api = {
       userId: id, userName: b.userName || b.name || '', emailId: b.email || '', mobile, countryName: b.countryName || '',
       password: String(b.password ?? ''), socialId: b.socialId || '', deviceId: b.deviceId || '', userProfile: '',
       referalCode: 'REF' + id, referredBy: b.referalCode || '', mainWallet: '500', winWallet: '0', referredAmt: '0',
-      privilage: '0', verified: false, blocked: false, otp: OTP,
+      privilage: '0', verified: false, blocked: false, referralOnHold: false, otp: '',
     };
     state.users.push(u);
     return ok(sendOtp(u), { lastId: id, userId: String(id) });
@@ -87,6 +90,7 @@ const api = {
   '/updateReferToBalance': (b) => {
     const u = byId(b.userId);
     if (!u) return fail('Invalid User');
+    if (u.referralOnHold) return fail('Referral amount is on hold');
     u.mainWallet = String(num(u.mainWallet) + num(u.referredAmt));
     u.referredAmt = '0';
     return ok('Referral amount added to main wallet');
@@ -106,14 +110,14 @@ const api = {
   '/_control/user': (b) => {
     const u = byMobile(b.mobile);
     if (!u) return [404, fail('Invalid User')];
-    for (const k of ['blocked', 'verified']) if (k in b) u[k] = !!b[k];
+    for (const k of ['blocked', 'verified', 'referralOnHold']) if (k in b) u[k] = !!b[k];
     for (const k of ['referredAmt', 'deviceId', 'mainWallet', 'winWallet']) if (k in b) u[k] = String(b[k]);
     return ok('User updated', { user: u });
   },
   '/_control/state': () => state,
 };
 
-// Tournament API (port 3032) and PHP API (port 80): their routes come from areas/; any other path is a 404 JSON.
+// Tournament API (port 3032) and PHP API (port 443): their routes come from areas/; any other path is a 404 JSON.
 const tournament = {};
 const php = {};
 
@@ -151,7 +155,7 @@ function handler(port, routes) {
 }
 
 // Each file in areas/ adds the routes and socket events of one part of the game: module.exports = (ctx) => {...}.
-const ctx = { state, ok, fail, byMobile, byId, num, api, tournament, php, sockets: [] };
+const ctx = { state, ok, fail, byMobile, byId, num, newOtp, api, tournament, php, sockets: [] };
 for (const file of fs.readdirSync(path.join(__dirname, 'areas')).filter((f) => f.endsWith('.js')).sort()) require('./areas/' + file)(ctx);
 
 // Socket ports: socket.io on /socket.io/, the REST routes on other paths.
@@ -165,16 +169,22 @@ function attachSocket(server, port) {
   });
 }
 
-const ports = [[3001, api], [3032, tournament], [80, php], [3006, api, true], [3007, api, true]];
+const ports = [[3001, api], [3032, tournament], [443, php], [3006, api, true], [3007, api, true]];
 let listening = 0;
-for (const [port, routes, socket] of ports) {
-  const server = http.createServer(handler(port, routes));
-  if (socket) attachSocket(server, port);
-  server.on('error', (e) => {
-    console.error(`port ${port}: ${e.message}`);
-    process.exit(1);
+(async () => {
+  const pems = await selfsigned.generate([{ name: 'commonName', value: HOST }], {
+    algorithm: 'sha256', extensions: [{ name: 'subjectAltName', altNames: [/^[\d.]+$|:/.test(HOST) ? { type: 7, ip: HOST } : { type: 2, value: HOST }] }],
   });
-  server.listen(port, HOST, () => {
-    if (++listening === ports.length) console.log('server stand-in ready');
-  });
-}
+  fs.writeFileSync(path.join(__dirname, 'cert.pem'), pems.cert);
+  for (const [port, routes, socket] of ports) {
+    const server = https.createServer({ key: pems.private, cert: pems.cert }, handler(port, routes));
+    if (socket) attachSocket(server, port);
+    server.on('error', (e) => {
+      console.error(`port ${port}: ${e.message}`);
+      process.exit(1);
+    });
+    server.listen(port, HOST, () => {
+      if (++listening === ports.length) console.log('server stand-in ready');
+    });
+  }
+})();

@@ -4,7 +4,6 @@
 // Test control: POST /_control/kyc {mobile, is_aadharVerified?, is_panVerified?, is_bankVerified?} (an admin's review),
 //               POST /_control/gameHistory {mobile, tableId, gameType, betValue, isWin, winOrLossAmount} (a finished game).
 'use strict';
-const OTP = '1236'; // the client's own pre-filled OTP
 const REFERRAL_BONUS = 50; // credited to the referrer's referredAmt when a referred user signs up
 
 module.exports = (ctx) => {
@@ -57,7 +56,7 @@ module.exports = (ctx) => {
     if (!email) return fail('Email id is required');
     if (ctx.state.users.some((x) => x !== u && x.emailId === email)) return fail('Email id already registered');
     u.emailId = email;
-    u.otp = OTP;
+    u.otp = ctx.newOtp();
     console.log(`OTP for ${email}: ${u.otp}`);
     return ok('Otp is sent on your mail id', { emailId: email });
   };

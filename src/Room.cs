@@ -72,7 +72,7 @@ public class Room : MonoBehaviour
 
         r_handler.playerselect_btn.GetComponent<Button>().onClick.RemoveAllListeners();
         r_handler.playerselect_btn.GetComponent<Button>().onClick.AddListener(delegate {
-            OnChangePlayerCount_2_6(true);
+            if (isOffline) OnChangePlayerCount(true); else OnChangePlayerCount_2_6(true);
         });
 
         r_handler.slider_minus_btn.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -90,10 +90,11 @@ public class Room : MonoBehaviour
             OnClickOnPlay();
         });
 
-        // In offline mode the room argument is ignored and no stake lists are read, so only
+        // In offline mode the room argument is ignored and the stake lists stay empty, so only
         // player-count changes apply afterwards.
         if (isOffline)
         {
+            roomValues2 = roomValues6 = new List<string>();
             roomData = new RoomData
             {
                 roomId = "1",
@@ -409,11 +410,11 @@ public class Room : MonoBehaviour
             {
                 currunt_index--;
 
-                // Minus is turned off when the new index is 1, not 0.
-                if (currunt_index - 1 == 0)
+                // Minus is turned off on the first stake; a higher stake is now left, so plus is on.
+                if (currunt_index == 0)
+                RoomHandler.instance.slider_plus_btn.interactable = true;
                 {
                     RoomHandler.instance.slider_minus_btn.interactable = false;
-                    RoomHandler.instance.slider_plus_btn.interactable = true;
                 }
                 RoomHandler.instance.curunt_val.text = roomValues2[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
@@ -457,10 +458,10 @@ public class Room : MonoBehaviour
             {
                 currunt_index--;
 
-                if (currunt_index - 1 == 0)
+                if (currunt_index == 0)
+                RoomHandler.instance.slider_plus_btn.interactable = true;
                 {
                     RoomHandler.instance.slider_minus_btn.interactable = false;
-                    RoomHandler.instance.slider_plus_btn.interactable = true;
                 }
                 RoomHandler.instance.curunt_val.text = roomValues6[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)

@@ -114,6 +114,53 @@ public class LobbyTests
         Assert.Equal("45", room.values);
         Assert.Equal("45", room.requireAmountForEntry);
         Assert.Equal("30", Cards()[0].GetRoomData().values);
+        Assert.Equal("2", Cards()[0].GetRoomData().playersCount);
+        Assert.Empty(Application.exceptions);
+    }
+
+    [Fact]
+    public void C3_StakeArrowsStepBackToTheFirstStakeAndUpAgain()
+    {
+        StartLoggedIn("9500000011", "Wren");
+        Game.Post("/_control/rooms", new { rooms = new[] { new[] { 1, 1, 0, 2, 80, 1, 0 }, new[] { 2, 1, 0, 2, 160, 2, 0 }, new[] { 3, 1, 0, 2, 400, 5, 0 }, new[] { 4, 1, 0, 2, 800, 10, 0 } } });
+        try
+        {
+            Press("OnlineClickOnPlay_point_cash");
+            Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == 1));
+            RoomHandler handler = RoomHandler.instance;
+            Press(handler.slider_plus_btn);
+            Press(handler.slider_plus_btn);
+            Press(handler.slider_plus_btn);
+            Assert.Equal("10", handler.curunt_val.text);
+            Press(handler.slider_minus_btn);
+            Assert.True(handler.slider_plus_btn.interactable);
+            Press(handler.slider_minus_btn);
+            Press(handler.slider_minus_btn);
+            Assert.Equal("1", handler.curunt_val.text);
+            Assert.Equal("1", Cards()[0].GetRoomData().values);
+            Assert.False(handler.slider_minus_btn.interactable);
+            Press(handler.slider_plus_btn);
+            Assert.Equal("2", handler.curunt_val.text);
+        }
+        finally
+        {
+            Game.Post("/_control/rooms", new { });
+        }
+    }
+
+    [Fact]
+    public void C3_PracticeCardSwitchesSeatsWithTheSharedButtons()
+    {
+        StartLoggedIn("9500000012", "Xavi");
+        MainMenuRoomHandller.instance.OnChangeMode(0);
+        MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.ROOMS);
+        Assert.True(Game.Until(() => RoomHandler.instance != null && Cards().Length == 1 && Cards()[0].isOffline));
+        RoomHandler handler = RoomHandler.instance;
+        Press(handler.playerselect_btn.GetComponent<Button>());
+        Press(handler.slider_plus_btn);
+        Press(handler.slider_minus_btn);
+        Assert.Equal("6", Cards()[0].playerCountText.text);
+        Assert.Equal("6", Cards()[0].GetRoomData().playersCount);
         Assert.Empty(Application.exceptions);
     }
 

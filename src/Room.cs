@@ -195,7 +195,7 @@ public class Room : MonoBehaviour
             RoomHandler.instance.playerselect_btn.sprite = RoomHandler.instance.on_2players_sprite;
 
             // Maps each stake index to a slider value. The first entry is always 0 and the last is
-            // always 1. With 2 stakes the list is 0, 0, 1; with 1 stake it is 0, 1.
+            // always 1. With 2 stakes, as with 1, the list is 0, 1.
             int max = roomValues2.Count;
             index_vals = new List<float>();
              index_vals.Add(0);
@@ -204,7 +204,6 @@ public class Room : MonoBehaviour
             RoomHandler.instance.slider_minus_btn.interactable = false;
             if (max == 2)
             {
-                index_vals.Add(0);
                 index_vals.Add(1);
             }
             else if (max == 1)
@@ -213,14 +212,12 @@ public class Room : MonoBehaviour
             }
             else
             {
-                // For more than two stakes, max becomes the number of inner steps. def_val uses
-                // integer division: with 5 stakes, max is 3 and def_val is 100 / 3 = 33, giving 0,
-                // 0, 33, 66, 99, 1.
+                // For more than two stakes, max becomes the number of inner stakes, spread evenly:
+                // with 5 stakes, max is 3 and def_val is 1 / 4, giving 0, 0.25, 0.5, 0.75, 1.
                 max -= 2;
                 Debug.Log("Count value  = "+ max);
-                float def_val = 100 / max;
+                float def_val = 1f / (max + 1);
                 Debug.Log("def value  = "+def_val);
-                index_vals.Add(0);
                 float next_val = 0;
                 for (int i = 0; i < max; i++)
                 {
@@ -412,10 +409,10 @@ public class Room : MonoBehaviour
 
                 // Minus is turned off on the first stake; a higher stake is now left, so plus is on.
                 if (currunt_index == 0)
-                RoomHandler.instance.slider_plus_btn.interactable = true;
                 {
                     RoomHandler.instance.slider_minus_btn.interactable = false;
                 }
+                RoomHandler.instance.slider_plus_btn.interactable = true;
                 RoomHandler.instance.curunt_val.text = roomValues2[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
@@ -459,10 +456,10 @@ public class Room : MonoBehaviour
                 currunt_index--;
 
                 if (currunt_index == 0)
-                RoomHandler.instance.slider_plus_btn.interactable = true;
                 {
                     RoomHandler.instance.slider_minus_btn.interactable = false;
                 }
+                RoomHandler.instance.slider_plus_btn.interactable = true;
                 RoomHandler.instance.curunt_val.text = roomValues6[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
@@ -519,7 +516,6 @@ public class Room : MonoBehaviour
             index_vals.Add(0);
             if (max == 2)
             {
-                index_vals.Add(0);
                 index_vals.Add(1);
             }
             else if (max == 1)
@@ -529,9 +525,8 @@ public class Room : MonoBehaviour
             else
             {
                 max -= 2;
-                float def_val = 100 / max;
+                float def_val = 1f / (max + 1);
                 Debug.Log("def value  = " + def_val);
-                index_vals.Add(0);
                 float next_val = 0;
                 for (int i = 0; i < max; i++)
                 {
@@ -581,7 +576,6 @@ public class Room : MonoBehaviour
             RoomHandler.instance.value_slider.value = 0;
             if (max == 2)
             {
-                index_vals.Add(0);
                 index_vals.Add(1);
             }
             else if (max == 1)
@@ -591,8 +585,7 @@ public class Room : MonoBehaviour
             else
             {
                 max -= 2;
-                float def_val = 100 / max;
-                index_vals.Add(0);
+                float def_val = 1f / (max + 1);
                 float next_val = 0;
                 for (int i = 0; i < max; i++)
                 {

@@ -74,7 +74,7 @@ public class GameTypeCell : FancyCell<GameCellData>
     {
         gameTypeText.text = gameTypeStruct.RUMMYROOM_ISPRACTICE == 1 ? "PRACTICE" : "CASH";
         gameSubTypeText.text = GetSubTypeText();
-        gameSubTypeDescriptionText.text = GetGameTypeText();
+        gameSubTypeDescriptionText.text = GetSubTypeDescriptionText();
 
         TogglePlayerSelectButton();
         ToggleEntryFeeSelectButton();
@@ -225,7 +225,7 @@ public class GameTypeCell : FancyCell<GameCellData>
                     }
                     else
                     {
-                        return "B03";
+                        return "BO3";
                     }
                 }
         }

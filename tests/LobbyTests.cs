@@ -173,7 +173,7 @@ public class LobbyTests
             && Object.FindObjectOfType<GameScrollView>().GetComponentsInChildren<GameTypeCell>().Length == 10));
         GameTypeCell[] cells = Object.FindObjectOfType<GameScrollView>().GetComponentsInChildren<GameTypeCell>();
         Assert.Equal("CASH,CASH,CASH,CASH,CASH,PRACTICE", string.Join(",", cells.Take(6).Select(c => Field<Text>(c, "gameTypeText").text)));
-        Assert.Equal("POINTS,101,201,BO2,B03", string.Join(",", cells.Take(5).Select(c => Field<Text>(c, "gameSubTypeText").text)));
+        Assert.Equal("POINTS,101,201,BO2,BO3", string.Join(",", cells.Take(5).Select(c => Field<Text>(c, "gameSubTypeText").text)));
 
         Assert.True(Game.Until(() => Object.FindObjectOfType<SubMenuCashScrollView>().GetComponentsInChildren<SubMenuCashGameTypeCell>().Length == 3));
         SubMenuCashGameTypeCell[] cashCells = Object.FindObjectOfType<SubMenuCashScrollView>().GetComponentsInChildren<SubMenuCashGameTypeCell>();

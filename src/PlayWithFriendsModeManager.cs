@@ -73,10 +73,10 @@ public class PlayWithFriendsModeManager : MonoBehaviour
             // The joiner flag is copied before the coin check, so it is set even when the join is
             // refused.
             GlobalGameManager.instance.GetRoomDetails().isRoomJoiner = GlobalGameManager.IsRoomJoiner;
-            // Only joiners are checked: the entry value must not exceed the first gamePoints
-            // entry. Both sides go through float.Parse, so non-numeric text throws
+            // Only joiners are checked: the required entry amount must not exceed the first
+            // gamePoints entry. Both sides go through float.Parse, so non-numeric text throws
             // FormatException.
-            if (GlobalGameManager.IsRoomJoiner && float.Parse(roomData.values) > float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0]))
+            if (GlobalGameManager.IsRoomJoiner && float.Parse(roomData.requireAmountForEntry) > float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0]))
             {
                 InGameUiManager.instance.ShowMessage("You don't have sufficent coins to play this game", () =>
                 {

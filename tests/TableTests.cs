@@ -235,14 +235,16 @@ public class TableTests
     [InlineData("", "Please enter room Id")]
     [InlineData("999999", "Invalid room code")]
     [InlineData("rich", "You don't have sufficent coins to play this game")]
+    [InlineData("pricy", "You don't have sufficent coins to play this game")]
     public void PrivateCodeRefusals(string code, string message)
     {
         LogIn("92000003" + code.Length.ToString("00"), "Anil");
-        if (code == "rich")
+        if (code == "rich" || code == "pricy")
         {
-            code = new Friend().CreateRoom("100000");
+            string value = code == "rich" ? "100000" : "10"; // 10 points at 80 each: 800, above the new account's 500
+            code = new Friend().CreateRoom(value);
             SubmitCode(code);
-            Assert.True(Game.Until(() => ScreenText(PlayWithFriendsScreen.RoomDetails, "Entry").text == "Point : 100000", 20));
+            Assert.True(Game.Until(() => ScreenText(PlayWithFriendsScreen.RoomDetails, "Entry").text == "Point : " + value, 20));
             Assert.True(Game.Until(() => !InGameUiManager.instance.IsButtonLock()));
             PlayWithFriendsModeManager.instance.HandleEvents("play");
         }

@@ -298,7 +298,7 @@ public class Tournament_List_manager : MonoBehaviour
                 }
             }
         }
-        foreach (var item in temp_downloadedRoomDetails.GroupBy(x => x.gameOrPoint))
+        foreach (var item in temp_downloadedRoomDetails.GroupBy(x => x.roomId))
         {
             List<RoomData> list = item.ToList();
             string[] values = new string[item.ToList().Count];

@@ -63,6 +63,25 @@ public class TournamentTests
     }
 
     [Fact]
+    public void TournamentsOfOnePointValueEachHaveTheirRow()
+    {
+        object Cup(string id, string title) => new { id, title, pointValue = "1", entry = "20", winner = "900", players = "6", start = "2030-01-01 20:00:00", winners = new object[0] };
+        Game.Post("/_control/tournaments", new { tournaments = new[] { Cup("3", "Evening Cup"), Cup("4", "Night Cup") } });
+        try
+        {
+            StartLoggedIn("9000000809", "Zara");
+            Press(MainMenuButtonEvent.TOURNAMENT, ScreenType.TOURNAMENT);
+            Tournament_List_manager list = Screen<Tournament_List_manager>();
+            Assert.True(Game.Until(() => list.container.childCount == 2));
+            Assert.Equal("Evening Cup,Night Cup", string.Join(",", Enumerable.Range(0, list.container.childCount).Select(i => TextOf(list.container.GetChild(i), "Super 11"))));
+        }
+        finally
+        {
+            Game.Post("/_control/tournaments", new { });
+        }
+    }
+
+    [Fact]
     public void LeaderboardRanksWinnersAndGlowsOwnRow()
     {
         Game.MakeAccount("9000000803", "secret", "Arjun Top");

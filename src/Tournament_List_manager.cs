@@ -65,7 +65,7 @@ public class Tournament_List_manager : MonoBehaviour
             else {
                 txt.text = "Joinned";
                 MainMenuController.instance.refersh_all_data();
-                txt.transform.parent.GetComponent<Button>().onClick = null;
+                txt.transform.parent.GetComponent<Button>().onClick.RemoveAllListeners();
             }
         }
         

@@ -31,6 +31,7 @@ public class Tournament_List_manager : MonoBehaviour
         yield return request.SendWebRequest();
         Debug.LogError("My JOinned Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
+        request.Dispose();
         if (responce.Length > 1)
         {
             JsonData itemData = JsonMapper.ToObject(responce);
@@ -54,6 +55,7 @@ public class Tournament_List_manager : MonoBehaviour
         yield return request.SendWebRequest();
         Debug.LogError("Join Tournament Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
+        request.Dispose();
         if (responce.Length > 1)
         {
             JsonData itemData = JsonMapper.ToObject(responce);
@@ -81,6 +83,7 @@ public class Tournament_List_manager : MonoBehaviour
         yield return request.SendWebRequest();
         Debug.LogError("request Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
+        request.Dispose();
         if (responce.Length > 1)
         {
             JsonData itemData = JsonMapper.ToObject(responce);

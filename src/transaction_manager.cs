@@ -17,6 +17,7 @@ public class transaction_manager : MonoBehaviour
         var request = UnityWebRequest.Post(WebsiteURL.Resolve("http://203.0.113.10:3001/getrummyroomstourna"), new WWWForm());
         yield return request.SendWebRequest();
         Debug.LogError("request sendwebrequest = " + request.downloadHandler.text);
+        request.Dispose();
     }
     // Update is called once per frame
     void Update()

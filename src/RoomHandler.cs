@@ -299,7 +299,7 @@ public class RoomHandler : MonoBehaviour
 
                             }
                             else
-                                Debug.LogError("Game type not found = " + jsonObject["result"][i]["gameType"]);
+                                Debug.LogError("Game type not found = " + roomType);
 
                         }
 

@@ -281,7 +281,7 @@ public class Tournament_List_manager : MonoBehaviour
                         }
                         else
                         {
-                            Debug.LogError("Game type not found = " + itemData["result"][j]["gameType"]);
+                            Debug.LogError("Game type not found = " + s);
                         }
                     }
                     #endregion

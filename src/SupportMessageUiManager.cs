@@ -109,6 +109,7 @@ public class SupportMessageUiManager : MonoBehaviour
     }
     public void ShowSupportMessages(string serverResponse)
     {
+        StopAllCoroutines();
         StartCoroutine(WaitAndShowMessages(serverResponse));
     }
     void Start()

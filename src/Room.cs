@@ -72,7 +72,7 @@ public class Room : MonoBehaviour
 
         r_handler.playerselect_btn.GetComponent<Button>().onClick.RemoveAllListeners();
         r_handler.playerselect_btn.GetComponent<Button>().onClick.AddListener(delegate {
-            OnChangePlayerCount_2_6(true);
+            if (isOffline) OnChangePlayerCount(true); else OnChangePlayerCount_2_6(true);
         });
 
         r_handler.slider_minus_btn.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -90,10 +90,11 @@ public class Room : MonoBehaviour
             OnClickOnPlay();
         });
 
-        // In offline mode the room argument is ignored and no stake lists are read, so only
+        // In offline mode the room argument is ignored and the stake lists stay empty, so only
         // player-count changes apply afterwards.
         if (isOffline)
         {
+            roomValues2 = roomValues6 = new List<string>();
             roomData = new RoomData
             {
                 roomId = "1",
@@ -194,7 +195,7 @@ public class Room : MonoBehaviour
             RoomHandler.instance.playerselect_btn.sprite = RoomHandler.instance.on_2players_sprite;
 
             // Maps each stake index to a slider value. The first entry is always 0 and the last is
-            // always 1. With 2 stakes the list is 0, 0, 1; with 1 stake it is 0, 1.
+            // always 1. With 2 stakes, as with 1, the list is 0, 1.
             int max = roomValues2.Count;
             index_vals = new List<float>();
              index_vals.Add(0);
@@ -203,7 +204,6 @@ public class Room : MonoBehaviour
             RoomHandler.instance.slider_minus_btn.interactable = false;
             if (max == 2)
             {
-                index_vals.Add(0);
                 index_vals.Add(1);
             }
             else if (max == 1)
@@ -212,14 +212,12 @@ public class Room : MonoBehaviour
             }
             else
             {
-                // For more than two stakes, max becomes the number of inner steps. def_val uses
-                // integer division: with 5 stakes, max is 3 and def_val is 100 / 3 = 33, giving 0,
-                // 0, 33, 66, 99, 1.
+                // For more than two stakes, max becomes the number of inner stakes, spread evenly:
+                // with 5 stakes, max is 3 and def_val is 1 / 4, giving 0, 0.25, 0.5, 0.75, 1.
                 max -= 2;
                 Debug.Log("Count value  = "+ max);
-                float def_val = 100 / max;
+                float def_val = 1f / (max + 1);
                 Debug.Log("def value  = "+def_val);
-                index_vals.Add(0);
                 float next_val = 0;
                 for (int i = 0; i < max; i++)
                 {
@@ -409,12 +407,12 @@ public class Room : MonoBehaviour
             {
                 currunt_index--;
 
-                // Minus is turned off when the new index is 1, not 0.
-                if (currunt_index - 1 == 0)
+                // Minus is turned off on the first stake; a higher stake is now left, so plus is on.
+                if (currunt_index == 0)
                 {
                     RoomHandler.instance.slider_minus_btn.interactable = false;
-                    RoomHandler.instance.slider_plus_btn.interactable = true;
                 }
+                RoomHandler.instance.slider_plus_btn.interactable = true;
                 RoomHandler.instance.curunt_val.text = roomValues2[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
@@ -457,11 +455,11 @@ public class Room : MonoBehaviour
             {
                 currunt_index--;
 
-                if (currunt_index - 1 == 0)
+                if (currunt_index == 0)
                 {
                     RoomHandler.instance.slider_minus_btn.interactable = false;
-                    RoomHandler.instance.slider_plus_btn.interactable = true;
                 }
+                RoomHandler.instance.slider_plus_btn.interactable = true;
                 RoomHandler.instance.curunt_val.text = roomValues6[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
@@ -518,7 +516,6 @@ public class Room : MonoBehaviour
             index_vals.Add(0);
             if (max == 2)
             {
-                index_vals.Add(0);
                 index_vals.Add(1);
             }
             else if (max == 1)
@@ -528,9 +525,8 @@ public class Room : MonoBehaviour
             else
             {
                 max -= 2;
-                float def_val = 100 / max;
+                float def_val = 1f / (max + 1);
                 Debug.Log("def value  = " + def_val);
-                index_vals.Add(0);
                 float next_val = 0;
                 for (int i = 0; i < max; i++)
                 {
@@ -580,7 +576,6 @@ public class Room : MonoBehaviour
             RoomHandler.instance.value_slider.value = 0;
             if (max == 2)
             {
-                index_vals.Add(0);
                 index_vals.Add(1);
             }
             else if (max == 1)
@@ -590,8 +585,7 @@ public class Room : MonoBehaviour
             else
             {
                 max -= 2;
-                float def_val = 100 / max;
-                index_vals.Add(0);
+                float def_val = 1f / (max + 1);
                 float next_val = 0;
                 for (int i = 0; i < max; i++)
                 {

@@ -31,6 +31,7 @@ public class Tournament_List_manager : MonoBehaviour
         yield return request.SendWebRequest();
         Debug.LogError("My JOinned Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
+        request.Dispose();
         if (responce.Length > 1)
         {
             JsonData itemData = JsonMapper.ToObject(responce);
@@ -54,6 +55,7 @@ public class Tournament_List_manager : MonoBehaviour
         yield return request.SendWebRequest();
         Debug.LogError("Join Tournament Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
+        request.Dispose();
         if (responce.Length > 1)
         {
             JsonData itemData = JsonMapper.ToObject(responce);
@@ -65,7 +67,7 @@ public class Tournament_List_manager : MonoBehaviour
             else {
                 txt.text = "Joinned";
                 MainMenuController.instance.refersh_all_data();
-                txt.transform.parent.GetComponent<Button>().onClick = null;
+                txt.transform.parent.GetComponent<Button>().onClick.RemoveAllListeners();
             }
         }
         
@@ -81,6 +83,7 @@ public class Tournament_List_manager : MonoBehaviour
         yield return request.SendWebRequest();
         Debug.LogError("request Tournament List  = " + request.downloadHandler.text);
         string responce = request.downloadHandler.text;
+        request.Dispose();
         if (responce.Length > 1)
         {
             JsonData itemData = JsonMapper.ToObject(responce);
@@ -278,7 +281,7 @@ public class Tournament_List_manager : MonoBehaviour
                         }
                         else
                         {
-                            Debug.LogError("Game type not found = " + itemData["result"][j]["gameType"]);
+                            Debug.LogError("Game type not found = " + s);
                         }
                     }
                     #endregion
@@ -298,7 +301,7 @@ public class Tournament_List_manager : MonoBehaviour
                 }
             }
         }
-        foreach (var item in temp_downloadedRoomDetails.GroupBy(x => x.gameOrPoint))
+        foreach (var item in temp_downloadedRoomDetails.GroupBy(x => x.roomId))
         {
             List<RoomData> list = item.ToList();
             string[] values = new string[item.ToList().Count];

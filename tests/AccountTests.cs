@@ -103,7 +103,7 @@ public class AccountTests
         Assert.Equal(user["userId"].ToString(), PlayerPrefs.GetInt(PrefsKey.UserId.ToString()).ToString());
         Game.Until(() => false, 1);
         Assert.Equal("", Sub(RegistrationScreens.ENTER_OTP).transform.Find("OTP").GetComponent<InputField>().text);
-        Assert.Empty(Game.Requests("/OtpVerify").Where(r => r["body"]["mobile"].ToString() == "9100000001"));
+        Assert.DoesNotContain(Game.Requests("/OtpVerify"), r => r["body"]["mobile"].ToString() == "9100000001");
         Fill(Sub(RegistrationScreens.ENTER_OTP), "OTP=" + Game.Otp("9100000001"));
         Reg.HandleEvents(RegistrationButtonEvents.VERIFY_OTP, RegistrationScreens.ENTER_OTP);
         Assert.True(AtMainMenu("Meera"));

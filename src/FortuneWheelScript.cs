@@ -299,6 +299,7 @@ public class FortuneWheelScript : MonoBehaviour
 
     private void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
         {
             Debug.LogError(remainigTime);
@@ -308,6 +309,7 @@ public class FortuneWheelScript : MonoBehaviour
             ToggleCountDown(true);
             PlayerPrefs.SetString(PREFS_KEY, remainigTime.ToString());
         }
+#endif
     }
 
     private void UpdatePrizes()

@@ -368,6 +368,11 @@ public class WalletTests
             return;
         }
         Assert.StartsWith("Please come back after 22:59:", wheel.remainingTimeText.text);
+        Input.pressed.Add(KeyCode.A); // the A key does not shorten the wait
+        Game.Until(() => false, 0.2);
+        Input.pressed.Remove(KeyCode.A);
+        Game.Until(() => false, 3);
+        Assert.StartsWith("Please come back after 22:5", wheel.remainingTimeText.text);
         wheel.OnClickOnButton("spin");
         Game.Until(() => false, 6);
         Assert.Empty(Received("/addSpinWheel"));

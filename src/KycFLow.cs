@@ -204,7 +204,7 @@ public class KycFLow : MonoBehaviour
         {
             AllScreens[i].SetActive (false);
         }       
-        if(_currentOverAllIndex >= 0 && _currentOverAllIndex < AllScreens.Length  && _currentKYCIndex==0)
+        if(_currentOverAllIndex > 0 && _currentOverAllIndex < AllScreens.Length  && _currentKYCIndex==0)
         {
             _currentOverAllIndex--;
         }
@@ -212,13 +212,13 @@ public class KycFLow : MonoBehaviour
 
         if (_currentOverAllIndex < 0 || _currentKYCIndex != 0 || _currentOverAllIndex > 1)
         {
-            ScreenFlow(_currentKYCIndex);
+            ScreenFlow(--_currentKYCIndex);
         }
         else
             AllScreens [_currentOverAllIndex].SetActive (true);
         
          
-        // Keeps the overall index from going below 0 after a back press from 0.
+        // Keeps the overall index from going below 0.
         if (_currentOverAllIndex <= 0)
         {
             _currentOverAllIndex = 0;

@@ -279,6 +279,8 @@ public class WalletTests
     {
         LogIn();
         KycFLow flow = OpenKyc(true).GetComponent<KycFLow>();
+        flow.OnClickOnBack(); // Back on the first screen keeps it
+        Assert.True(flow.AllScreens[0].activeSelf);
         flow.OnSelectCardType();
         Assert.True(flow.AllScreens[1].activeSelf);
         flow.OnSelectMethodType(true);
@@ -286,6 +288,9 @@ public class WalletTests
         Assert.True(flow.DummyExamples[0].activeSelf);
         flow.ContinueButton.GetComponent<Button>().onClick.Invoke();
         Assert.Equal("Back_Capture", flow.Title.text);
+        flow.OnClickOnBack(); // Back on a capture step shows that step again
+        Assert.Equal("Back_Capture", flow.Title.text);
+        Assert.True(flow.DummyExamples[1].activeSelf);
         flow.ContinueButton.GetComponent<Button>().onClick.Invoke();
         Assert.Equal("Face_Capture", flow.Title.text);
         Assert.NotNull(flow.GetComponent<KYCManagerNew>());

@@ -339,7 +339,8 @@ public class KYCVerification : MonoBehaviour
 
     public void OnImageLoadedFromGallary(string imagePath)
     {
-
+        if (imagePath == null)
+            return;
         Texture2D texture = new Texture2D(2, 2);
         texture.LoadImage(System.IO.File.ReadAllBytes(imagePath));
         Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));

@@ -387,6 +387,8 @@ public class RGPlayerProfileManager : MonoBehaviour
         string[] fileTypesAllowed = fileType == FileType.IMAGE ? new string[] { "image/*" } : new string[] { pdfs };
         NativeFilePicker.PickFile((path) =>
         {
+            if (path == null)
+                return;
             FileInfo file = new FileInfo(path);
             // 512000 bytes = 500 × 1024, the limit behind the "512 kb" message. A file over it
             // leaves the earlier path for that proof type unchanged.

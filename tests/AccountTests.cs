@@ -422,6 +422,8 @@ public class AccountTests
         Assert.Equal("Lata", Label("nameText").text);
         Assert.Equal("9100000016", Label("mobileNoText").text);
 
+        NativeFilePicker.nextPickedPath = null; // the picker closed without a choice
+        rg.OpenAdharPDF();
         rg.VerifyAdharPDF();
         Assert.True(Says("Please Select Adhar PDF First"));
         Ok();

@@ -236,6 +236,12 @@ public class WalletTests
         {
             Assert.Equal((camera ? "Capture " : "Upload ") + side + " side of your Aadhaar Card", kyc.captureHeading.text);
             Assert.False(kyc.continueButton.interactable);
+            if (!camera)
+            {
+                NativeFilePicker.nextPickedPath = null; // the picker closed without a choice
+                kyc.OnClickOnCapture();
+                Assert.False(kyc.continueButton.interactable);
+            }
             File.WriteAllBytes(picture, new byte[] { 137, 80, 78, 71, (byte)side[0] });
             NativeFilePicker.nextPickedPath = camera ? null : picture;
             kyc.OnClickOnCapture();

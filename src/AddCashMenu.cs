@@ -289,19 +289,19 @@ public class AddCashMenu : MonoBehaviour {
             {
                 kycStatus = new KYCStatus()
                 {
-                    adharNumber = response["data"]["adharCard_no"].ToString(),
-                    adharStatus = response["data"]["is_aadharVerified"].ToString(),
-                    panNumber = response["data"]["panCard_no"].ToString(),
-                    panStatus = response["data"]["is_panVerified"].ToString()
+                    adharNumber = response["data"]["adharCard_no"]?.ToString(),
+                    adharStatus = response["data"]["is_aadharVerified"]?.ToString(),
+                    panNumber = response["data"]["panCard_no"]?.ToString(),
+                    panStatus = response["data"]["is_panVerified"]?.ToString()
                 };
 
-                JsonData bankAcNumber = response["data"]["accno"];
-                JsonData bankAcName = response["data"]["acc_holderName"];
-                JsonData bankIfsc = response["data"]["ifsc"];
-                JsonData bankName = response["data"]["bank_name"];
-                JsonData bankCity = response["data"]["bank_city"];
-                JsonData isBankVerified = response["data"]["is_bankVerified"];
-                JsonData kycStatusData = response["data"]["kyc_status"];
+                JsonData bankAcNumber = response["data"].ContainsKey("accno") ? response["data"]["accno"] : null;
+                JsonData bankAcName = response["data"].ContainsKey("acc_holderName") ? response["data"]["acc_holderName"] : null;
+                JsonData bankIfsc = response["data"].ContainsKey("ifsc") ? response["data"]["ifsc"] : null;
+                JsonData bankName = response["data"].ContainsKey("bank_name") ? response["data"]["bank_name"] : null;
+                JsonData bankCity = response["data"].ContainsKey("bank_city") ? response["data"]["bank_city"] : null;
+                JsonData isBankVerified = response["data"].ContainsKey("is_bankVerified") ? response["data"]["is_bankVerified"] : null;
+                JsonData kycStatusData = response["data"].ContainsKey("kyc_status") ? response["data"]["kyc_status"] : null;
 
                 kycStatus.bankAcNumber = bankAcNumber != null ? bankAcNumber.ToString() : "";
                 kycStatus.bankAcName = bankAcName != null ? bankAcName.ToString() : "";

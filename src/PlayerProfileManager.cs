@@ -683,18 +683,18 @@ public class PlayerProfileManager : MonoBehaviour
 				{
 					kycStatus = new KYCStatus
 					{
-						adharNumber = jsonData["data"]["adharCard_no"].ToString(),
-						adharStatus = jsonData["data"]["is_aadharVerified"].ToString(),
-						panNumber = jsonData["data"]["panCard_no"].ToString(),
-						panStatus = jsonData["data"]["is_panVerified"].ToString()
+						adharNumber = jsonData["data"]["adharCard_no"]?.ToString(),
+						adharStatus = jsonData["data"]["is_aadharVerified"]?.ToString(),
+						panNumber = jsonData["data"]["panCard_no"]?.ToString(),
+						panStatus = jsonData["data"]["is_panVerified"]?.ToString()
 					};
-					JsonData jsonData2 = jsonData["data"]["accno"];
-					JsonData jsonData3 = jsonData["data"]["acc_holderName"];
-					JsonData jsonData4 = jsonData["data"]["ifsc"];
-					JsonData jsonData5 = jsonData["data"]["bank_name"];
-					JsonData jsonData6 = jsonData["data"]["bank_city"];
-					JsonData jsonData7 = jsonData["data"]["is_bankVerified"];
-					JsonData jsonData8 = jsonData["data"]["kyc_status"];
+					JsonData jsonData2 = jsonData["data"].ContainsKey("accno") ? jsonData["data"]["accno"] : null;
+					JsonData jsonData3 = jsonData["data"].ContainsKey("acc_holderName") ? jsonData["data"]["acc_holderName"] : null;
+					JsonData jsonData4 = jsonData["data"].ContainsKey("ifsc") ? jsonData["data"]["ifsc"] : null;
+					JsonData jsonData5 = jsonData["data"].ContainsKey("bank_name") ? jsonData["data"]["bank_name"] : null;
+					JsonData jsonData6 = jsonData["data"].ContainsKey("bank_city") ? jsonData["data"]["bank_city"] : null;
+					JsonData jsonData7 = jsonData["data"].ContainsKey("is_bankVerified") ? jsonData["data"]["is_bankVerified"] : null;
+					JsonData jsonData8 = jsonData["data"].ContainsKey("kyc_status") ? jsonData["data"]["kyc_status"] : null;
 					kycStatus.bankAcNumber = jsonData2?.ToString() ?? "";
 					kycStatus.bankAcName = jsonData3?.ToString() ?? "";
 					kycStatus.bankIfsc = jsonData4?.ToString() ?? "";

@@ -285,21 +285,21 @@ public class RGPlayerProfileManager : MonoBehaviour
                 {
                     kycStatus = new KYCStatus
                     {
-                        adharNumber = jsonData["data"]["adharCard_no"].ToString(),
-                        adharStatus = jsonData["data"]["is_aadharVerified"].ToString(),
-                        panNumber = jsonData["data"]["panCard_no"].ToString(),
-                        panStatus = jsonData["data"]["is_panVerified"].ToString()
+                        adharNumber = jsonData["data"]["adharCard_no"]?.ToString(),
+                        adharStatus = jsonData["data"]["is_aadharVerified"]?.ToString(),
+                        panNumber = jsonData["data"]["panCard_no"]?.ToString(),
+                        panStatus = jsonData["data"]["is_panVerified"]?.ToString()
                     };
 
                     // Bank fields may be absent and default to empty strings; the Aadhaar and PAN
                     // fields are read directly and throw if missing.
-                    var accno = jsonData["data"]["accno"];
-                    var acc_holderName = jsonData["data"]["acc_holderName"];
-                    var ifsc = jsonData["data"]["ifsc"];
-                    var bank_name = jsonData["data"]["bank_name"];
-                    var bank_city = jsonData["data"]["bank_city"];
-                    var is_bankVerified = jsonData["data"]["is_bankVerified"];
-                    var kyc_status = jsonData["data"]["kyc_status"];
+                    var accno = jsonData["data"].ContainsKey("accno") ? jsonData["data"]["accno"] : null;
+                    var acc_holderName = jsonData["data"].ContainsKey("acc_holderName") ? jsonData["data"]["acc_holderName"] : null;
+                    var ifsc = jsonData["data"].ContainsKey("ifsc") ? jsonData["data"]["ifsc"] : null;
+                    var bank_name = jsonData["data"].ContainsKey("bank_name") ? jsonData["data"]["bank_name"] : null;
+                    var bank_city = jsonData["data"].ContainsKey("bank_city") ? jsonData["data"]["bank_city"] : null;
+                    var is_bankVerified = jsonData["data"].ContainsKey("is_bankVerified") ? jsonData["data"]["is_bankVerified"] : null;
+                    var kyc_status = jsonData["data"].ContainsKey("kyc_status") ? jsonData["data"]["kyc_status"] : null;
                     kycStatus.bankAcNumber = accno != null ? accno.ToString() : "";
                     kycStatus.bankAcName = acc_holderName != null ? acc_holderName.ToString() : "";
                     kycStatus.bankIfsc = ifsc != null ? ifsc.ToString() : "";

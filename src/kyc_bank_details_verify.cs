@@ -110,18 +110,18 @@ public class kyc_bank_details_verify : MonoBehaviour
                     {
                         kycStatus = new KYCStatus
                         {
-                            adharNumber = jsonResult["data"]["adharCard_no"].ToString(),
-                            adharStatus = jsonResult["data"]["is_aadharVerified"].ToString(),
-                            panNumber = jsonResult["data"]["panCard_no"].ToString(),
-                            panStatus = jsonResult["data"]["is_panVerified"].ToString()
+                            adharNumber = jsonResult["data"]["adharCard_no"]?.ToString(),
+                            adharStatus = jsonResult["data"]["is_aadharVerified"]?.ToString(),
+                            panNumber = jsonResult["data"]["panCard_no"]?.ToString(),
+                            panStatus = jsonResult["data"]["is_panVerified"]?.ToString()
                         };
-                        JsonData accNoObject = jsonResult["data"]["accno"];
-                        JsonData accNameObject = jsonResult["data"]["acc_holderName"];
-                        JsonData ifsc = jsonResult["data"]["ifsc"];
-                        JsonData bankName = jsonResult["data"]["bank_name"];
-                        JsonData bankCity = jsonResult["data"]["bank_city"];
-                        JsonData isBankVerified = jsonResult["data"]["is_bankVerified"];
-                        JsonData kycStatusValue = jsonResult["data"]["kyc_status"];
+                        JsonData accNoObject = jsonResult["data"].ContainsKey("accno") ? jsonResult["data"]["accno"] : null;
+                        JsonData accNameObject = jsonResult["data"].ContainsKey("acc_holderName") ? jsonResult["data"]["acc_holderName"] : null;
+                        JsonData ifsc = jsonResult["data"].ContainsKey("ifsc") ? jsonResult["data"]["ifsc"] : null;
+                        JsonData bankName = jsonResult["data"].ContainsKey("bank_name") ? jsonResult["data"]["bank_name"] : null;
+                        JsonData bankCity = jsonResult["data"].ContainsKey("bank_city") ? jsonResult["data"]["bank_city"] : null;
+                        JsonData isBankVerified = jsonResult["data"].ContainsKey("is_bankVerified") ? jsonResult["data"]["is_bankVerified"] : null;
+                        JsonData kycStatusValue = jsonResult["data"].ContainsKey("kyc_status") ? jsonResult["data"]["kyc_status"] : null;
                         kycStatus.bankAcNumber = accNoObject != null ? accNoObject.ToString() : "";
                         kycStatus.bankAcName = accNameObject != null ? accNameObject.ToString() : "";
                         kycStatus.bankIfsc = ifsc != null ? ifsc.ToString() : "";

@@ -316,7 +316,9 @@ public class WalletTests
     [Fact]
     public void E8_BankKycLoadsAndSubmits()
     {
-        LogIn("0", new { is_bankVerified = "Rejected", accno = "111122223333", acc_holderName = "M Rao", ifsc = "ABCD0123456", bank_name = "First Bank", bank_city = "Pune" });
+        // No identity documents on file: their fields come back null.
+        LogIn("0", new { adharCard_no = (string)null, is_aadharVerified = (string)null, panCard_no = (string)null, is_panVerified = (string)null,
+            is_bankVerified = "Rejected", accno = "111122223333", acc_holderName = "M Rao", ifsc = "ABCD0123456", bank_name = "First Bank", bank_city = "Pune" });
         kyc_bank_details_verify bank = OpenBankPage();
         Assert.True(Game.Until(() => bank.status_bank_kyc.text == "Rejected"));
         Assert.Equal(Color.red, bank.status_bank_kyc.color);

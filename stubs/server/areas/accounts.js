@@ -94,12 +94,12 @@ module.exports = (ctx) => {
     return ok('Transactions', { response: list('transactions').filter((t) => t.userId === String(u.userId)) });
   };
 
-  // KYC record of a user: the keys that every reader of getKyc reads, all strings.
+  // KYC record of a user, all strings: the ID keys from the start, the bank keys only once bank details are sent.
   const kycOf = (u) => {
     const all = (ctx.state.kyc ??= {});
     return (all[u.userId] ??= {
-      adharCard_no: '', is_aadharVerified: '', panCard_no: '', is_panVerified: '', accno: '', acc_holderName: '', ifsc: '',
-      bank_name: '', bank_city: '', is_bankVerified: '', kyc_status: '', aadharUserName: '', panUserName: '', documents: {},
+      adharCard_no: '', is_aadharVerified: '', panCard_no: '', is_panVerified: '', kyc_status: '', aadharUserName: '', panUserName: '',
+      documents: {},
     });
   };
   // Verified when both ID proofs are; Rejected or Pending when one is; empty before anything is sent.

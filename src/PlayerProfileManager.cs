@@ -1049,8 +1049,16 @@ public class PlayerProfileManager : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 		}
 		OnProgressBarUpdated(www.progress, request);
+		if (!www.isDone || string.IsNullOrEmpty(www.text))
+		{
+			www.Dispose();
+			MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
+			MainMenuController.instance.ShowMessage("Server is not responding please try again later.", null);
+			yield break;
+		}
 		Debug.Log("update profile response found = " + www.text);
 		JsonData jsonData = JsonMapper.ToObject(www.text);
+		www.Dispose();
 		MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
 		MainMenuController.instance.ShowMessage(jsonData["message"].ToString(), null);
 		if (!jsonData["message"].ToString().Contains("Profile updated successfully"))

@@ -334,6 +334,16 @@ public class AccountTests
 
         Profile.emailIdInputField.text = "jaya@mail.com";
         Profile.countrySelectionDropDown.captionText.text = "India";
+        string address = GameConstants.GAME_URLS[9];
+        GameConstants.GAME_URLS[9] = "http://127.0.0.1:1/updateProfile"; // nothing listens there: the update fails
+        try
+        {
+            Profile.OnClickOnUpdateProfile();
+            Assert.True(Says("Server is not responding please try again later."));
+        }
+        finally { GameConstants.GAME_URLS[9] = address; }
+        Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
+        Ok();
         Profile.OnClickOnUpdateProfile();
         Assert.True(Says("Profile updated successfully"));
         Ok();

@@ -23,7 +23,8 @@ public class TyInstoreManager : MonoBehaviour
 
         public void AmountChange()
         {
-            inSlider.value = int.Parse(inAmt.text);
+            float.TryParse(inAmt.text, out float amount);
+            inSlider.value = amount;
         }
 
 }

@@ -404,6 +404,12 @@ public class WalletTests
         picker.inSlider.value = 1500;
         picker.SlideChange();
         Assert.Equal("1500", picker.inAmt.text);
+        picker.inAmt.text = "";
+        picker.AmountChange();
+        Assert.Equal(100, picker.inSlider.value);
+        picker.inAmt.text = "750.4";
+        picker.AmountChange();
+        Assert.Equal(750, picker.inSlider.value);
         picker.CloseStore();
         Assert.True(Game.Until(() => UnityEngine.Object.FindObjectOfType<TyInstoreManager>() == null));
     }

@@ -204,7 +204,7 @@ public class AddCashMenu : MonoBehaviour {
                 }
                 else
                 {
-                    playerPersonalDetails.gamePoints[3] = "0";
+                    playerPersonalDetails.gamePoints[5] = "0";
                 }
 
                 if (response["result"]["mainWallet"] != null && response["result"]["mainWallet"].ToString().Length > 0)

@@ -874,7 +874,7 @@ public class PlayerProfileManager : MonoBehaviour
 						}
 						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
 						{
-							playerPersonalDetails.gamePoints[3] = "0";
+							playerPersonalDetails.gamePoints[5] = "0";
 						}
 						else
 						{

@@ -359,7 +359,7 @@ public class AddCashMenu : MonoBehaviour {
         else
         {
 
-            float redeemAmountInt = float.Parse(mWithdrawInputField.text);
+            float.TryParse(mWithdrawInputField.text, out float redeemAmountInt);
             Debug.LogError("redeemAmountInt = " + redeemAmountInt);
             if (redeemAmountInt < 100)
             {

@@ -444,7 +444,7 @@ public class PlayerProfileManager : MonoBehaviour
 				MainMenuController.instance.ShowMessage("Please enter redeem amount ", null);
 				return;
 			}
-			float num = float.Parse(redeemInputField.text);
+			float.TryParse(redeemInputField.text, out float num);
 			Debug.LogError("redeemAmountInt = " + num);
 			if (num < 100f)
 			{

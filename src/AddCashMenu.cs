@@ -41,7 +41,6 @@ public class AddCashMenu : MonoBehaviour {
         string jsonRequest = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
         WebServices.instance.SendRequest(RequestType.GetKycDetails, jsonRequest, true, true, OnServerResponseFound);
-        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false);
     }
 
     void UpdateData()

@@ -73,7 +73,6 @@ public class kyc_bank_details_verify : MonoBehaviour
         string requestData = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
         WebServices.instance.SendRequest(RequestType.GetKycDetails, requestData, true, true, OnServerResponseFound, null);
-        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
     }
 
     public void OnServerResponseFound(RequestType requestType, string serverResponse, bool isShowErrorMessage, string errorMessage)

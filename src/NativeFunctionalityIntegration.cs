@@ -196,6 +196,8 @@ public class NativeFunctionalityIntegration : MonoBehaviour {
         Texture2D texture = new Texture2D(width, height, TextureFormat.RGB24, true);
         texture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         texture.Apply();
+        if (myImage != null)
+            Destroy(myImage);
         myImage = texture;
     }
 

@@ -41,7 +41,6 @@ public class AddCashMenu : MonoBehaviour {
         string jsonRequest = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
         WebServices.instance.SendRequest(RequestType.GetKycDetails, jsonRequest, true, true, OnServerResponseFound);
-        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false);
     }
 
     void UpdateData()
@@ -204,7 +203,7 @@ public class AddCashMenu : MonoBehaviour {
                 }
                 else
                 {
-                    playerPersonalDetails.gamePoints[3] = "0";
+                    playerPersonalDetails.gamePoints[5] = "0";
                 }
 
                 if (response["result"]["mainWallet"] != null && response["result"]["mainWallet"].ToString().Length > 0)
@@ -289,19 +288,19 @@ public class AddCashMenu : MonoBehaviour {
             {
                 kycStatus = new KYCStatus()
                 {
-                    adharNumber = response["data"]["adharCard_no"].ToString(),
-                    adharStatus = response["data"]["is_aadharVerified"].ToString(),
-                    panNumber = response["data"]["panCard_no"].ToString(),
-                    panStatus = response["data"]["is_panVerified"].ToString()
+                    adharNumber = response["data"]["adharCard_no"]?.ToString(),
+                    adharStatus = response["data"]["is_aadharVerified"]?.ToString(),
+                    panNumber = response["data"]["panCard_no"]?.ToString(),
+                    panStatus = response["data"]["is_panVerified"]?.ToString()
                 };
 
-                JsonData bankAcNumber = response["data"]["accno"];
-                JsonData bankAcName = response["data"]["acc_holderName"];
-                JsonData bankIfsc = response["data"]["ifsc"];
-                JsonData bankName = response["data"]["bank_name"];
-                JsonData bankCity = response["data"]["bank_city"];
-                JsonData isBankVerified = response["data"]["is_bankVerified"];
-                JsonData kycStatusData = response["data"]["kyc_status"];
+                JsonData bankAcNumber = response["data"].ContainsKey("accno") ? response["data"]["accno"] : null;
+                JsonData bankAcName = response["data"].ContainsKey("acc_holderName") ? response["data"]["acc_holderName"] : null;
+                JsonData bankIfsc = response["data"].ContainsKey("ifsc") ? response["data"]["ifsc"] : null;
+                JsonData bankName = response["data"].ContainsKey("bank_name") ? response["data"]["bank_name"] : null;
+                JsonData bankCity = response["data"].ContainsKey("bank_city") ? response["data"]["bank_city"] : null;
+                JsonData isBankVerified = response["data"].ContainsKey("is_bankVerified") ? response["data"]["is_bankVerified"] : null;
+                JsonData kycStatusData = response["data"].ContainsKey("kyc_status") ? response["data"]["kyc_status"] : null;
 
                 kycStatus.bankAcNumber = bankAcNumber != null ? bankAcNumber.ToString() : "";
                 kycStatus.bankAcName = bankAcName != null ? bankAcName.ToString() : "";
@@ -359,7 +358,7 @@ public class AddCashMenu : MonoBehaviour {
         else
         {
 
-            float redeemAmountInt = float.Parse(mWithdrawInputField.text);
+            float.TryParse(mWithdrawInputField.text, out float redeemAmountInt);
             Debug.LogError("redeemAmountInt = " + redeemAmountInt);
             if (redeemAmountInt < 100)
             {

@@ -342,6 +342,16 @@ public class AccountTests
 
         Profile.emailIdInputField.text = "jaya@mail.com";
         Profile.countrySelectionDropDown.captionText.text = "India";
+        string address = GameConstants.GAME_URLS[9];
+        GameConstants.GAME_URLS[9] = "http://127.0.0.1:1/updateProfile"; // nothing listens there: the update fails
+        try
+        {
+            Profile.OnClickOnUpdateProfile();
+            Assert.True(Says("Server is not responding please try again later."));
+        }
+        finally { GameConstants.GAME_URLS[9] = address; }
+        Assert.True(Game.Until(() => !Game.Shows(ScreenType.LOADING)));
+        Ok();
         Profile.OnClickOnUpdateProfile();
         Assert.True(Says("Profile updated successfully"));
         Ok();
@@ -430,6 +440,8 @@ public class AccountTests
         Assert.Equal("Lata", Label("nameText").text);
         Assert.Equal("9100000016", Label("mobileNoText").text);
 
+        NativeFilePicker.nextPickedPath = null; // the picker closed without a choice
+        rg.OpenAdharPDF();
         rg.VerifyAdharPDF();
         Assert.True(Says("Please Select Adhar PDF First"));
         Ok();

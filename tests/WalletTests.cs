@@ -236,6 +236,12 @@ public class WalletTests
         {
             Assert.Equal((camera ? "Capture " : "Upload ") + side + " side of your Aadhaar Card", kyc.captureHeading.text);
             Assert.False(kyc.continueButton.interactable);
+            if (!camera)
+            {
+                NativeFilePicker.nextPickedPath = null; // the picker closed without a choice
+                kyc.OnClickOnCapture();
+                Assert.False(kyc.continueButton.interactable);
+            }
             File.WriteAllBytes(picture, new byte[] { 137, 80, 78, 71, (byte)side[0] });
             NativeFilePicker.nextPickedPath = camera ? null : picture;
             kyc.OnClickOnCapture();
@@ -279,6 +285,8 @@ public class WalletTests
     {
         LogIn();
         KycFLow flow = OpenKyc(true).GetComponent<KycFLow>();
+        flow.OnClickOnBack(); // Back on the first screen keeps it
+        Assert.True(flow.AllScreens[0].activeSelf);
         flow.OnSelectCardType();
         Assert.True(flow.AllScreens[1].activeSelf);
         flow.OnSelectMethodType(true);
@@ -286,6 +294,9 @@ public class WalletTests
         Assert.True(flow.DummyExamples[0].activeSelf);
         flow.ContinueButton.GetComponent<Button>().onClick.Invoke();
         Assert.Equal("Back_Capture", flow.Title.text);
+        flow.OnClickOnBack(); // Back on a capture step shows that step again
+        Assert.Equal("Back_Capture", flow.Title.text);
+        Assert.True(flow.DummyExamples[1].activeSelf);
         flow.ContinueButton.GetComponent<Button>().onClick.Invoke();
         Assert.Equal("Face_Capture", flow.Title.text);
         Assert.NotNull(flow.GetComponent<KYCManagerNew>());
@@ -305,7 +316,9 @@ public class WalletTests
     [Fact]
     public void E8_BankKycLoadsAndSubmits()
     {
-        LogIn("0", new { is_bankVerified = "Rejected", accno = "111122223333", acc_holderName = "M Rao", ifsc = "ABCD0123456", bank_name = "First Bank", bank_city = "Pune" });
+        // No identity documents on file: their fields come back null.
+        LogIn("0", new { adharCard_no = (string)null, is_aadharVerified = (string)null, panCard_no = (string)null, is_panVerified = (string)null,
+            is_bankVerified = "Rejected", accno = "111122223333", acc_holderName = "M Rao", ifsc = "ABCD0123456", bank_name = "First Bank", bank_city = "Pune" });
         kyc_bank_details_verify bank = OpenBankPage();
         Assert.True(Game.Until(() => bank.status_bank_kyc.text == "Rejected"));
         Assert.Equal(Color.red, bank.status_bank_kyc.color);
@@ -368,6 +381,11 @@ public class WalletTests
             return;
         }
         Assert.StartsWith("Please come back after 22:59:", wheel.remainingTimeText.text);
+        Input.pressed.Add(KeyCode.A); // the A key does not shorten the wait
+        Game.Until(() => false, 0.2);
+        Input.pressed.Remove(KeyCode.A);
+        Game.Until(() => false, 3);
+        Assert.StartsWith("Please come back after 22:5", wheel.remainingTimeText.text);
         wheel.OnClickOnButton("spin");
         Game.Until(() => false, 6);
         Assert.Empty(Received("/addSpinWheel"));
@@ -386,6 +404,12 @@ public class WalletTests
         picker.inSlider.value = 1500;
         picker.SlideChange();
         Assert.Equal("1500", picker.inAmt.text);
+        picker.inAmt.text = "";
+        picker.AmountChange();
+        Assert.Equal(100, picker.inSlider.value);
+        picker.inAmt.text = "750.4";
+        picker.AmountChange();
+        Assert.Equal(750, picker.inSlider.value);
         picker.CloseStore();
         Assert.True(Game.Until(() => UnityEngine.Object.FindObjectOfType<TyInstoreManager>() == null));
     }

@@ -343,7 +343,7 @@ public class AccountTests
         Profile.emailIdInputField.text = "jaya@mail.com";
         Profile.countrySelectionDropDown.captionText.text = "India";
         string address = GameConstants.GAME_URLS[9];
-        GameConstants.GAME_URLS[9] = "http://127.0.0.1:1/updateProfile"; // nothing listens there: the update fails
+        GameConstants.GAME_URLS[9] = "https://" + Game.Host + ":1/updateProfile"; // nothing listens there: the update fails
         try
         {
             Profile.OnClickOnUpdateProfile();

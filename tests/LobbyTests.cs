@@ -226,6 +226,7 @@ public class LobbyTests
         StartLoggedIn("9500000007", "Tara");
         Press("PlayWithFriendsClickOnPlay");
         Assert.True(Game.Until(() => Game.Shows(ScreenType.PRIVATE_ROOM) && Unlocked()));
+        Game.Until(() => false, 0.6); // the private room's show animation ends
         PrivateTableMainMenu menu = Object.FindObjectOfType<PrivateTableMainMenu>();
         Assert.Equal("Tara", menu.nameField.text);
         Assert.Equal(6, menu.container.childCount);

@@ -95,9 +95,8 @@ public static class Game
         Post("/OtpVerify", new { mobile, otp = Otp(mobile) });
     }
 
-    /// <summary>The OTP that the server stand-in last sent to that mobile number or e-mail address.</summary>
-    public static string Otp(string mobileOrEmail) => State()["users"].Cast<JsonData>()
-        .First(u => u["mobile"].ToString() == mobileOrEmail || u["emailId"].ToString() == mobileOrEmail)["otp"].ToString();
+    /// <summary>The OTP that the server stand-in last sent to that mobile number.</summary>
+    public static string Otp(string mobile) => State()["users"].Cast<JsonData>().First(u => u["mobile"].ToString() == mobile)["otp"].ToString();
 
     /// <summary>Saves a verified phone login as the program saves it after a login.</summary>
     public static void SaveLogin(string mobile, string password)

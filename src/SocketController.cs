@@ -43,11 +43,11 @@ public class SocketController : MonoBehaviour
 	
 	private void CloseDeckCard_datafound(Socket socket, Packet packet, params object[] args)
     {
-        string json2 = LitJson.JsonMapper.ToJson(args);
+        string json = LitJson.JsonMapper.ToJson(args);
 
-        Debug.Log("CloseDeckCard = " + json2 + "  Time = " + DateTime.Now);
+        Debug.Log("CloseDeckCard = " + json + "  Time = " + DateTime.Now);
 
-        List<CloseDeckCard_responce> root = JsonConvert.DeserializeObject<List<CloseDeckCard_responce>>(json2);
+        List<CloseDeckCard_responce> root = JsonConvert.DeserializeObject<List<CloseDeckCard_responce>>(json);
         Debug.Log("resp " + root.Count);
         Debug.Log("resp " + root[0].data[0].cardType);
        List< CardData> resp_Close_Deck_card_data = new List<CardData>();
@@ -525,15 +525,15 @@ public class SocketController : MonoBehaviour
 
 	private void OnNextRoundTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
+		string data = JsonMapper.ToJson(args);
 
-        UnityEngine.Debug.Log("OnNextRoundTimerFound = " + text + "  Time = " + DateTime.Now+ GlobalGameManager.instance.is_tournament_winner);
+        UnityEngine.Debug.Log("OnNextRoundTimerFound = " + data + "  Time = " + DateTime.Now+ GlobalGameManager.instance.is_tournament_winner);
         if (GlobalGameManager.instance.is_Tournament_play == true && GlobalGameManager.instance.is_tournament_winner == false)
         {
             SocketResponse item_eleminator = new SocketResponse
             {
                 eventType = SocketEvetns.GAME_OVER_COUNT_DOWN,
-                data = text
+                data = data
             };
             this.socketResponse.Add(item_eleminator);
         }
@@ -542,7 +542,7 @@ public class SocketController : MonoBehaviour
             SocketResponse item = new SocketResponse
             {
                 eventType = SocketEvetns.NEXT_ROUND_COUNT_DOWN,
-                data = text
+                data = data
             };
             this.socketResponse.Add(item);
         }
@@ -553,12 +553,12 @@ public class SocketController : MonoBehaviour
 
 	private void OnGameOverTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnGameOverTimerFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnGameOverTimerFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.GAME_OVER_COUNT_DOWN,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
@@ -566,13 +566,13 @@ public class SocketController : MonoBehaviour
 
 	private void MatchCountDown(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
+		string data = JsonMapper.ToJson(args);
 		if (this.socketState == SocketState.WaitingForOpponent)
 		{
 			SocketResponse item = new SocketResponse
 			{
 				eventType = SocketEvetns.MATCH_MAKING_COUNT_DOWN,
-				data = text
+				data = data
 			};
 			this.socketResponse.Add(item);
 		}
@@ -591,24 +591,24 @@ public class SocketController : MonoBehaviour
 
 	private void JokerCardDetails(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("JokerCardDetails = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("JokerCardDetails = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.JOKER_CARD_DETAILS,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnShowCardTimeFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnShowCardTimeChanged = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnShowCardTimeChanged = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.SHOW_CARD_TIME,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
@@ -629,33 +629,33 @@ public class SocketController : MonoBehaviour
 
     void on_tournament_winnning(Socket socket, Packet packet, params object[] args)
     {
-        string text = JsonMapper.ToJson(args);                
-        UnityEngine.Debug.Log("ontournamentwinnnig responce  = " + text + "  Time = " + System.DateTime.Now);
-        InGameManager.instance.On_Tournament_ResultFound(text);
+        string data = JsonMapper.ToJson(args);                
+        UnityEngine.Debug.Log("ontournamentwinnnig responce  = " + data + "  Time = " + System.DateTime.Now);
+        InGameManager.instance.On_Tournament_ResultFound(data);
 
 
     }
 
     private void OnGotTableResult(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnGotTableResult = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnGotTableResult = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.TABLE_RESULT,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnDiscardedCardDataFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnDiscardedCardDataFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnDiscardedCardDataFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.DISCARDED_CARD_DATA,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
@@ -684,8 +684,8 @@ public class SocketController : MonoBehaviour
 
 	private void OnServerDisconnect(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonConvert.SerializeObject(args);
-		UnityEngine.Debug.Log("Enter in OnServerDisconnect " + text + "  Time = " + DateTime.Now);
+		string data = JsonConvert.SerializeObject(args);
+		UnityEngine.Debug.Log("Enter in OnServerDisconnect " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.DISCONNECT
@@ -705,20 +705,20 @@ public class SocketController : MonoBehaviour
 
 	private void OnReconnected(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnReconnected = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnReconnected = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.OnReconnected,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnError(Socket socket, Packet packet, params object[] args)
 	{
-		string value = JsonConvert.SerializeObject(args);
-		UnityEngine.Debug.LogError("Disconnect error message = " + value);
+		string data = JsonConvert.SerializeObject(args);
+		UnityEngine.Debug.LogError("Disconnect error message = " + data);
 		Error error = args[0] as Error;
 		SocketIOErrors code = error.Code;
 		if (code != SocketIOErrors.Internal)
@@ -755,126 +755,126 @@ public class SocketController : MonoBehaviour
 
 	private void OnReJoinSoccess(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnReJoinSoccess = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnReJoinSoccess = " + data + "  Time = " + DateTime.Now);
 	}
 
 	private void OnBotsDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnBotsDetailsFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnBotsDetailsFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.BOTS_DETAILS,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnTurnChange(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnTurnChange = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnTurnChange = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_TURN_CHANGE,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnTossDataFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnTossDataFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnTossDataFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.TOSS_DATA,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnTossTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnTossTimerFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnTossTimerFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.TOSS_TIMER,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnChatDataFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnChatDataFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnChatDataFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_CHAT_RESPONSE_FOUND,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnPrivateRoomDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnPrivateRoomDetailsFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnPrivateRoomDetailsFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_PRIVATE_ROOM_DETAILS_FOUND,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnRematchTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnRematchTimerFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnRematchTimerFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_REMATCH_TIMER_FOUND,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnRematchDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnRematchDetailsFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnRematchDetailsFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_REMATCH_DETAILS_FOUND,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnForceLeftResponseFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_FORCE_LEFT_RESPONSE_FOUND,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}
 
 	private void OnLastRoundResultFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + data + "  Time = " + DateTime.Now);
 		SocketResponse item = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_LAST_ROUND_RESULT_FOUND,
-			data = text
+			data = data
 		};
 		this.socketResponse.Add(item);
 	}

@@ -182,8 +182,7 @@ public class SocketController : MonoBehaviour
 		{
 			if (this.socketManager == null || !this.socketManager.Socket.IsOpen)
 			{
-				int num = counter;
-				counter = num + 1;
+				counter++;
 				if (counter % 10 == 0)
 				{
 					this.ReConnect();

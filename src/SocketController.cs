@@ -200,27 +200,27 @@ public class SocketController : MonoBehaviour
 						value = GlobalGameManager.instance.GetRoomDetails().values
 					});
 					object jsonDataToBeSend = Json.Decode(requestDataStructure);
-					SocketRequest item = new SocketRequest
+					SocketRequest request = new SocketRequest
 					{
 						emitEvent = "createPrivateRoom",
 						plainDataToBeSend = null,
 						jsonDataToBeSend = jsonDataToBeSend,
 						requestDataStructure = requestDataStructure
 					};
-					this.socketRequest.Add(item);
+					this.socketRequest.Add(request);
 				}
 				else
 				{
 					string requestDataStructure = "{\"tableId\":\"" + roomCode + "\"}";
 					object jsonDataToBeSend = Json.Decode(requestDataStructure);
-					SocketRequest item2 = new SocketRequest
+					SocketRequest request = new SocketRequest
 					{
 						emitEvent = "getPrivateRoomDetails",
 						plainDataToBeSend = null,
 						jsonDataToBeSend = jsonDataToBeSend,
 						requestDataStructure = requestDataStructure
 					};
-					this.socketRequest.Add(item2);
+					this.socketRequest.Add(request);
 				}
 				break;
 			}
@@ -538,12 +538,12 @@ public class SocketController : MonoBehaviour
         }
         else
         {
-            SocketResponse item = new SocketResponse
+            SocketResponse response = new SocketResponse
             {
                 eventType = SocketEvetns.NEXT_ROUND_COUNT_DOWN,
                 data = data
             };
-            this.socketResponse.Add(item);
+            this.socketResponse.Add(response);
         }
 
 	}
@@ -554,12 +554,12 @@ public class SocketController : MonoBehaviour
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnGameOverTimerFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.GAME_OVER_COUNT_DOWN,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 
@@ -568,48 +568,48 @@ public class SocketController : MonoBehaviour
 		string data = JsonMapper.ToJson(args);
 		if (this.socketState == SocketState.WaitingForOpponent)
 		{
-			SocketResponse item = new SocketResponse
+			SocketResponse response = new SocketResponse
 			{
 				eventType = SocketEvetns.MATCH_MAKING_COUNT_DOWN,
 				data = data
 			};
-			this.socketResponse.Add(item);
+			this.socketResponse.Add(response);
 		}
 	}
 
 	private void PlayerCountDown(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.PLAYER_TURN_COUNT_DOWN,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void JokerCardDetails(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("JokerCardDetails = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.JOKER_CARD_DETAILS,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnShowCardTimeFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnShowCardTimeChanged = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.SHOW_CARD_TIME,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnLobbyWaiting(Socket socket, Packet packet, params object[] args)
@@ -617,12 +617,12 @@ public class SocketController : MonoBehaviour
 		string data = JsonMapper.ToJson(args);
         
 
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_Lobby_waiting,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 
@@ -639,79 +639,79 @@ public class SocketController : MonoBehaviour
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnGotTableResult = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.TABLE_RESULT,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnDiscardedCardDataFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnDiscardedCardDataFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.DISCARDED_CARD_DATA,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void PlayGame(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("PlayGame = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.PLAY_GAME,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnServerConnect(Socket socket, Packet packet, params object[] args)
 	{
 		UnityEngine.Debug.Log("Enter in OnServerConnect Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.CONNECT
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnServerDisconnect(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonConvert.SerializeObject(args);
 		UnityEngine.Debug.Log("Enter in OnServerDisconnect " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.DISCONNECT
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnReconnectAttempt(Socket socket, Packet packet, params object[] args)
 	{
 		UnityEngine.Debug.Log("Enter in OnReconnectAttempt Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.RECONNECT_ATTEMPT
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnReconnected(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnReconnected = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.OnReconnected,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnError(Socket socket, Packet packet, params object[] args)
@@ -762,120 +762,120 @@ public class SocketController : MonoBehaviour
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnBotsDetailsFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.BOTS_DETAILS,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnTurnChange(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnTurnChange = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_TURN_CHANGE,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnTossDataFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnTossDataFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.TOSS_DATA,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnTossTimerFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnTossTimerFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.TOSS_TIMER,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnChatDataFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnChatDataFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_CHAT_RESPONSE_FOUND,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnPrivateRoomDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnPrivateRoomDetailsFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_PRIVATE_ROOM_DETAILS_FOUND,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnRematchTimerFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnRematchTimerFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_REMATCH_TIMER_FOUND,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnRematchDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnRematchDetailsFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_REMATCH_DETAILS_FOUND,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnForceLeftResponseFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_FORCE_LEFT_RESPONSE_FOUND,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnLastRoundResultFound(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_LAST_ROUND_RESULT_FOUND,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	public void ResetConnection(bool isReconnecting = false)
@@ -908,14 +908,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "leftFromTable",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void PrintTotalSocketResponse()
@@ -961,14 +961,14 @@ public class SocketController : MonoBehaviour
 		string requestDataStructure = JsonMapper.ToJson(joiningRequestData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
 		UnityEngine.Debug.Log("Sending Joining request");
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "joinRoom",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
     public void send_Lobby_join_request()
@@ -982,14 +982,14 @@ public class SocketController : MonoBehaviour
         tournamentJoinRequest.waitingTime = (roomDetails.tournamentRemainingTime ?? "");
         string requestDataStructure = JsonMapper.ToJson(tournamentJoinRequest);
         object jsonDataToBeSend = Json.Decode(requestDataStructure);
-        SocketRequest item = new SocketRequest
+        SocketRequest request = new SocketRequest
         {
             emitEvent = "joinlobby",
             plainDataToBeSend = null,
             jsonDataToBeSend = jsonDataToBeSend,
             requestDataStructure = requestDataStructure
         };
-        this.socketRequest.Add(item);
+        this.socketRequest.Add(request);
     }
 
 
@@ -997,14 +997,14 @@ public class SocketController : MonoBehaviour
 	{
 		string requestDataStructure = JsonMapper.ToJson(data);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "joinPrivateRoom",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendRejoinRequest(int point)
@@ -1015,14 +1015,14 @@ public class SocketController : MonoBehaviour
 		rejoinData.points = point.ToString();
 		string requestDataStructure = JsonMapper.ToJson(rejoinData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "userReJoin",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendTournamentJoinRequest()
@@ -1035,14 +1035,14 @@ public class SocketController : MonoBehaviour
 		tournamentJoinRequest.waitingTime = (roomDetails.tournamentRemainingTime ?? "");
 		string requestDataStructure = JsonMapper.ToJson(tournamentJoinRequest);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "joinTournament",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
     public void Get_closed_deck_cards_request()
@@ -1055,14 +1055,14 @@ public class SocketController : MonoBehaviour
         };
         string requestDataStructure = JsonMapper.ToJson(sendCardRequest);
         object jsonDataToBeSend = Json.Decode(requestDataStructure);
-        SocketRequest item = new SocketRequest
+        SocketRequest request = new SocketRequest
         {
             emitEvent = "getCloseDeckCard",
             plainDataToBeSend = null,
             jsonDataToBeSend = jsonDataToBeSend,
             requestDataStructure = requestDataStructure
         };
-        this.socketRequest.Add(item);
+        this.socketRequest.Add(request);
     }
     public void SendCardDropRequest(ServerCardObject cardObject, SendCardData cardData)
 	{
@@ -1081,14 +1081,14 @@ public class SocketController : MonoBehaviour
 		};
 		string requestDataStructure = JsonMapper.ToJson(sendCardRequest);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "dropCard",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 
@@ -1105,14 +1105,14 @@ public class SocketController : MonoBehaviour
 
         UnityEngine.Debug.LogError("myexchange data = " + requestDataStructure);
         object jsonDataToBeSend = Json.Decode(requestDataStructure);
-        SocketRequest item = new SocketRequest
+        SocketRequest request = new SocketRequest
         {
             emitEvent = "exchangeCard",
             plainDataToBeSend = null,
             jsonDataToBeSend = jsonDataToBeSend,
             requestDataStructure = requestDataStructure
         };
-        this.socketRequest.Add(item);
+        this.socketRequest.Add(request);
     }
     public void SendCardGetRequest(ServerCardObject cardObject, CardType cardType)
 	{
@@ -1132,14 +1132,14 @@ public class SocketController : MonoBehaviour
 		}
 		string requestDataStructure = JsonMapper.ToJson(cardGetData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "getCard",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendChatMessage(int receiverId, string title, string desc, string emojiIndex = "")
@@ -1155,14 +1155,14 @@ public class SocketController : MonoBehaviour
 		};
 		string requestDataStructure = JsonMapper.ToJson(sendMessageData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "sendMessage",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendChatMessage(int receiverId, string title, string desc)
@@ -1177,14 +1177,14 @@ public class SocketController : MonoBehaviour
 		};
 		string requestDataStructure = JsonMapper.ToJson(sendMessageData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "sendMessage",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendReMatchRequest()
@@ -1195,14 +1195,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "reMatch",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendShowCardRequest()
@@ -1213,14 +1213,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "showCards",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendSplitRequest()
@@ -1231,14 +1231,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "splitRequest",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendAllCards(SendCardData sendCardRequest, bool isSendDropEvent)
@@ -1278,14 +1278,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "oldMatchResult",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendBotCardPoints(BotsCardData sendCardRequest)
@@ -1294,14 +1294,14 @@ public class SocketController : MonoBehaviour
 		sendCardRequest.senderId = GlobalGameManager.USER_ID.ToString();
 		string requestDataStructure = JsonMapper.ToJson(sendCardRequest);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "getBotPoints",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendDiscardedCardDataRequest()
@@ -1312,14 +1312,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "getDiscardDetails",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	private void RequestForMatchStatus()
@@ -1330,14 +1330,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "userReconnect",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	private void SendSocketRequest()

@@ -251,8 +251,7 @@ public class GlobalGameManager : MonoBehaviour
 
         for (int i = 0; i < playerProgressData.winMatches.Length; i++)
         {
-            int winMatch = 0; int totalMatch = winMatch;
-            playerProgressData.totalMatches[i] = totalMatch; playerProgressData.winMatches[i] = winMatch;
+            playerProgressData.winMatches[i] = playerProgressData.totalMatches[i] = 0;
         }
         SetPlayerProgressData(playerProgressData, false);
 

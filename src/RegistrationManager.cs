@@ -379,12 +379,12 @@ public class RegistrationManager : MonoBehaviour
             case RegistrationButtonEvents.SUBMIT_MOBILE:
                 if (screenName == RegistrationScreens.ENTER_MOBILE)
                 {
-                    GameObject gm = GetScreen(RegistrationScreens.ENTER_MOBILE);
-                    if (gm == null)
+                    GameObject mobileScreen = GetScreen(RegistrationScreens.ENTER_MOBILE);
+                    if (mobileScreen == null)
                     {
                         return;
                     }
-                    string mobileNo = gm.transform.Find("Mobile").GetComponent<InputField>().text;
+                    string mobileNo = mobileScreen.transform.Find("Mobile").GetComponent<InputField>().text;
                     if (mobileNo.Length == 10)
                     {
                         RegisterWithFacebook(mobileNo);
@@ -733,9 +733,9 @@ public class RegistrationManager : MonoBehaviour
                     {
                         Debug.Log("closing screens ... ");
                     }
-                    PlayerPersonalDetails playd = GlobalGameManager.instance.GetPlayerPersonalDetails();
-                    playd.password = changedPassword;
-                    GlobalGameManager.instance.SetPlayerPersonalDetails(playd);
+                    PlayerPersonalDetails playerDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
+                    playerDetails.password = changedPassword;
+                    GlobalGameManager.instance.SetPlayerPersonalDetails(playerDetails);
                 }
                 break;
             case RequestType.ChangeEmail:
@@ -991,27 +991,27 @@ public class RegistrationManager : MonoBehaviour
     {
         MainMenuController.instance.ShowMessage("This account is already used on a different device. Do you want to close another session of your device and start with this app?", delegate
         {
-            UpdateDeviceIdData loginData = new UpdateDeviceIdData();
+            UpdateDeviceIdData updateDeviceIdData = new UpdateDeviceIdData();
             LoginType loginType = GlobalGameManager.instance.GetLoginType();
-            loginData.email = loginType == LoginType.Normal ? mobile : playerPersonalDetails.socialId;
-            loginData.password = loginType == LoginType.Normal ? password : playerPersonalDetails.socialId;
-            loginData.LoginType = loginType == LoginType.Normal ? "phone" : "Facebook";
-            loginData.deviceId = GlobalGameManager.instance.GetDeviceId();
-            loginData.playerId = "playerID";
+            updateDeviceIdData.email = loginType == LoginType.Normal ? mobile : playerPersonalDetails.socialId;
+            updateDeviceIdData.password = loginType == LoginType.Normal ? password : playerPersonalDetails.socialId;
+            updateDeviceIdData.LoginType = loginType == LoginType.Normal ? "phone" : "Facebook";
+            updateDeviceIdData.deviceId = GlobalGameManager.instance.GetDeviceId();
+            updateDeviceIdData.playerId = "playerID";
             if (SystemInfo.deviceName != "")
             {
-                loginData.deviceName = SystemInfo.deviceName;
+                updateDeviceIdData.deviceName = SystemInfo.deviceName;
             }
             else
             {
-                loginData.deviceName = "Undefined";
+                updateDeviceIdData.deviceName = "Undefined";
             }
-            loginData.deviceOs = SystemInfo.operatingSystem;
-            loginData.deviceRam = SystemInfo.systemMemorySize.ToString();
-            loginData.deviceModel = SystemInfo.deviceModel;
-            loginData.deviceProcessor = SystemInfo.processorType;
+            updateDeviceIdData.deviceOs = SystemInfo.operatingSystem;
+            updateDeviceIdData.deviceRam = SystemInfo.systemMemorySize.ToString();
+            updateDeviceIdData.deviceModel = SystemInfo.deviceModel;
+            updateDeviceIdData.deviceProcessor = SystemInfo.processorType;
             MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
-            WebServices.instance.SendRequest(RequestType.UpdateDeviceId, JsonMapper.ToJson(loginData), true, true, OnServerResponseFound);
+            WebServices.instance.SendRequest(RequestType.UpdateDeviceId, JsonMapper.ToJson(updateDeviceIdData), true, true, OnServerResponseFound);
         }
         , delegate
         {

@@ -123,7 +123,7 @@ public class RegistrationManager : MonoBehaviour
         {
             case RegistrationButtonEvents.ClOSE_POPUP:
                 if (screenName == RegistrationScreens.ENTER_OTP ||
-                    screenName == 0 || screenName == RegistrationScreens.LOGIN)
+                    screenName == RegistrationScreens.REGISTER || screenName == RegistrationScreens.LOGIN)
                 {
                     DestroyAllScreen();
                     MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true);
@@ -236,7 +236,7 @@ public class RegistrationManager : MonoBehaviour
                 break;
 
             case RegistrationButtonEvents.LOGIN:
-                if (screenName == 0 || screenName == RegistrationScreens.ENTER_OTP)
+                if (screenName == RegistrationScreens.REGISTER || screenName == RegistrationScreens.ENTER_OTP)
                 {
                     ToggleScreen(RegistrationScreens.LOGIN, true);
                 }

@@ -273,10 +273,10 @@ public class MainMenuRoomHandller : MonoBehaviour
                 progressBarImage.DOFillAmount(progress + 0.1f, 0.1f);
                 return;
             }
-            float val = progressBarImage.fillAmount;
-            if (val <= 0.8f)
+            float currentProgress = progressBarImage.fillAmount;
+            if (currentProgress <= 0.8f)
             {
-                progressBarImage.DOFillAmount(val + 0.1f, 0.1f);
+                progressBarImage.DOFillAmount(currentProgress + 0.1f, 0.1f);
             }
         }
     }
@@ -328,9 +328,9 @@ public class MainMenuRoomHandller : MonoBehaviour
         }
         MainMenuController.instance.ToggleButtonLock(true);
 
-        RoomData roomData1 = new RoomData();
+        RoomData roomData = new RoomData();
 
-        WebServices.instance.SendRequest(RequestType.GetRoomDetails, JsonMapper.ToJson(roomData1), true, true, OnServerResponseFound, OnProgressBarUpdated);
+        WebServices.instance.SendRequest(RequestType.GetRoomDetails, JsonMapper.ToJson(roomData), true, true, OnServerResponseFound, OnProgressBarUpdated);
     }
 
     private void SpawnRoomPrefabs()

@@ -34,7 +34,7 @@ public class ScreenScript : MonoBehaviour
     private bool isWaitingForMethodToCallAgain = false;
 
     private bool isShowCurrentScreen = false;
-    private bool isDestroyCurrentScren = false;
+    private bool isAvoidDestroyCurrentScreen = false;
 
     #region Public Methods
 
@@ -74,7 +74,7 @@ public class ScreenScript : MonoBehaviour
     public void ToggleScreen(bool isShow, bool isAvoidDestroy = false)
     {
         isShowCurrentScreen = isShow;
-        isDestroyCurrentScren = isAvoidDestroy;
+        isAvoidDestroyCurrentScreen = isAvoidDestroy;
         // A request made during an animation is retried every 0.5 s until it goes through. Only
         // the last request is kept.
         if (isAnimatingScreen)
@@ -97,7 +97,7 @@ public class ScreenScript : MonoBehaviour
                 StartCoroutine(AnimateInGameScreen(isShow, isAvoidDestroy)); return;
 
             case UIHandllerScreen.Registration:
-                StartCoroutine(AnimateRegisrationScreen(isShow, isAvoidDestroy)); return;
+                StartCoroutine(AnimateRegistrationScreen(isShow, isAvoidDestroy)); return;
         }
 
         Debug.LogError("Unhandled Screen in ScreenScript.ToggleScreen");
@@ -201,7 +201,7 @@ public class ScreenScript : MonoBehaviour
         isAnimatingScreen = false;
     }
 
-    private IEnumerator AnimateRegisrationScreen(bool isShowStartAnimation, bool isAvoidDestroy)
+    private IEnumerator AnimateRegistrationScreen(bool isShowStartAnimation, bool isAvoidDestroy)
     {
         isAnimatingScreen = true;
         AnimatableObject[] animatedObjects = GetComponentsInChildren<AnimatableObject>();
@@ -225,7 +225,7 @@ public class ScreenScript : MonoBehaviour
     }
     private void WaitAndCallMethodAgain()
     {
-        ToggleScreen(isShowCurrentScreen, isDestroyCurrentScren);
+        ToggleScreen(isShowCurrentScreen, isAvoidDestroyCurrentScreen);
     }
     #endregion
 }

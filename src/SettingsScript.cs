@@ -56,7 +56,7 @@ public class SettingsScript : MonoBehaviour {
 			buttonImage.sprite = onSprite;
 
 		// Index 0 is background music and is applied to the SoundManager immediately.
-		if (settingsIndex == 0) {
+		if (settingsIndex == (int)SettingsType.MUSIC) {
 			SoundManager.instance.ToggleBgMusic(settingData.settings[settingsIndex]);
 		}
 

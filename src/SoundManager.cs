@@ -39,7 +39,7 @@ public class SoundManager : MonoBehaviour
         winningSoundLength = winningSoundPrefab.GetComponent<AudioSource>().clip.length;
         timerSoundLength = timerSoundPrefab.GetComponent<AudioSource>().clip.length;
 
-        if (GlobalGameManager.instance.GetSettingsData().settings[0]) //music 
+        if (GlobalGameManager.instance.GetSettingsData().settings[(int)SettingsType.MUSIC])
         {
             ToggleBgMusic(true);
         }
@@ -50,14 +50,14 @@ public class SoundManager : MonoBehaviour
     }
     public void PlayCardMoveSound()
     {
-        if (GlobalGameManager.instance.GetSettingsData().settings[2]) //sound 
+        if (GlobalGameManager.instance.GetSettingsData().settings[(int)SettingsType.SOUND])
         {
             Destroy(Instantiate(cardMoveSoundPrefab, Vector3.zero, Quaternion.identity), cardMoveSoundLength);
         }
     }
     public void PlayClickSound()
     {
-        if (GlobalGameManager.instance.GetSettingsData().settings[2]) //sound 
+        if (GlobalGameManager.instance.GetSettingsData().settings[(int)SettingsType.SOUND])
         {
             Destroy(Instantiate(clickSoundPrefab, Vector3.zero, Quaternion.identity), clickSoundLength);
         }
@@ -86,7 +86,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void ToggleTimerSound(bool isShow)
     {
-        if (isShow == false || GlobalGameManager.instance.GetSettingsData().settings[2] == false)//remove 
+        if (isShow == false || GlobalGameManager.instance.GetSettingsData().settings[(int)SettingsType.SOUND] == false)//remove 
         {
             if (timerAudioSource != null)//destroy game object 
             {
@@ -110,7 +110,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void ToggleWinningSound(bool isShow)
     {
-        if (isShow == false || GlobalGameManager.instance.GetSettingsData().settings[2] == false)//remove 
+        if (isShow == false || GlobalGameManager.instance.GetSettingsData().settings[(int)SettingsType.SOUND] == false)//remove 
         {
             if (winningAudioSource != null)//destroy game object 
             {
@@ -134,7 +134,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void Vibrate()
     {
-        if (GlobalGameManager.instance.GetSettingsData().settings[1]) //vibration 
+        if (GlobalGameManager.instance.GetSettingsData().settings[(int)SettingsType.VIBRATION])
         {
             Handheld.Vibrate();
         }

@@ -26,9 +26,9 @@ internal class PermissionCommand : ICommand
 
 internal class Receiver
 {
-    public bool CheckPermission(Func<bool> a)
+    public bool CheckPermission(Func<bool> check)
     {
-        return a();
+        return check();
     }
 }
 
@@ -47,8 +47,8 @@ internal class Invoker
     }
     public IEnumerator AsksPermission()
     {
-        var isAssDone = false;
-        while (!isAssDone)
+        var isAllDone = false;
+        while (!isAllDone)
         {
             foreach (var request in this.requests.ToArray())
             {
@@ -66,7 +66,7 @@ internal class Invoker
                 yield return new WaitForEndOfFrame();
                 yield return request.IsAuthorized();
             }
-            isAssDone = this.CheckIfAllOk();            
+            isAllDone = this.CheckIfAllOk();            
         }       
         if (_onFinish != null)
         {
@@ -76,12 +76,12 @@ internal class Invoker
 
     bool CheckIfAllOk()
     {
-        var b = true;
+        var isAllOk = true;
         foreach(var request in requests)
         {
             if(!request.IsAuthorized())
-            b = false;
+            isAllOk = false;
         }
-        return b;
+        return isAllOk;
     }
 }

@@ -91,9 +91,9 @@ public class forgot_password_controller : MonoBehaviour
             MainMenuController.instance.ShowMessage("Please enter OTP", null, "OK");
             return;
         }
-        string playerDetails = JsonMapper.ToJson(new OTPVerification { mobile = mobile_no, otp = Otp_input.text });
+        string otpData = JsonMapper.ToJson(new OTPVerification { mobile = mobile_no, otp = Otp_input.text });
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
-        WebServices.instance.SendRequest(RequestType.OTP_Verification, playerDetails, true, true, OnServerResponseFound, null);
+        WebServices.instance.SendRequest(RequestType.OTP_Verification, otpData, true, true, OnServerResponseFound, null);
     }
     public void OnServerResponseFound(RequestType requestCode, string serverResponse, bool isShowErrorMessage, string errorMessage)
     {

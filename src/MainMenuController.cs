@@ -1420,8 +1420,8 @@ public class MainMenuController : MonoBehaviour
 
     public void SetAmbienceIcon()
     {
-        int P_amb = PlayerPrefsData.GetInt(PrefsKey.SelectedAmbienceIndex, 0);
-        AmbienceSelected.sprite = ambienceSprites[P_amb];
+        int ambienceIndex = PlayerPrefsData.GetInt(PrefsKey.SelectedAmbienceIndex, 0);
+        AmbienceSelected.sprite = ambienceSprites[ambienceIndex];
     }
 
     public void SetBackground(Sprite spriteToAssign)
@@ -1431,8 +1431,8 @@ public class MainMenuController : MonoBehaviour
 
     public void SetTableImageIcon()
     {
-        int P_tab = PlayerPrefsData.GetInt(PrefsKey.SelectedTableIndex, 0);
-        TableSelected.sprite = tableSprites[P_tab];
+        int tableIndex = PlayerPrefsData.GetInt(PrefsKey.SelectedTableIndex, 0);
+        TableSelected.sprite = tableSprites[tableIndex];
     }
 
     /// <summary>

@@ -8,9 +8,9 @@ public class PlayerPrefsData : MonoBehaviour
     /// The PlayerPrefs key is the enum member's name, so renaming a PrefsKey member orphans values
     /// already saved.
     /// </summary>
-    public static int GetInt(PrefsKey prefsKey, int deraultValue = 0)
+    public static int GetInt(PrefsKey prefsKey, int defaultValue = 0)
     {
-        return PlayerPrefs.GetInt(prefsKey.ToString(), deraultValue);
+        return PlayerPrefs.GetInt(prefsKey.ToString(), defaultValue);
     }
 
     public static PlayerProgressData GetPlayerProgressData(string serverResponse = "")
@@ -48,9 +48,9 @@ public class PlayerPrefsData : MonoBehaviour
         return tempPlayerProgressData;
     }
 
-    public static string GetString(PrefsKey prefsKey, string deraultValue = "")
+    public static string GetString(PrefsKey prefsKey, string defaultValue = "")
     {
-        return PlayerPrefs.GetString(prefsKey.ToString(), deraultValue);
+        return PlayerPrefs.GetString(prefsKey.ToString(), defaultValue);
     }
 
     public static bool HasKey(PrefsKey prefsKey)

@@ -118,7 +118,7 @@ public class SocketController : MonoBehaviour
 	{
 		while (true)
 		{
-			yield return new WaitForSeconds(3f);
+			yield return new WaitForSeconds(GameConstants.INTERNET_CHECK_INTERVAL);
 			if (this.GetSocketState() == SocketState.Game_Running)
 			{
 				if (!WebServices.instance.IsInternetAvailable())
@@ -153,11 +153,11 @@ public class SocketController : MonoBehaviour
 		}
 		if (!base.IsInvoking("HandleSocketResponse"))
 		{
-			base.InvokeRepeating("HandleSocketResponse", 0.2f, 0.2f);
+			base.InvokeRepeating("HandleSocketResponse", RESPONSE_READ_DELAY, RESPONSE_READ_DELAY);
 		}
 		if (!base.IsInvoking("SendSocketRequest"))
 		{
-			base.InvokeRepeating("SendSocketRequest", 0.2f, 0.2f);
+			base.InvokeRepeating("SendSocketRequest", REQUEST_SEND_DELAY, REQUEST_SEND_DELAY);
 		}
 		this.ReConnect();
 	}

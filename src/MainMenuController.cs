@@ -1874,7 +1874,7 @@ public class MainMenuController : MonoBehaviour
     /// </summary>
     IEnumerator WaitAndHideSplashScreen()
     {
-        yield return new WaitForSeconds(2.0f);
+        yield return new WaitForSeconds(GameConstants.SPLASH_SCREEN_DURATION);
         DestroyOldScreens(ScreenType.SPLASH);
         yield return new WaitForSeconds(0.5f);
         Screen.orientation = ScreenOrientation.Portrait;
@@ -1950,7 +1950,7 @@ public class MainMenuController : MonoBehaviour
     {
         if (screenType != ScreenType.LOADING)
         {
-            yield return new WaitForSeconds(0.2f);
+            yield return new WaitForSeconds(GameConstants.NEXT_SCREEN_COME_DELAY);
         }
         ToggleScreen(screenType, isShow, isLockScreen, messageToShow, isAvoidDestroy, isShowSingleButtonPopUp, onClickOnMessageOkButton, onClickOnMessageYesButton,onClickOnMessageNoButton, messagePopUpYesButtonText, messagePopUpNoButtonText);
     }

@@ -34,7 +34,7 @@ public class SocketController : MonoBehaviour
 	private List<SocketRequest> socketRequest = new List<SocketRequest>();
 	[SerializeField]
 	private SocketState socketState;
-	private string lastSereverRequest;
+	private string lastServerRequest;
 	private int roundNo;
 	private string tableId = "";
 	private string lastServerResponse = "";

@@ -1,28 +1,28 @@
 public class NetworkManager
 {
-    ann a;
+    ann network;
     float[] weights;
     void computeLayer()
     {
-        for (int x = 0; x < a.getlayersLength(); x++)
+        for (int x = 0; x < network.getlayersLength(); x++)
         {
           
         }
     }
     void createNeuronsForEachlayer()
     {
-        for (int x = 0; x < a.getlayersLength(); x++)
+        for (int x = 0; x < network.getlayersLength(); x++)
         {
             neurons[] nu = new neurons[10];
         }
     }
-    int getNeronsFromlayer()
+    int getNeuronsFromLayer()
     {
         return 0;
     }
-    private void Creatnetwork()
+    private void CreateNetwork()
     {
-      a = new ann(10, 10);
+      network = new ann(10, 10);
     }
     
 }

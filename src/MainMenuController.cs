@@ -1173,7 +1173,7 @@ public class MainMenuController : MonoBehaviour
                                 if (isLoadInGame)
                                 {
                                     isLoadInGame = false;
-                                    ProcedToJoinRoom();
+                                    ProceedToJoinRoom();
                                 }
                                 else
                                 {
@@ -1393,7 +1393,7 @@ public class MainMenuController : MonoBehaviour
     /// gamePoints[0], both parsed as floats. For example, fee "50" with balance "40" shows the buy
     /// prompt.
     /// </summary>
-    void ProcedToJoinRoom()
+    void ProceedToJoinRoom()
     {
         RoomData roomData = GlobalGameManager.instance.GetRoomDetails();
 
@@ -1565,7 +1565,7 @@ public class MainMenuController : MonoBehaviour
                 {
                     GlobalGameManager.instance.SetRoomData(room);
                     // Marks that the next successful login reply should continue into the room
-                    // through ProcedToJoinRoom.
+                    // through ProceedToJoinRoom.
                     isLoadInGame = true;
                     instance.LoadInGameScene();
                 }

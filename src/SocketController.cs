@@ -349,7 +349,7 @@ public class SocketController : MonoBehaviour
 		this.socketManager.Socket.On("forceLeft", new SocketIOCallback(this.OnForceLeftResponseFound));
 		this.socketManager.Socket.On("oldMatchResult", new SocketIOCallback(this.OnLastRoundResultFound));
         this.socketManager.Socket.On("CloseDeckCard", new SocketIOCallback(this.CloseDeckCard_datafound));
-        this.socketManager.Socket.On("TournamentWinning", new SocketIOCallback(this.on_tournament_winnning));
+        this.socketManager.Socket.On("TournamentWinning", new SocketIOCallback(this.on_tournament_winning));
         this.socketManager.Open();
 	}
 
@@ -626,7 +626,7 @@ public class SocketController : MonoBehaviour
 	}
 
 
-    void on_tournament_winnning(Socket socket, Packet packet, params object[] args)
+    void on_tournament_winning(Socket socket, Packet packet, params object[] args)
     {
         string data = JsonMapper.ToJson(args);                
         UnityEngine.Debug.Log("ontournamentwinnnig responce  = " + data + "  Time = " + System.DateTime.Now);
@@ -752,7 +752,7 @@ public class SocketController : MonoBehaviour
 		UnityEngine.Debug.Log("ReconnectFailed Time = " + DateTime.Now);
 	}
 
-	private void OnReJoinSoccess(Socket socket, Packet packet, params object[] args)
+	private void OnReJoinSuccess(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("OnReJoinSoccess = " + data + "  Time = " + DateTime.Now);

@@ -1173,7 +1173,7 @@ public class MainMenuController : MonoBehaviour
                                 if (isLoadInGame)
                                 {
                                     isLoadInGame = false;
-                                    ProcedToJoinRoom();
+                                    ProceedToJoinRoom();
                                 }
                                 else
                                 {
@@ -1393,7 +1393,7 @@ public class MainMenuController : MonoBehaviour
     /// gamePoints[0], both parsed as floats. For example, fee "50" with balance "40" shows the buy
     /// prompt.
     /// </summary>
-    void ProcedToJoinRoom()
+    void ProceedToJoinRoom()
     {
         RoomData roomData = GlobalGameManager.instance.GetRoomDetails();
 
@@ -1420,8 +1420,8 @@ public class MainMenuController : MonoBehaviour
 
     public void SetAmbienceIcon()
     {
-        int P_amb = PlayerPrefsData.GetInt(PrefsKey.SelectedAmbienceIndex, 0);
-        AmbienceSelected.sprite = ambienceSprites[P_amb];
+        int ambienceIndex = PlayerPrefsData.GetInt(PrefsKey.SelectedAmbienceIndex, 0);
+        AmbienceSelected.sprite = ambienceSprites[ambienceIndex];
     }
 
     public void SetBackground(Sprite spriteToAssign)
@@ -1431,8 +1431,8 @@ public class MainMenuController : MonoBehaviour
 
     public void SetTableImageIcon()
     {
-        int P_tab = PlayerPrefsData.GetInt(PrefsKey.SelectedTableIndex, 0);
-        TableSelected.sprite = tableSprites[P_tab];
+        int tableIndex = PlayerPrefsData.GetInt(PrefsKey.SelectedTableIndex, 0);
+        TableSelected.sprite = tableSprites[tableIndex];
     }
 
     /// <summary>
@@ -1565,7 +1565,7 @@ public class MainMenuController : MonoBehaviour
                 {
                     GlobalGameManager.instance.SetRoomData(room);
                     // Marks that the next successful login reply should continue into the room
-                    // through ProcedToJoinRoom.
+                    // through ProceedToJoinRoom.
                     isLoadInGame = true;
                     instance.LoadInGameScene();
                 }
@@ -1874,7 +1874,7 @@ public class MainMenuController : MonoBehaviour
     /// </summary>
     IEnumerator WaitAndHideSplashScreen()
     {
-        yield return new WaitForSeconds(2.0f);
+        yield return new WaitForSeconds(GameConstants.SPLASH_SCREEN_DURATION);
         DestroyOldScreens(ScreenType.SPLASH);
         yield return new WaitForSeconds(0.5f);
         Screen.orientation = ScreenOrientation.Portrait;
@@ -1950,7 +1950,7 @@ public class MainMenuController : MonoBehaviour
     {
         if (screenType != ScreenType.LOADING)
         {
-            yield return new WaitForSeconds(0.2f);
+            yield return new WaitForSeconds(GameConstants.NEXT_SCREEN_COME_DELAY);
         }
         ToggleScreen(screenType, isShow, isLockScreen, messageToShow, isAvoidDestroy, isShowSingleButtonPopUp, onClickOnMessageOkButton, onClickOnMessageYesButton,onClickOnMessageNoButton, messagePopUpYesButtonText, messagePopUpNoButtonText);
     }

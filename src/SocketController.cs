@@ -34,7 +34,7 @@ public class SocketController : MonoBehaviour
 	private List<SocketRequest> socketRequest = new List<SocketRequest>();
 	[SerializeField]
 	private SocketState socketState;
-	private string lastSereverRequest;
+	private string lastServerRequest;
 	private int roundNo;
 	private string tableId = "";
 	private string lastServerResponse = "";
@@ -43,11 +43,11 @@ public class SocketController : MonoBehaviour
 	
 	private void CloseDeckCard_datafound(Socket socket, Packet packet, params object[] args)
     {
-        string json2 = LitJson.JsonMapper.ToJson(args);
+        string json = LitJson.JsonMapper.ToJson(args);
 
-        Debug.Log("CloseDeckCard = " + json2 + "  Time = " + DateTime.Now);
+        Debug.Log("CloseDeckCard = " + json + "  Time = " + DateTime.Now);
 
-        List<CloseDeckCard_responce> root = JsonConvert.DeserializeObject<List<CloseDeckCard_responce>>(json2);
+        List<CloseDeckCard_responce> root = JsonConvert.DeserializeObject<List<CloseDeckCard_responce>>(json);
         Debug.Log("resp " + root.Count);
         Debug.Log("resp " + root[0].data[0].cardType);
        List< CardData> resp_Close_Deck_card_data = new List<CardData>();
@@ -118,7 +118,7 @@ public class SocketController : MonoBehaviour
 	{
 		while (true)
 		{
-			yield return new WaitForSeconds(3f);
+			yield return new WaitForSeconds(GameConstants.INTERNET_CHECK_INTERVAL);
 			if (this.GetSocketState() == SocketState.Game_Running)
 			{
 				if (!WebServices.instance.IsInternetAvailable())
@@ -153,11 +153,11 @@ public class SocketController : MonoBehaviour
 		}
 		if (!base.IsInvoking("HandleSocketResponse"))
 		{
-			base.InvokeRepeating("HandleSocketResponse", 0.2f, 0.2f);
+			base.InvokeRepeating("HandleSocketResponse", RESPONSE_READ_DELAY, RESPONSE_READ_DELAY);
 		}
 		if (!base.IsInvoking("SendSocketRequest"))
 		{
-			base.InvokeRepeating("SendSocketRequest", 0.2f, 0.2f);
+			base.InvokeRepeating("SendSocketRequest", REQUEST_SEND_DELAY, REQUEST_SEND_DELAY);
 		}
 		this.ReConnect();
 	}
@@ -182,8 +182,7 @@ public class SocketController : MonoBehaviour
 		{
 			if (this.socketManager == null || !this.socketManager.Socket.IsOpen)
 			{
-				int num = counter;
-				counter = num + 1;
+				counter++;
 				if (counter % 10 == 0)
 				{
 					this.ReConnect();
@@ -201,27 +200,27 @@ public class SocketController : MonoBehaviour
 						value = GlobalGameManager.instance.GetRoomDetails().values
 					});
 					object jsonDataToBeSend = Json.Decode(requestDataStructure);
-					SocketRequest item = new SocketRequest
+					SocketRequest request = new SocketRequest
 					{
 						emitEvent = "createPrivateRoom",
 						plainDataToBeSend = null,
 						jsonDataToBeSend = jsonDataToBeSend,
 						requestDataStructure = requestDataStructure
 					};
-					this.socketRequest.Add(item);
+					this.socketRequest.Add(request);
 				}
 				else
 				{
 					string requestDataStructure = "{\"tableId\":\"" + roomCode + "\"}";
 					object jsonDataToBeSend = Json.Decode(requestDataStructure);
-					SocketRequest item2 = new SocketRequest
+					SocketRequest request = new SocketRequest
 					{
 						emitEvent = "getPrivateRoomDetails",
 						plainDataToBeSend = null,
 						jsonDataToBeSend = jsonDataToBeSend,
 						requestDataStructure = requestDataStructure
 					};
-					this.socketRequest.Add(item2);
+					this.socketRequest.Add(request);
 				}
 				break;
 			}
@@ -350,7 +349,7 @@ public class SocketController : MonoBehaviour
 		this.socketManager.Socket.On("forceLeft", new SocketIOCallback(this.OnForceLeftResponseFound));
 		this.socketManager.Socket.On("oldMatchResult", new SocketIOCallback(this.OnLastRoundResultFound));
         this.socketManager.Socket.On("CloseDeckCard", new SocketIOCallback(this.CloseDeckCard_datafound));
-        this.socketManager.Socket.On("TournamentWinning", new SocketIOCallback(this.on_tournament_winnning));
+        this.socketManager.Socket.On("TournamentWinning", new SocketIOCallback(this.on_tournament_winning));
         this.socketManager.Open();
 	}
 
@@ -525,26 +524,26 @@ public class SocketController : MonoBehaviour
 
 	private void OnNextRoundTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
+		string data = JsonMapper.ToJson(args);
 
-        UnityEngine.Debug.Log("OnNextRoundTimerFound = " + text + "  Time = " + DateTime.Now+ GlobalGameManager.instance.is_tournament_winner);
+        UnityEngine.Debug.Log("OnNextRoundTimerFound = " + data + "  Time = " + DateTime.Now+ GlobalGameManager.instance.is_tournament_winner);
         if (GlobalGameManager.instance.is_Tournament_play == true && GlobalGameManager.instance.is_tournament_winner == false)
         {
             SocketResponse item_eleminator = new SocketResponse
             {
                 eventType = SocketEvetns.GAME_OVER_COUNT_DOWN,
-                data = text
+                data = data
             };
             this.socketResponse.Add(item_eleminator);
         }
         else
         {
-            SocketResponse item = new SocketResponse
+            SocketResponse response = new SocketResponse
             {
                 eventType = SocketEvetns.NEXT_ROUND_COUNT_DOWN,
-                data = text
+                data = data
             };
-            this.socketResponse.Add(item);
+            this.socketResponse.Add(response);
         }
 
 	}
@@ -553,64 +552,64 @@ public class SocketController : MonoBehaviour
 
 	private void OnGameOverTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnGameOverTimerFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnGameOverTimerFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.GAME_OVER_COUNT_DOWN,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 
 	private void MatchCountDown(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
+		string data = JsonMapper.ToJson(args);
 		if (this.socketState == SocketState.WaitingForOpponent)
 		{
-			SocketResponse item = new SocketResponse
+			SocketResponse response = new SocketResponse
 			{
 				eventType = SocketEvetns.MATCH_MAKING_COUNT_DOWN,
-				data = text
+				data = data
 			};
-			this.socketResponse.Add(item);
+			this.socketResponse.Add(response);
 		}
 	}
 
 	private void PlayerCountDown(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.PLAYER_TURN_COUNT_DOWN,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void JokerCardDetails(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("JokerCardDetails = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("JokerCardDetails = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.JOKER_CARD_DETAILS,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnShowCardTimeFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnShowCardTimeChanged = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnShowCardTimeChanged = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.SHOW_CARD_TIME,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnLobbyWaiting(Socket socket, Packet packet, params object[] args)
@@ -618,107 +617,107 @@ public class SocketController : MonoBehaviour
 		string data = JsonMapper.ToJson(args);
         
 
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_Lobby_waiting,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 
-    void on_tournament_winnning(Socket socket, Packet packet, params object[] args)
+    void on_tournament_winning(Socket socket, Packet packet, params object[] args)
     {
-        string text = JsonMapper.ToJson(args);                
-        UnityEngine.Debug.Log("ontournamentwinnnig responce  = " + text + "  Time = " + System.DateTime.Now);
-        InGameManager.instance.On_Tournament_ResultFound(text);
+        string data = JsonMapper.ToJson(args);                
+        UnityEngine.Debug.Log("ontournamentwinnnig responce  = " + data + "  Time = " + System.DateTime.Now);
+        InGameManager.instance.On_Tournament_ResultFound(data);
 
 
     }
 
     private void OnGotTableResult(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnGotTableResult = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnGotTableResult = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.TABLE_RESULT,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnDiscardedCardDataFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnDiscardedCardDataFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnDiscardedCardDataFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.DISCARDED_CARD_DATA,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void PlayGame(Socket socket, Packet packet, params object[] args)
 	{
 		string data = JsonMapper.ToJson(args);
 		UnityEngine.Debug.Log("PlayGame = " + data + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.PLAY_GAME,
 			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnServerConnect(Socket socket, Packet packet, params object[] args)
 	{
 		UnityEngine.Debug.Log("Enter in OnServerConnect Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.CONNECT
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnServerDisconnect(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonConvert.SerializeObject(args);
-		UnityEngine.Debug.Log("Enter in OnServerDisconnect " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonConvert.SerializeObject(args);
+		UnityEngine.Debug.Log("Enter in OnServerDisconnect " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.DISCONNECT
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnReconnectAttempt(Socket socket, Packet packet, params object[] args)
 	{
 		UnityEngine.Debug.Log("Enter in OnReconnectAttempt Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.RECONNECT_ATTEMPT
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnReconnected(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnReconnected = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnReconnected = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.OnReconnected,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnError(Socket socket, Packet packet, params object[] args)
 	{
-		string value = JsonConvert.SerializeObject(args);
-		UnityEngine.Debug.LogError("Disconnect error message = " + value);
+		string data = JsonConvert.SerializeObject(args);
+		UnityEngine.Debug.LogError("Disconnect error message = " + data);
 		Error error = args[0] as Error;
 		SocketIOErrors code = error.Code;
 		if (code != SocketIOErrors.Internal)
@@ -753,130 +752,130 @@ public class SocketController : MonoBehaviour
 		UnityEngine.Debug.Log("ReconnectFailed Time = " + DateTime.Now);
 	}
 
-	private void OnReJoinSoccess(Socket socket, Packet packet, params object[] args)
+	private void OnReJoinSuccess(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnReJoinSoccess = " + text + "  Time = " + DateTime.Now);
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnReJoinSoccess = " + data + "  Time = " + DateTime.Now);
 	}
 
 	private void OnBotsDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnBotsDetailsFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnBotsDetailsFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.BOTS_DETAILS,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnTurnChange(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnTurnChange = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnTurnChange = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_TURN_CHANGE,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnTossDataFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnTossDataFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnTossDataFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.TOSS_DATA,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnTossTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnTossTimerFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnTossTimerFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.TOSS_TIMER,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnChatDataFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnChatDataFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnChatDataFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_CHAT_RESPONSE_FOUND,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnPrivateRoomDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnPrivateRoomDetailsFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnPrivateRoomDetailsFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_PRIVATE_ROOM_DETAILS_FOUND,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnRematchTimerFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnRematchTimerFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnRematchTimerFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_REMATCH_TIMER_FOUND,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnRematchDetailsFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnRematchDetailsFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnRematchDetailsFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_REMATCH_DETAILS_FOUND,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnForceLeftResponseFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_FORCE_LEFT_RESPONSE_FOUND,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	private void OnLastRoundResultFound(Socket socket, Packet packet, params object[] args)
 	{
-		string text = JsonMapper.ToJson(args);
-		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + text + "  Time = " + DateTime.Now);
-		SocketResponse item = new SocketResponse
+		string data = JsonMapper.ToJson(args);
+		UnityEngine.Debug.Log("OnForceLeftResponseFound = " + data + "  Time = " + DateTime.Now);
+		SocketResponse response = new SocketResponse
 		{
 			eventType = SocketEvetns.ON_LAST_ROUND_RESULT_FOUND,
-			data = text
+			data = data
 		};
-		this.socketResponse.Add(item);
+		this.socketResponse.Add(response);
 	}
 
 	public void ResetConnection(bool isReconnecting = false)
@@ -909,14 +908,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "leftFromTable",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void PrintTotalSocketResponse()
@@ -962,14 +961,14 @@ public class SocketController : MonoBehaviour
 		string requestDataStructure = JsonMapper.ToJson(joiningRequestData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
 		UnityEngine.Debug.Log("Sending Joining request");
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "joinRoom",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
     public void send_Lobby_join_request()
@@ -983,14 +982,14 @@ public class SocketController : MonoBehaviour
         tournamentJoinRequest.waitingTime = (roomDetails.tournamentRemainingTime ?? "");
         string requestDataStructure = JsonMapper.ToJson(tournamentJoinRequest);
         object jsonDataToBeSend = Json.Decode(requestDataStructure);
-        SocketRequest item = new SocketRequest
+        SocketRequest request = new SocketRequest
         {
             emitEvent = "joinlobby",
             plainDataToBeSend = null,
             jsonDataToBeSend = jsonDataToBeSend,
             requestDataStructure = requestDataStructure
         };
-        this.socketRequest.Add(item);
+        this.socketRequest.Add(request);
     }
 
 
@@ -998,14 +997,14 @@ public class SocketController : MonoBehaviour
 	{
 		string requestDataStructure = JsonMapper.ToJson(data);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "joinPrivateRoom",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendRejoinRequest(int point)
@@ -1016,14 +1015,14 @@ public class SocketController : MonoBehaviour
 		rejoinData.points = point.ToString();
 		string requestDataStructure = JsonMapper.ToJson(rejoinData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "userReJoin",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendTournamentJoinRequest()
@@ -1036,14 +1035,14 @@ public class SocketController : MonoBehaviour
 		tournamentJoinRequest.waitingTime = (roomDetails.tournamentRemainingTime ?? "");
 		string requestDataStructure = JsonMapper.ToJson(tournamentJoinRequest);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "joinTournament",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
     public void Get_closed_deck_cards_request()
@@ -1056,14 +1055,14 @@ public class SocketController : MonoBehaviour
         };
         string requestDataStructure = JsonMapper.ToJson(sendCardRequest);
         object jsonDataToBeSend = Json.Decode(requestDataStructure);
-        SocketRequest item = new SocketRequest
+        SocketRequest request = new SocketRequest
         {
             emitEvent = "getCloseDeckCard",
             plainDataToBeSend = null,
             jsonDataToBeSend = jsonDataToBeSend,
             requestDataStructure = requestDataStructure
         };
-        this.socketRequest.Add(item);
+        this.socketRequest.Add(request);
     }
     public void SendCardDropRequest(ServerCardObject cardObject, SendCardData cardData)
 	{
@@ -1082,14 +1081,14 @@ public class SocketController : MonoBehaviour
 		};
 		string requestDataStructure = JsonMapper.ToJson(sendCardRequest);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "dropCard",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 
@@ -1106,14 +1105,14 @@ public class SocketController : MonoBehaviour
 
         UnityEngine.Debug.LogError("myexchange data = " + requestDataStructure);
         object jsonDataToBeSend = Json.Decode(requestDataStructure);
-        SocketRequest item = new SocketRequest
+        SocketRequest request = new SocketRequest
         {
             emitEvent = "exchangeCard",
             plainDataToBeSend = null,
             jsonDataToBeSend = jsonDataToBeSend,
             requestDataStructure = requestDataStructure
         };
-        this.socketRequest.Add(item);
+        this.socketRequest.Add(request);
     }
     public void SendCardGetRequest(ServerCardObject cardObject, CardType cardType)
 	{
@@ -1133,14 +1132,14 @@ public class SocketController : MonoBehaviour
 		}
 		string requestDataStructure = JsonMapper.ToJson(cardGetData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "getCard",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendChatMessage(int receiverId, string title, string desc, string emojiIndex = "")
@@ -1156,14 +1155,14 @@ public class SocketController : MonoBehaviour
 		};
 		string requestDataStructure = JsonMapper.ToJson(sendMessageData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "sendMessage",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendChatMessage(int receiverId, string title, string desc)
@@ -1178,14 +1177,14 @@ public class SocketController : MonoBehaviour
 		};
 		string requestDataStructure = JsonMapper.ToJson(sendMessageData);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "sendMessage",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendReMatchRequest()
@@ -1196,14 +1195,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "reMatch",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendShowCardRequest()
@@ -1214,14 +1213,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "showCards",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendSplitRequest()
@@ -1232,14 +1231,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "splitRequest",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendAllCards(SendCardData sendCardRequest, bool isSendDropEvent)
@@ -1279,14 +1278,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "oldMatchResult",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendBotCardPoints(BotsCardData sendCardRequest)
@@ -1295,14 +1294,14 @@ public class SocketController : MonoBehaviour
 		sendCardRequest.senderId = GlobalGameManager.USER_ID.ToString();
 		string requestDataStructure = JsonMapper.ToJson(sendCardRequest);
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "getBotPoints",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	public void SendDiscardedCardDataRequest()
@@ -1313,14 +1312,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "getDiscardDetails",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	private void RequestForMatchStatus()
@@ -1331,14 +1330,14 @@ public class SocketController : MonoBehaviour
 			tableId = this.tableId
 		});
 		object jsonDataToBeSend = Json.Decode(requestDataStructure);
-		SocketRequest item = new SocketRequest
+		SocketRequest request = new SocketRequest
 		{
 			emitEvent = "userReconnect",
 			plainDataToBeSend = null,
 			jsonDataToBeSend = jsonDataToBeSend,
 			requestDataStructure = requestDataStructure
 		};
-		this.socketRequest.Add(item);
+		this.socketRequest.Add(request);
 	}
 
 	private void SendSocketRequest()

@@ -851,17 +851,11 @@ public class PlayerProfileManager : MonoBehaviour
 						{
 							if (jsonData3["result"]["winWallet"] == null || jsonData3["result"]["winWallet"].ToString().Length <= 0)
 							{
-								Text text13 = withdrawableText;
-								string text11 = (winningCoinText.text = "0");
-								text13.text = text11;
+								withdrawableText.text = winningCoinText.text = "0";
 							}
 							else
 							{
-								Text text13 = withdrawableText;
-								Text text14 = winningCoinText;
-								string text11 = jsonData3["result"]["winWallet"].ToString();
-								text14.text = text11;
-								text13.text = text11;
+								withdrawableText.text = winningCoinText.text = jsonData3["result"]["winWallet"].ToString();
 							}
 						}
 						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
@@ -900,8 +894,7 @@ public class PlayerProfileManager : MonoBehaviour
 						{
 							if (i == 0)
 							{
-								string text14 = (coinsText.text = Utility.ConvertAmountText(playerPersonalDetails.gamePoints[i] ?? ""));
-								coinTextInRedeemScreen.text = text14;
+								coinTextInRedeemScreen.text = coinsText.text = Utility.ConvertAmountText(playerPersonalDetails.gamePoints[i] ?? "");
 							}
 							gamePointsText[i].text = Utility.ConvertAmountText(playerPersonalDetails.gamePoints[i] ?? "");
 						}
@@ -1044,8 +1037,7 @@ public class PlayerProfileManager : MonoBehaviour
 		while (www.progress < 1f && i < maxWaitingTime)
 		{
 			OnProgressBarUpdated(www.progress, request);
-			int num = i;
-			i = num + 1;
+			i++;
 			yield return new WaitForSeconds(0.1f);
 		}
 		OnProgressBarUpdated(www.progress, request);

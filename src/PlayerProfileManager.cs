@@ -216,12 +216,12 @@ public class PlayerProfileManager : MonoBehaviour
 			userId = GlobalGameManager.USER_ID.ToString(),
 			mobile = GlobalGameManager.instance.GetPlayerPersonalDetails().mobileNo
 		};
-		Transform transform = subScreens[3].transform;
-		json.accno = transform.Find("Number").GetComponent<InputField>().text;
-		json.accHolderName = transform.Find("Name").GetComponent<InputField>().text;
-		json.ifsc = transform.Find("IFSC").GetComponent<InputField>().text;
-		json.bankName = transform.Find("BankName").GetComponent<InputField>().text;
-		json.bankCity = transform.Find("City").GetComponent<InputField>().text;
+		Transform bankScreen = subScreens[3].transform;
+		json.accno = bankScreen.Find("Number").GetComponent<InputField>().text;
+		json.accHolderName = bankScreen.Find("Name").GetComponent<InputField>().text;
+		json.ifsc = bankScreen.Find("IFSC").GetComponent<InputField>().text;
+		json.bankName = bankScreen.Find("BankName").GetComponent<InputField>().text;
+		json.bankCity = bankScreen.Find("City").GetComponent<InputField>().text;
 		if (!Utility.IsValidAccountNo(json.accno))
 		{
 			MainMenuController.instance.ShowMessage("Please enter valid account number.", null);
@@ -406,14 +406,14 @@ public class PlayerProfileManager : MonoBehaviour
 			MainMenuController.instance.ShowMessage("Mobile number not valid.", null);
 			return;
 		}
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("userId", GlobalGameManager.USER_ID.ToString());
-		wWWForm.AddField("name", userNameInputField.text);
-		wWWForm.AddField("email", emailIdInputField.text);
-		wWWForm.AddField("mobile", mobileNoInputField.text);
-		wWWForm.AddField("country_name", countrySelectionDropDown.captionText.text);
+		WWWForm form = new WWWForm();
+		form.AddField("userId", GlobalGameManager.USER_ID.ToString());
+		form.AddField("name", userNameInputField.text);
+		form.AddField("email", emailIdInputField.text);
+		form.AddField("mobile", mobileNoInputField.text);
+		form.AddField("country_name", countrySelectionDropDown.captionText.text);
 		Debug.LogError("form data " + userNameInputField.text);
-		WWW www = new WWW(WebsiteURL.Resolve(GameConstants.GAME_URLS[9]), wWWForm);
+		WWW www = new WWW(WebsiteURL.Resolve(GameConstants.GAME_URLS[9]), form);
 		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
 		StartCoroutine(WaitForFormData(www, RequestType.UpdateUserProfile));
 	}
@@ -444,13 +444,13 @@ public class PlayerProfileManager : MonoBehaviour
 				MainMenuController.instance.ShowMessage("Please enter redeem amount ", null);
 				return;
 			}
-			float.TryParse(redeemInputField.text, out float num);
-			Debug.LogError("redeemAmountInt = " + num);
-			if (num < 100f)
+			float.TryParse(redeemInputField.text, out float redeemAmount);
+			Debug.LogError("redeemAmountInt = " + redeemAmount);
+			if (redeemAmount < 100f)
 			{
 				MainMenuController.instance.ShowMessage("Please enter redeem amount more than 100Rs", null);
 			}
-			else if (num > float.Parse(winningCoinText.text))
+			else if (redeemAmount > float.Parse(winningCoinText.text))
 			{
 				MainMenuController.instance.ShowMessage("You do not have enough redeemable balance.", null);
 			}
@@ -458,7 +458,7 @@ public class PlayerProfileManager : MonoBehaviour
 			{
 				MainMenuController.instance.ShowMessage("Please choose your withdraw method.", delegate
 				{
-					EnterPaytmNumber(isShow: true, num);
+					EnterPaytmNumber(isShow: true, redeemAmount);
 				}, delegate
 				{
 					string jsonText = JsonMapper.ToJson(new WithdrawData
@@ -467,7 +467,7 @@ public class PlayerProfileManager : MonoBehaviour
 						userMobileNo = playerPersonalDetails.mobileNo,
 						orderId = Utility.GetOrderId(),
 						paymentType = "bank",
-						withdrawAmount = num.ToString()
+						withdrawAmount = redeemAmount.ToString()
 					});
 					redeemInputField.text = "";
 					MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
@@ -664,12 +664,12 @@ public class PlayerProfileManager : MonoBehaviour
 			case RequestType.SetKycDetails:
 			{
 				MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, isClearStack: false);
-				string text10 = JsonMapper.ToObject(serverResponse)["message"].ToString();
-				if (text10.Contains("kyc added succesfully"))
+				string message = JsonMapper.ToObject(serverResponse)["message"].ToString();
+				if (message.Contains("kyc added succesfully"))
 				{
-					text10 = "Bank details submitted successfully";
+					message = "Bank details submitted successfully";
 				}
-				MainMenuController.instance.ShowMessage(text10, delegate
+				MainMenuController.instance.ShowMessage(message, delegate
 				{
 					GetKYCStatus();
 				});
@@ -688,65 +688,65 @@ public class PlayerProfileManager : MonoBehaviour
 						panNumber = jsonData["data"]["panCard_no"]?.ToString(),
 						panStatus = jsonData["data"]["is_panVerified"]?.ToString()
 					};
-					JsonData jsonData2 = jsonData["data"].ContainsKey("accno") ? jsonData["data"]["accno"] : null;
-					JsonData jsonData3 = jsonData["data"].ContainsKey("acc_holderName") ? jsonData["data"]["acc_holderName"] : null;
-					JsonData jsonData4 = jsonData["data"].ContainsKey("ifsc") ? jsonData["data"]["ifsc"] : null;
-					JsonData jsonData5 = jsonData["data"].ContainsKey("bank_name") ? jsonData["data"]["bank_name"] : null;
-					JsonData jsonData6 = jsonData["data"].ContainsKey("bank_city") ? jsonData["data"]["bank_city"] : null;
-					JsonData jsonData7 = jsonData["data"].ContainsKey("is_bankVerified") ? jsonData["data"]["is_bankVerified"] : null;
-					JsonData jsonData8 = jsonData["data"].ContainsKey("kyc_status") ? jsonData["data"]["kyc_status"] : null;
-					kycStatus.bankAcNumber = jsonData2?.ToString() ?? "";
-					kycStatus.bankAcName = jsonData3?.ToString() ?? "";
-					kycStatus.bankIfsc = jsonData4?.ToString() ?? "";
-					kycStatus.bankName = jsonData5?.ToString() ?? "";
-					kycStatus.bankCity = jsonData6?.ToString() ?? "";
-					kycStatus.isBankVerified = jsonData7?.ToString() ?? "";
-					kycStatus.isKycVerified = jsonData8?.ToString() ?? "";
+					JsonData bankAcNumber = jsonData["data"].ContainsKey("accno") ? jsonData["data"]["accno"] : null;
+					JsonData bankAcName = jsonData["data"].ContainsKey("acc_holderName") ? jsonData["data"]["acc_holderName"] : null;
+					JsonData bankIfsc = jsonData["data"].ContainsKey("ifsc") ? jsonData["data"]["ifsc"] : null;
+					JsonData bankName = jsonData["data"].ContainsKey("bank_name") ? jsonData["data"]["bank_name"] : null;
+					JsonData bankCity = jsonData["data"].ContainsKey("bank_city") ? jsonData["data"]["bank_city"] : null;
+					JsonData isBankVerified = jsonData["data"].ContainsKey("is_bankVerified") ? jsonData["data"]["is_bankVerified"] : null;
+					JsonData kycStatusData = jsonData["data"].ContainsKey("kyc_status") ? jsonData["data"]["kyc_status"] : null;
+					kycStatus.bankAcNumber = bankAcNumber?.ToString() ?? "";
+					kycStatus.bankAcName = bankAcName?.ToString() ?? "";
+					kycStatus.bankIfsc = bankIfsc?.ToString() ?? "";
+					kycStatus.bankName = bankName?.ToString() ?? "";
+					kycStatus.bankCity = bankCity?.ToString() ?? "";
+					kycStatus.isBankVerified = isBankVerified?.ToString() ?? "";
+					kycStatus.isKycVerified = kycStatusData?.ToString() ?? "";
 					UpdateKYCUI();
 				}
 				break;
 			}
 			case RequestType.GetReferalHistory:
 			{
-				JsonData jsonData12 = JsonMapper.ToObject(serverResponse);
+				JsonData referralHistory = JsonMapper.ToObject(serverResponse);
 				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
-				if (!jsonData12["success"].ToString().Contains("1"))
+				if (!referralHistory["success"].ToString().Contains("1"))
 				{
-					MainMenuController.instance.ShowMessage(jsonData12["message"].ToString(), null);
+					MainMenuController.instance.ShowMessage(referralHistory["message"].ToString(), null);
 					break;
 				}
-				for (int l = 0; l < jsonData12["result"].Count; l++)
+				for (int i = 0; i < referralHistory["result"].Count; i++)
 				{
-					GameObject obj2 = UnityEngine.Object.Instantiate(referalPointObj, referalPointContainer);
-					obj2.transform.Find("sr").GetComponent<Text>().text = (l + 1).ToString();
-					obj2.transform.Find("username").GetComponent<Text>().text = jsonData12["result"][l]["referralUser"].ToString();
-					obj2.transform.Find("rewardPoint").GetComponent<Text>().text = jsonData12["result"][l]["singupAmt"].ToString();
-					DateTime dateTime = DateTime.Parse(jsonData12["result"][l]["date"].ToString());
+					GameObject referralRow = UnityEngine.Object.Instantiate(referalPointObj, referalPointContainer);
+					referralRow.transform.Find("sr").GetComponent<Text>().text = (i + 1).ToString();
+					referralRow.transform.Find("username").GetComponent<Text>().text = referralHistory["result"][i]["referralUser"].ToString();
+					referralRow.transform.Find("rewardPoint").GetComponent<Text>().text = referralHistory["result"][i]["singupAmt"].ToString();
+					DateTime dateTime = DateTime.Parse(referralHistory["result"][i]["date"].ToString());
 					Debug.Log(dateTime);
-					obj2.transform.Find("date").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
+					referralRow.transform.Find("date").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
 				}
 				break;
 			}
 			case RequestType.GetGameHistory:
 			{
-				JsonData jsonData10 = JsonMapper.ToObject(serverResponse);
+				JsonData gameHistory = JsonMapper.ToObject(serverResponse);
 				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
-				if (!jsonData10["success"].ToString().Contains("1"))
+				if (!gameHistory["success"].ToString().Contains("1"))
 				{
-					MainMenuController.instance.ShowMessage(jsonData10["message"].ToString(), null);
+					MainMenuController.instance.ShowMessage(gameHistory["message"].ToString(), null);
 					break;
 				}
-				for (int j = 0; j < jsonData10["result"].Count; j++)
+				for (int i = 0; i < gameHistory["result"].Count; i++)
 				{
-					GameObject obj = UnityEngine.Object.Instantiate(gameHistoryObj, gameHistoryContainer);
-					obj.transform.Find("sr").GetComponent<Text>().text = (j + 1).ToString();
-					obj.transform.Find("tableid").GetComponent<Text>().text = jsonData10["result"][j]["tableId"].ToString();
-					obj.transform.Find("gametype").GetComponent<Text>().text = jsonData10["result"][j]["gameType"].ToString();
-					obj.transform.Find("betvalue").GetComponent<Text>().text = jsonData10["result"][j]["betValue"].ToString();
-					obj.transform.Find("winloss").GetComponent<Text>().text = jsonData10["result"][j]["isWin"].ToString() + "\n(" + ((jsonData10["result"][j]["isWin"].ToString() == "Win") ? "+" : "-") + jsonData10["result"][j]["winOrLossAmount"].ToString() + ")";
-					DateTime dateTime = DateTime.Parse(jsonData10["result"][j]["dateAndTime"].ToString());
+					GameObject historyRow = UnityEngine.Object.Instantiate(gameHistoryObj, gameHistoryContainer);
+					historyRow.transform.Find("sr").GetComponent<Text>().text = (i + 1).ToString();
+					historyRow.transform.Find("tableid").GetComponent<Text>().text = gameHistory["result"][i]["tableId"].ToString();
+					historyRow.transform.Find("gametype").GetComponent<Text>().text = gameHistory["result"][i]["gameType"].ToString();
+					historyRow.transform.Find("betvalue").GetComponent<Text>().text = gameHistory["result"][i]["betValue"].ToString();
+					historyRow.transform.Find("winloss").GetComponent<Text>().text = gameHistory["result"][i]["isWin"].ToString() + "\n(" + ((gameHistory["result"][i]["isWin"].ToString() == "Win") ? "+" : "-") + gameHistory["result"][i]["winOrLossAmount"].ToString() + ")";
+					DateTime dateTime = DateTime.Parse(gameHistory["result"][i]["dateAndTime"].ToString());
 					Debug.Log(dateTime);
-					obj.transform.Find("date").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
+					historyRow.transform.Find("date").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
 				}
 				break;
 			}
@@ -756,13 +756,13 @@ public class PlayerProfileManager : MonoBehaviour
 			case RequestType.WithdrawAmount:
 			{
 				MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING, isClearStack: false);
-				JsonData jsonData9 = JsonMapper.ToObject(serverResponse);
-				string text11 = jsonData9["msg"].ToString();
-				if (!jsonData9["status"].Equals(true))
+				JsonData response = JsonMapper.ToObject(serverResponse);
+				string message = response["msg"].ToString();
+				if (!response["status"].Equals(true))
 				{
-					MainMenuController.instance.ShowMessage(text11, null);
+					MainMenuController.instance.ShowMessage(message, null);
 				}
-				else if (text11.Contains("Withdraw amount successfully"))
+				else if (message.Contains("Withdraw amount successfully"))
 				{
 					MainMenuController.instance.ShowMessage("Withdraw request submitted successfully.", delegate
 					{
@@ -773,25 +773,25 @@ public class PlayerProfileManager : MonoBehaviour
 			}
 			case RequestType.GetTransaction:
 			{
-				JsonData jsonData14 = JsonMapper.ToObject(serverResponse);
+				JsonData transactions = JsonMapper.ToObject(serverResponse);
 				MainMenuController.instance.ToggleScreen(ScreenType.LOADING, isEnable: false);
-				if (!jsonData14["success"].ToString().Contains("1"))
+				if (!transactions["success"].ToString().Contains("1"))
 				{
-					MainMenuController.instance.ShowMessage(jsonData14["message"].ToString(), null);
+					MainMenuController.instance.ShowMessage(transactions["message"].ToString(), null);
 					break;
 				}
-				for (int num = 0; num < jsonData14["response"].Count; num++)
+				for (int i = 0; i < transactions["response"].Count; i++)
 				{
-					GameObject obj3 = UnityEngine.Object.Instantiate(transactionDataObj, transactionDataContainer);
-					obj3.transform.Find("srno").GetComponent<Text>().text = (num + 1).ToString();
-					obj3.transform.Find("type").GetComponent<Text>().text = jsonData14["response"][num]["type"].ToString() + "\n(" + jsonData14["response"][num]["paymentType"].ToString() + ")";
-					obj3.transform.Find("amount").GetComponent<Text>().text = jsonData14["response"][num]["amount"].ToString();
-					obj3.transform.Find("orderId").GetComponent<Text>().text = jsonData14["response"][num]["orderId"].ToString();
-					obj3.transform.Find("status").GetComponent<Text>().text = jsonData14["response"][num]["status"].ToString();
-					DateTime dateTime = DateTime.Parse(jsonData14["response"][num]["created"].ToString());
+					GameObject transactionRow = UnityEngine.Object.Instantiate(transactionDataObj, transactionDataContainer);
+					transactionRow.transform.Find("srno").GetComponent<Text>().text = (i + 1).ToString();
+					transactionRow.transform.Find("type").GetComponent<Text>().text = transactions["response"][i]["type"].ToString() + "\n(" + transactions["response"][i]["paymentType"].ToString() + ")";
+					transactionRow.transform.Find("amount").GetComponent<Text>().text = transactions["response"][i]["amount"].ToString();
+					transactionRow.transform.Find("orderId").GetComponent<Text>().text = transactions["response"][i]["orderId"].ToString();
+					transactionRow.transform.Find("status").GetComponent<Text>().text = transactions["response"][i]["status"].ToString();
+					DateTime dateTime = DateTime.Parse(transactions["response"][i]["created"].ToString());
 					Debug.Log(dateTime);
-					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
-					obj3.transform.Find("time").GetComponent<Text>().text = dateTime.ToString();
+					transactionRow.transform.Find("time").GetComponent<Text>().text = dateTime.Day + ":" + dateTime.Month + ":" + dateTime.Year;
+					transactionRow.transform.Find("time").GetComponent<Text>().text = dateTime.ToString();
 				}
 				break;
 			}
@@ -811,84 +811,84 @@ public class PlayerProfileManager : MonoBehaviour
 			case RequestType.Login:
 				if (serverResponse.Length > 0)
 				{
-					JsonData jsonData3 = JsonMapper.ToObject(serverResponse);
-					if (jsonData3["status"].Equals(true))
+					JsonData response = JsonMapper.ToObject(serverResponse);
+					if (response["status"].Equals(true))
 					{
-						playerPersonalDetails.userName = jsonData3["result"]["userName"].ToString();
-						playerPersonalDetails.emailId = jsonData3["result"]["emailId"].ToString();
-						playerPersonalDetails.mobileNo = jsonData3["result"]["mobile"].ToString();
-						playerPersonalDetails.countryName = jsonData3["result"]["countryName"].ToString();
-						playerPersonalDetails.socialId = jsonData3["result"]["socialId"] != null ? jsonData3["result"]["socialId"].ToString() : "";
-						if (jsonData3["result"]["userProfile"] != null && jsonData3["result"]["userProfile"].ToString().Length > 69)
+						playerPersonalDetails.userName = response["result"]["userName"].ToString();
+						playerPersonalDetails.emailId = response["result"]["emailId"].ToString();
+						playerPersonalDetails.mobileNo = response["result"]["mobile"].ToString();
+						playerPersonalDetails.countryName = response["result"]["countryName"].ToString();
+						playerPersonalDetails.socialId = response["result"]["socialId"] != null ? response["result"]["socialId"].ToString() : "";
+						if (response["result"]["userProfile"] != null && response["result"]["userProfile"].ToString().Length > 69)
 						{
-							playerPersonalDetails.userProfileImageUrl = jsonData3["result"]["userProfile"].ToString();
+							playerPersonalDetails.userProfileImageUrl = response["result"]["userProfile"].ToString();
 						}
-						else if (jsonData3["result"]["socialId"] != null && jsonData3["result"]["socialId"].ToString().Length > 0)
+						else if (response["result"]["socialId"] != null && response["result"]["socialId"].ToString().Length > 0)
 						{
-							playerPersonalDetails.userProfileImageUrl = GlobalGameManager.instance.GetFacebookImageURL(jsonData3["result"]["socialId"].ToString());
+							playerPersonalDetails.userProfileImageUrl = GlobalGameManager.instance.GetFacebookImageURL(response["result"]["socialId"].ToString());
 						}
-						if (jsonData3["result"]["referalCode"] != null && jsonData3["result"]["referalCode"].ToString().Length > 0)
+						if (response["result"]["referalCode"] != null && response["result"]["referalCode"].ToString().Length > 0)
 						{
-							playerPersonalDetails.referralCode = jsonData3["result"]["referalCode"].ToString();
+							playerPersonalDetails.referralCode = response["result"]["referalCode"].ToString();
 						}
-						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						if (response["result"]["mainWallet"] == null || response["result"]["mainWallet"].ToString().Length <= 0)
 						{
 							playerPersonalDetails.gamePoints[1] = "000";
 						}
 						else
 						{
-							playerPersonalDetails.gamePoints[1] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+							playerPersonalDetails.gamePoints[1] = Utility.DeleteDecimals(response["result"]["mainWallet"].ToString());
 						}
-						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						if (response["result"]["mainWallet"] == null || response["result"]["mainWallet"].ToString().Length <= 0)
 						{
 							playerPersonalDetails.gamePoints[0] = "000";
 						}
 						else
 						{
-							playerPersonalDetails.gamePoints[0] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+							playerPersonalDetails.gamePoints[0] = Utility.DeleteDecimals(response["result"]["mainWallet"].ToString());
 						}
 						if (serverResponse.Contains("winWallet"))
 						{
-							if (jsonData3["result"]["winWallet"] == null || jsonData3["result"]["winWallet"].ToString().Length <= 0)
+							if (response["result"]["winWallet"] == null || response["result"]["winWallet"].ToString().Length <= 0)
 							{
 								withdrawableText.text = winningCoinText.text = "0";
 							}
 							else
 							{
-								withdrawableText.text = winningCoinText.text = jsonData3["result"]["winWallet"].ToString();
+								withdrawableText.text = winningCoinText.text = response["result"]["winWallet"].ToString();
 							}
 						}
-						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						if (response["result"]["mainWallet"] == null || response["result"]["mainWallet"].ToString().Length <= 0)
 						{
 							playerPersonalDetails.gamePoints[3] = "0";
 						}
 						else
 						{
-							playerPersonalDetails.gamePoints[3] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+							playerPersonalDetails.gamePoints[3] = Utility.DeleteDecimals(response["result"]["mainWallet"].ToString());
 						}
-						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						if (response["result"]["mainWallet"] == null || response["result"]["mainWallet"].ToString().Length <= 0)
 						{
 							playerPersonalDetails.gamePoints[5] = "0";
 						}
 						else
 						{
-							playerPersonalDetails.gamePoints[5] = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+							playerPersonalDetails.gamePoints[5] = Utility.DeleteDecimals(response["result"]["mainWallet"].ToString());
 						}
-						if (jsonData3["result"]["mainWallet"] == null || jsonData3["result"]["mainWallet"].ToString().Length <= 0)
+						if (response["result"]["mainWallet"] == null || response["result"]["mainWallet"].ToString().Length <= 0)
 						{
 							playerPersonalDetails.mainWallet = "0";
 						}
 						else
 						{
-							playerPersonalDetails.mainWallet = Utility.DeleteDecimals(jsonData3["result"]["mainWallet"].ToString());
+							playerPersonalDetails.mainWallet = Utility.DeleteDecimals(response["result"]["mainWallet"].ToString());
 						}
-						if (jsonData3["result"]["winWallet"] == null || jsonData3["result"]["winWallet"].ToString().Length <= 0)
+						if (response["result"]["winWallet"] == null || response["result"]["winWallet"].ToString().Length <= 0)
 						{
 							playerPersonalDetails.winWallet = "0";
 						}
 						else
 						{
-							playerPersonalDetails.winWallet = Utility.DeleteDecimals(jsonData3["result"]["winWallet"].ToString());
+							playerPersonalDetails.winWallet = Utility.DeleteDecimals(response["result"]["winWallet"].ToString());
 						}
 						for (int i = 0; i < gamePointsText.Length; i++)
 						{
@@ -898,7 +898,7 @@ public class PlayerProfileManager : MonoBehaviour
 							}
 							gamePointsText[i].text = Utility.ConvertAmountText(playerPersonalDetails.gamePoints[i] ?? "");
 						}
-						totalReward.text = jsonData3["result"]["mainWallet"].ToString();
+						totalReward.text = response["result"]["mainWallet"].ToString();
 						refferalCodeText.text = playerPersonalDetails.referralCode;
 						userNameInputField.text = (userNameText.text = playerPersonalDetails.userName);
 						Account_id_txt.text = GlobalGameManager.USER_ID.ToString();
@@ -1000,23 +1000,23 @@ public class PlayerProfileManager : MonoBehaviour
 
 	private void UpdateKYCUI()
 	{
-		Transform transform = subScreens[2].transform;
-		transform.Find("Adhar/Text").GetComponent<Text>().text = kycStatus.adharNumber;
-		transform.Find("Pan/Text").GetComponent<Text>().text = kycStatus.panNumber;
-		transform.Find("Adhar/Status").GetComponent<Text>().text = kycStatus.adharStatus;
-		transform.Find("Pan/Status").GetComponent<Text>().text = kycStatus.panStatus;
-		transform.Find("Adhar/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.adharStatus);
-		transform.Find("Pan/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.panStatus);
-		transform.Find("BankDetails/Text").GetComponent<Text>().text = kycStatus.bankAcNumber;
-		transform.Find("BankDetails/Status").GetComponent<Text>().text = kycStatus.isBankVerified;
-		transform.Find("BankDetails/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.isBankVerified);
-		Transform transform2 = subScreens[3].transform;
-		transform2.Find("Number").GetComponent<InputField>().text = kycStatus.bankAcNumber;
-		transform2.Find("Name").GetComponent<InputField>().text = kycStatus.bankAcName;
-		transform2.Find("IFSC").GetComponent<InputField>().text = kycStatus.bankIfsc;
-		transform2.Find("BankName").GetComponent<InputField>().text = kycStatus.bankName;
-		transform2.Find("City").GetComponent<InputField>().text = kycStatus.bankCity;
-		transform2.Find("Submit/Text").GetComponent<Text>().text = ((kycStatus.isBankVerified == "Verified") ? "Update" : "Submit");
+		Transform kycScreen = subScreens[2].transform;
+		kycScreen.Find("Adhar/Text").GetComponent<Text>().text = kycStatus.adharNumber;
+		kycScreen.Find("Pan/Text").GetComponent<Text>().text = kycStatus.panNumber;
+		kycScreen.Find("Adhar/Status").GetComponent<Text>().text = kycStatus.adharStatus;
+		kycScreen.Find("Pan/Status").GetComponent<Text>().text = kycStatus.panStatus;
+		kycScreen.Find("Adhar/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.adharStatus);
+		kycScreen.Find("Pan/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.panStatus);
+		kycScreen.Find("BankDetails/Text").GetComponent<Text>().text = kycStatus.bankAcNumber;
+		kycScreen.Find("BankDetails/Status").GetComponent<Text>().text = kycStatus.isBankVerified;
+		kycScreen.Find("BankDetails/Status").GetComponent<Text>().color = GetKycStatusColor(kycStatus.isBankVerified);
+		Transform bankScreen = subScreens[3].transform;
+		bankScreen.Find("Number").GetComponent<InputField>().text = kycStatus.bankAcNumber;
+		bankScreen.Find("Name").GetComponent<InputField>().text = kycStatus.bankAcName;
+		bankScreen.Find("IFSC").GetComponent<InputField>().text = kycStatus.bankIfsc;
+		bankScreen.Find("BankName").GetComponent<InputField>().text = kycStatus.bankName;
+		bankScreen.Find("City").GetComponent<InputField>().text = kycStatus.bankCity;
+		bankScreen.Find("Submit/Text").GetComponent<Text>().text = ((kycStatus.isBankVerified == "Verified") ? "Update" : "Submit");
 	}
 
 	private void UpdateUserReferrAmount()

@@ -113,7 +113,7 @@ public class KYCVerification : MonoBehaviour
             mobile = playerPersonalDetails.mobileNo
         };
         // 0 selects Aadhaar and 1 PAN, matching the IDType order.
-        OnSelectID(PlayerProfileManager.instance.isEditingAdhaar ? 0 : 1);
+        OnSelectID(PlayerProfileManager.instance.isEditingAdhaar ? (int)IDType.Aadhaar : (int)IDType.PAN);
     }
 
     /// <summary>
@@ -128,7 +128,7 @@ public class KYCVerification : MonoBehaviour
         if (useCamera == false)
         {
             captureBtText.text = "Upload New Image";
-            screens[3].transform.Find("Camera/Preview").gameObject.SetActive(false);
+            screens[(int)KYCScreen.CaptureScreen].transform.Find("Camera/Preview").gameObject.SetActive(false);
         }
         else
         {
@@ -175,7 +175,7 @@ public class KYCVerification : MonoBehaviour
         previewIDLabel.text = type == IDType.Aadhaar ? "Aadhaar No. :-" : "PAN No. :-";
         photoLabelText.text = type == IDType.Aadhaar ? "Aadhaar Front :-" : "PAN Frontl";
         // The back photo slot is shown only for Aadhaar, which has two sides.
-        screens[4].transform.Find("Photos/Back").gameObject.SetActive(type == IDType.Aadhaar);
+        screens[(int)KYCScreen.Preview].transform.Find("Photos/Back").gameObject.SetActive(type == IDType.Aadhaar);
         if (type == IDType.PAN)
         {
             front.texture = panTex;
@@ -469,7 +469,7 @@ public class KYCVerification : MonoBehaviour
 
         string postParams = JsonMapper.ToJson(updateKYCData);
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
-        Debug.Log(GameConstants.GAME_URLS[19]);
+        Debug.Log(GameConstants.GAME_URLS[(int)RequestType.SetKycDetails]);
         WebServices.instance.SendRequest(RequestType.SetKycDetails, postParams, true, true, this.OnServerResponseFound);
     }
 

@@ -35,9 +35,9 @@ public class PaymentManager : MonoBehaviour
             PlayerPersonalDetails __personalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
             LoginData loginData = new LoginData();
             LoginType loginType = GlobalGameManager.instance.GetLoginType();
-            loginData.email = loginType == default(LoginType) ? __personalDetails.mobileNo : __personalDetails.socialId;
-            loginData.password = loginType == default(LoginType) ? __personalDetails.password : __personalDetails.socialId;
-            loginData.LoginType = loginType == default(LoginType) ? "phone" : "Facebook";
+            loginData.email = loginType == LoginType.PHONE ? __personalDetails.mobileNo : __personalDetails.socialId;
+            loginData.password = loginType == LoginType.PHONE ? __personalDetails.password : __personalDetails.socialId;
+            loginData.LoginType = loginType == LoginType.PHONE ? "phone" : "Facebook";
             loginData.deviceId = GlobalGameManager.instance.GetDeviceId();
             string _json = JsonMapper.ToJson(loginData);
             MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true);

@@ -249,7 +249,7 @@ public class PlayerProfileManager : MonoBehaviour
 		}
 		string jsonText = JsonMapper.ToJson(json);
 		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
-		Debug.Log(GameConstants.GAME_URLS[19]);
+		Debug.Log(GameConstants.GAME_URLS[(int)RequestType.SetKycDetails]);
 		WebServices.instance.SendRequest(RequestType.SetKycDetails, jsonText, isPost: true, isShowProgressBar: true, OnServerResponseFound);
 	}
 
@@ -336,7 +336,7 @@ public class PlayerProfileManager : MonoBehaviour
 	public void OnClickOnChangePassword()
 	{
 		SoundManager.instance.PlayClickSound();
-		MainMenuController.instance.ToggleScreen(ScreenType.REGISTRATION, true, true, 2.ToString());
+		MainMenuController.instance.ToggleScreen(ScreenType.REGISTRATION, true, true, ((int)RegistrationScreens.CHANGE_PASSWORD).ToString());
 	}
 
 	public void OnClickOnLogOut()
@@ -413,7 +413,7 @@ public class PlayerProfileManager : MonoBehaviour
 		form.AddField("mobile", mobileNoInputField.text);
 		form.AddField("country_name", countrySelectionDropDown.captionText.text);
 		Debug.LogError("form data " + userNameInputField.text);
-		WWW www = new WWW(WebsiteURL.Resolve(GameConstants.GAME_URLS[9]), form);
+		WWW www = new WWW(WebsiteURL.Resolve(GameConstants.GAME_URLS[(int)RequestType.UpdateUserProfile]), form);
 		MainMenuController.instance.ToggleScreen(ScreenType.LOADING);
 		StartCoroutine(WaitForFormData(www, RequestType.UpdateUserProfile));
 	}
@@ -800,7 +800,7 @@ public class PlayerProfileManager : MonoBehaviour
 				JsonMapper.ToObject(serverResponse);
 				LoginData loginData = new LoginData();
 				LoginType loginType = GlobalGameManager.instance.GetLoginType();
-				loginData.email = ((loginType != 0) ? playerPersonalDetails.socialId : playerPersonalDetails.mobileNo);
+				loginData.email = ((loginType != LoginType.PHONE) ? playerPersonalDetails.socialId : playerPersonalDetails.mobileNo);
 				loginData.password = ((loginType == LoginType.PHONE) ? playerPersonalDetails.password : playerPersonalDetails.socialId);
 				loginData.LoginType = ((loginType == LoginType.PHONE) ? "phone" : "Facebook");
 				loginData.deviceId = GlobalGameManager.instance.GetDeviceId();
@@ -986,7 +986,7 @@ public class PlayerProfileManager : MonoBehaviour
 		playerPersonalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
 		LoginData loginData = new LoginData();
 		LoginType loginType = GlobalGameManager.instance.GetLoginType();
-		loginData.email = ((loginType != 0) ? playerPersonalDetails.socialId : playerPersonalDetails.mobileNo);
+		loginData.email = ((loginType != LoginType.PHONE) ? playerPersonalDetails.socialId : playerPersonalDetails.mobileNo);
 		loginData.password = ((loginType == LoginType.PHONE) ? playerPersonalDetails.password : playerPersonalDetails.socialId);
 		loginData.LoginType = ((loginType == LoginType.PHONE) ? "phone" : "Facebook");
 		loginData.deviceId = GlobalGameManager.instance.GetDeviceId();

@@ -64,7 +64,7 @@ public class kyc_bank_details_verify : MonoBehaviour
 
         string requestData = JsonMapper.ToJson(updateKYC);
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
-        Debug.Log(GameConstants.GAME_URLS[19]);
+        Debug.Log(GameConstants.GAME_URLS[(int)RequestType.SetKycDetails]);
         WebServices.instance.SendRequest(RequestType.SetKycDetails, requestData, true, true, OnServerResponseFound, null);
     }
 

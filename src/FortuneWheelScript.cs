@@ -11,7 +11,7 @@ public class FortuneWheelScript : MonoBehaviour
     public Text remainingTimeText;
 
     private const int TOTAL_COLUMNS_IN_WHEEL = 15;
-    private Quaternion inititalWheelRotation;
+    private Quaternion initialWheelRotation;
     private int columnIndex;
     private const float duration = 5f;
     private const int numberOfRounds = 5;
@@ -22,7 +22,7 @@ public class FortuneWheelScript : MonoBehaviour
 
     public List<int> prizes;
     TimeSpan oneSecond = new TimeSpan(0, 0, 1);
-    TimeSpan remainigTime = new TimeSpan(0, 0, 20);
+    TimeSpan remainingTime = new TimeSpan(0, 0, 20);
     int prizeCoins;
 
     private void AddRewardCoins(string coins)
@@ -34,9 +34,9 @@ public class FortuneWheelScript : MonoBehaviour
         WebServices.instance.SendRequest<string>(RequestType.AddRewardCoins, requestToSend, true, true, OnServerResponseFound);
     }
 
-    private int GetElderSiblingIndex(int difference, int fromSilblingIndex, Transform originalSibling)
+    private int GetElderSiblingIndex(int difference, int fromSiblingIndex, Transform originalSibling)
     {
-        int targetSibling = fromSilblingIndex;
+        int targetSibling = fromSiblingIndex;
         targetSibling -= 3;
         if (targetSibling < 0)
         {
@@ -47,11 +47,11 @@ public class FortuneWheelScript : MonoBehaviour
 
     private void GetServerTime()
     {
-        PlayerPersonalDetails playerPersPlayerPersonalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
+        PlayerPersonalDetails playerPersonalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
         LoginData loginDataForAccount = new LoginData();
         LoginType loginType = GlobalGameManager.instance.GetLoginType();
-        loginDataForAccount.email = loginType == LoginType.PHONE ? playerPersPlayerPersonalDetails.mobileNo : playerPersPlayerPersonalDetails.socialId;
-        loginDataForAccount.password = loginType == LoginType.PHONE ? playerPersPlayerPersonalDetails.password : playerPersPlayerPersonalDetails.socialId;
+        loginDataForAccount.email = loginType == LoginType.PHONE ? playerPersonalDetails.mobileNo : playerPersonalDetails.socialId;
+        loginDataForAccount.password = loginType == LoginType.PHONE ? playerPersonalDetails.password : playerPersonalDetails.socialId;
         loginDataForAccount.LoginType = loginType == LoginType.PHONE ? "phone" : GameConstants.FACEBOOK_LOGIN_TYPE;
         loginDataForAccount.deviceId = GlobalGameManager.instance.GetDeviceId();
         string requestToSend = JsonMapper.ToJson(loginDataForAccount);
@@ -83,7 +83,7 @@ public class FortuneWheelScript : MonoBehaviour
 
     void OnDestroy()
     {
-        PlayerPrefs.SetString(PREFS_KEY, remainigTime.ToString());
+        PlayerPrefs.SetString(PREFS_KEY, remainingTime.ToString());
     }
 
     public void OnServerResponseFound(RequestType requestCode, string serverResponse, bool isShowErrorMessage, string errorMessage)
@@ -116,10 +116,10 @@ public class FortuneWheelScript : MonoBehaviour
         {
             MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
             Debug.Log(serverResponse);
-            JsonData parsedServerResonse = JsonMapper.ToObject(serverResponse);
-            if (parsedServerResonse["status"].Equals(true))
+            JsonData parsedServerResponse = JsonMapper.ToObject(serverResponse);
+            if (parsedServerResponse["status"].Equals(true))
             {
-                SetTimer(parsedServerResonse["result"]["lastSpinDate"].ToString());
+                SetTimer(parsedServerResponse["result"]["lastSpinDate"].ToString());
             }
             else
             {
@@ -127,16 +127,16 @@ public class FortuneWheelScript : MonoBehaviour
 
                 if (serverResponse.Contains("response"))
                 {
-                    message = parsedServerResonse["response"].ToString();
+                    message = parsedServerResponse["response"].ToString();
                 }
                 else
                 {
-                    message = parsedServerResonse["message"].ToString();
+                    message = parsedServerResponse["message"].ToString();
                 }
 
                 if (message.Contains("User Not Verified"))
                 {
-                    string emailId = parsedServerResonse["result"][0]["emailId"].ToString();
+                    string emailId = parsedServerResponse["result"][0]["emailId"].ToString();
                 }
                 else if (message.Contains("User is blocked by admin"))
                 {
@@ -158,7 +158,7 @@ public class FortuneWheelScript : MonoBehaviour
         {
             MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
 
-            JsonData parsedServerResonse = JsonMapper.ToObject(serverResponse);
+            JsonData parsedServerResponse = JsonMapper.ToObject(serverResponse);
 
             if (serverResponse.Contains("message"))
             {
@@ -169,7 +169,7 @@ public class FortuneWheelScript : MonoBehaviour
                 }
                 else
                 {
-                    message = parsedServerResonse["message"].ToString();
+                    message = parsedServerResponse["message"].ToString();
                 }
 
                 MainMenuController.instance.ShowMessage(message, () =>
@@ -191,14 +191,14 @@ public class FortuneWheelScript : MonoBehaviour
         {
             MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
             Debug.Log(serverResponse);
-            JsonData parsedServerResonse = JsonMapper.ToObject(serverResponse);
-            if (parsedServerResonse["status"].Equals(true))
+            JsonData parsedServerResponse = JsonMapper.ToObject(serverResponse);
+            if (parsedServerResponse["status"].Equals(true))
             {
                 prizes = new List<int>();
-                int data = parsedServerResonse["result"].Count;
-                for (int i = 0; i < (data >= TOTAL_COLUMNS_IN_WHEEL ? TOTAL_COLUMNS_IN_WHEEL : data); i++)
+                int prizeCount = parsedServerResponse["result"].Count;
+                for (int i = 0; i < (prizeCount >= TOTAL_COLUMNS_IN_WHEEL ? TOTAL_COLUMNS_IN_WHEEL : prizeCount); i++)
                 {
-                    string value = parsedServerResonse["result"][i]["value"].ToString();
+                    string value = parsedServerResponse["result"][i]["value"].ToString();
                     prizes.Add(int.Parse(value));
                 }
 
@@ -206,7 +206,7 @@ public class FortuneWheelScript : MonoBehaviour
             }
             else
             {
-                MainMenuController.instance.ShowMessage(parsedServerResonse["message"].ToString(), () =>
+                MainMenuController.instance.ShowMessage(parsedServerResponse["message"].ToString(), () =>
                 {
                     MainMenuController.instance.ToggleScreen(ScreenType.FORTUNE_WHEEL, false, true, "", false, true);
                 });
@@ -225,13 +225,13 @@ public class FortuneWheelScript : MonoBehaviour
         if (serverTimer != "" && serverTimer != "0000-00-00 00:00:00")
         {
             DateTime lastSpinDate = DateTime.Parse(serverTimer); //The time of the start event
-            remainigTime = new TimeSpan(24, 0, 0) - (DateTime.Now - lastSpinDate);
+            remainingTime = new TimeSpan(24, 0, 0) - (DateTime.Now - lastSpinDate);
         }
         else {
-            remainigTime = new TimeSpan(0, 0, 0);
+            remainingTime = new TimeSpan(0, 0, 0);
         }
 
-        if (remainigTime.TotalSeconds <= 1)
+        if (remainingTime.TotalSeconds <= 1)
         {
             ToggleSpinAvailable(true);
         }
@@ -251,12 +251,12 @@ public class FortuneWheelScript : MonoBehaviour
 
         columnIndex = UnityEngine.Random.Range(0, TOTAL_COLUMNS_IN_WHEEL);
         string value = wheel.GetChild(columnIndex).Find("Text").GetComponent<Text>().text;
-        wheel.rotation = inititalWheelRotation;
+        wheel.rotation = initialWheelRotation;
         float angle = 24f * columnIndex + 1800;
         wheel.DORotate(Vector3.forward * angle, duration, RotateMode.LocalAxisAdd).OnComplete(() =>
         {
             isSpinning = false;
-            remainigTime = new TimeSpan(0, 30, 0);
+            remainingTime = new TimeSpan(0, 30, 0);
             ToggleCountDown(true);
             AddRewardCoins(value);
         });
@@ -265,7 +265,7 @@ public class FortuneWheelScript : MonoBehaviour
     void Start()
     {
         remainingTimeText.text = "";
-        inititalWheelRotation = wheel.transform.rotation;
+        initialWheelRotation = wheel.transform.rotation;
         GetSpinPrizes();
     }
 
@@ -302,12 +302,12 @@ public class FortuneWheelScript : MonoBehaviour
 #if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
         {
-            Debug.LogError(remainigTime);
-            remainigTime = new TimeSpan(0, 0, 2);
+            Debug.LogError(remainingTime);
+            remainingTime = new TimeSpan(0, 0, 2);
             isSpinning = false;
 
             ToggleCountDown(true);
-            PlayerPrefs.SetString(PREFS_KEY, remainigTime.ToString());
+            PlayerPrefs.SetString(PREFS_KEY, remainingTime.ToString());
         }
 #endif
     }
@@ -320,27 +320,27 @@ public class FortuneWheelScript : MonoBehaviour
         for (int i = 0; i < wheel.childCount; i++)
         {
 
-            string text = "";
+            string prizeText = "";
             if (i <= prizes.Count - 1)
             {
-                text = prizes[i].ToString();
+                prizeText = prizes[i].ToString();
             }
             else
             {
-                text = prizes[UnityEngine.Random.Range(0, prizes.Count)].ToString();
+                prizeText = prizes[UnityEngine.Random.Range(0, prizes.Count)].ToString();
             }
-            wheel.GetChild(i).Find("Text").GetComponent<Text>().text = text;
+            wheel.GetChild(i).Find("Text").GetComponent<Text>().text = prizeText;
         }
         GetServerTime();
     }
 
     private void UpdateTime()
     {
-        remainigTime = remainigTime.Subtract(oneSecond);
+        remainingTime = remainingTime.Subtract(oneSecond);
 
-        remainingTimeText.text = "Please come back after " + remainigTime.Hours + ":" + remainigTime.Minutes + ":" + remainigTime.Seconds;
+        remainingTimeText.text = "Please come back after " + remainingTime.Hours + ":" + remainingTime.Minutes + ":" + remainingTime.Seconds;
 
-        if (remainigTime.TotalSeconds <= 1)
+        if (remainingTime.TotalSeconds <= 1)
         {
             ToggleCountDown(false);
             ToggleSpinAvailable(true);

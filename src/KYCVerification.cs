@@ -202,7 +202,7 @@ public class KYCVerification : MonoBehaviour
     /// </summary>
     public void OnClickOnCapture()
     {
-        Texture2D k = null;
+        Texture2D capturedTexture = null;
         switch (idType)
         {
             case IDType.Aadhaar:
@@ -215,7 +215,7 @@ public class KYCVerification : MonoBehaviour
                     else
                     {
                         WebCamera.instance.TakePic(out adharFrontTex);
-                        k = adharFrontTex;
+                        capturedTexture = adharFrontTex;
                     }
                 }
                 else
@@ -227,7 +227,7 @@ public class KYCVerification : MonoBehaviour
                     else
                     {
                         WebCamera.instance.TakePic(out adharBackTex);
-                        k = adharBackTex;
+                        capturedTexture = adharBackTex;
                     }
                 }
                 break;
@@ -238,13 +238,13 @@ public class KYCVerification : MonoBehaviour
                 }else
                 {
                     WebCamera.instance.TakePic(out panTex);
-                    k = panTex;
+                    capturedTexture = panTex;
                 }
                 break;
         }
         if(useCamera == true)
         {
-            capturedImage.texture = k;
+            capturedImage.texture = capturedTexture;
             continueButton.interactable = true;
             hideCapture.SetActive(false);
         }   

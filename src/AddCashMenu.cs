@@ -231,22 +231,22 @@ public class AddCashMenu : MonoBehaviour {
             }
             else
             {
-                string errorMesaage = "";
+                string message = "";
                 if (serverResponse.Contains("response"))
                 {
-                    errorMesaage = response["response"].ToString();
+                    message = response["response"].ToString();
                 }
                 else
                 {
-                    errorMesaage = response["message"].ToString();
+                    message = response["message"].ToString();
                 }
-                if (errorMesaage.Contains("User Not Verified"))
+                if (message.Contains("User Not Verified"))
                 {
                     string emailid = response["result"][0]["emailId"].ToString();
                 }
-                else if (errorMesaage.Contains("User is blocked by admin"))
+                else if (message.Contains("User is blocked by admin"))
                 {
-                    MainMenuController.instance.ShowMessage(errorMesaage + " get in touch with us to unblock your record",
+                    MainMenuController.instance.ShowMessage(message + " get in touch with us to unblock your record",
                         () =>
                         {
                             Application.OpenURL(GlobalGameManager.instance.GetPortalURL());
@@ -257,11 +257,11 @@ public class AddCashMenu : MonoBehaviour {
                      , "Contact Us", "Cancel");
                 }
 
-                else if ((!errorMesaage.Contains("Device Id not matched")))
+                else if ((!message.Contains("Device Id not matched")))
                 {
-                    if (isShowErrorMessage && errorMesaage.Length > 0)
+                    if (isShowErrorMessage && message.Length > 0)
                     {
-                        MainMenuController.instance.ShowMessage(errorMesaage, null, "OK");
+                        MainMenuController.instance.ShowMessage(message, null, "OK");
                     }
                 }
             }

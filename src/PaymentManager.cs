@@ -12,13 +12,13 @@ public class PaymentManager : MonoBehaviour
     {
         if (previousAmount < newAmount)
         {
-            string _json = JsonMapper.ToJson(new AddBonus()
+            string jsonRequest = JsonMapper.ToJson(new AddBonus()
             {
                 userId = GlobalGameManager.USER_ID + "",
                 amount = amountToAdd + ""
             });
             MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true);
-            WebServices.instance.SendRequest(RequestType.AddBonus, _json, true, true, OnServerResponseFound);
+            WebServices.instance.SendRequest(RequestType.AddBonus, jsonRequest, true, true, OnServerResponseFound);
         }
     }
 
@@ -32,16 +32,16 @@ public class PaymentManager : MonoBehaviour
         }
         else
         {
-            PlayerPersonalDetails __personalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
+            PlayerPersonalDetails personalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
             LoginData loginData = new LoginData();
             LoginType loginType = GlobalGameManager.instance.GetLoginType();
-            loginData.email = loginType == LoginType.PHONE ? __personalDetails.mobileNo : __personalDetails.socialId;
-            loginData.password = loginType == LoginType.PHONE ? __personalDetails.password : __personalDetails.socialId;
+            loginData.email = loginType == LoginType.PHONE ? personalDetails.mobileNo : personalDetails.socialId;
+            loginData.password = loginType == LoginType.PHONE ? personalDetails.password : personalDetails.socialId;
             loginData.LoginType = loginType == LoginType.PHONE ? "phone" : "Facebook";
             loginData.deviceId = GlobalGameManager.instance.GetDeviceId();
-            string _json = JsonMapper.ToJson(loginData);
+            string jsonRequest = JsonMapper.ToJson(loginData);
             MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true);
-            WebServices.instance.SendRequest(RequestType.Login, _json, true, true, OnServerResponseFound);
+            WebServices.instance.SendRequest(RequestType.Login, jsonRequest, true, true, OnServerResponseFound);
         }
         NativeFunctionalityIntegration.SharedInstance.CloseWebView();
     }
@@ -120,7 +120,7 @@ public class PaymentManager : MonoBehaviour
                         }
                         if (message.Contains("User Not Verified"))
                         {
-                            string __email = jsonData["result"][0]["emailId"].ToString();
+                            string emailId = jsonData["result"][0]["emailId"].ToString();
                         }
                         else if (message.Contains("User is blocked by admin"))
                         {

@@ -63,31 +63,31 @@ public class kyc_bank_details_verify : MonoBehaviour
         }
 
         string requestData = JsonMapper.ToJson(updateKYC);
-        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
         Debug.Log(GameConstants.GAME_URLS[(int)RequestType.SetKycDetails]);
-        WebServices.instance.SendRequest(RequestType.SetKycDetails, requestData, true, true, OnServerResponseFound, null);
+        WebServices.instance.SendRequest(RequestType.SetKycDetails, requestData, true, true, OnServerResponseFound);
     }
 
     private void GetKYCStatus()
     {
         string requestData = "{\"userId\":\"" + GlobalGameManager.USER_ID + "\"}";
-        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true, null, null, null, "", "");
-        WebServices.instance.SendRequest(RequestType.GetKycDetails, requestData, true, true, OnServerResponseFound, null);
+        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
+        WebServices.instance.SendRequest(RequestType.GetKycDetails, requestData, true, true, OnServerResponseFound);
     }
 
     public void OnServerResponseFound(RequestType requestType, string serverResponse, bool isShowErrorMessage, string errorMessage)
     {
         if (isShowErrorMessage && errorMessage.Length > 0)
         {
-            MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+            MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false);
             MainMenuController.instance.ShowMessage(errorMessage, null, "OK");
-            MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true, true, "", false, true, null, null, null, "", "");
+            MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true);
         }
         else if (serverResponse.Length <= 0)
         {
-            MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+            MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false);
             MainMenuController.instance.ShowMessage("Server is not responding please try again later.", null, "OK");
-            MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true, true, "", false, true, null, null, null, "", "");
+            MainMenuController.instance.ToggleScreen(ScreenType.MAIN_MENU, true);
         }
         else
         {
@@ -104,7 +104,7 @@ public class kyc_bank_details_verify : MonoBehaviour
                     break;
                 case RequestType.GetKycDetails:
                     JsonData jsonResult = JsonMapper.ToObject(serverResponse);
-                    MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+                    MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false);
                     if (jsonResult["success"].ToString().Contains("1"))
                     {
                         kycStatus = new KYCStatus

@@ -626,7 +626,7 @@ public class PlayerProfileManager : MonoBehaviour
 
 	public void OnProgressBarUpdated(float progress, RequestType requestType)
 	{
-		if (!(progressBarImage != null))
+		if (progressBarImage == null)
 		{
 			return;
 		}

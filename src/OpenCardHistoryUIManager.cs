@@ -40,24 +40,24 @@ public class OpenCardHistoryUIManager : MonoBehaviour
         DestroyAllChild(playerRecordsParentTransform);
         for (int i = 0; i < jsonData[0].Count; i++)
         {
-            Player discardCardPlayerRecord = InGameManager.instance.GetPlayerObject(int.Parse(jsonData[0][i]["userId"].ToString()));
-            if (discardCardPlayerRecord == null)
+            Player player = InGameManager.instance.GetPlayerObject(int.Parse(jsonData[0][i]["userId"].ToString()));
+            if (player == null)
             {
                 Debug.LogError("Null Reference exception found player not available with id = " + jsonData[0][i]["userId"]);
                 continue;
             }
-            GameObject __playerProfileObject = Instantiate(playerRecordsPrefab, playerRecordsParentTransform);
-            __playerProfileObject.transform.Find("Name").gameObject.GetComponent<Text>().text = discardCardPlayerRecord.GetPlayerData().userName;
-            Transform cardsParent = __playerProfileObject.transform.Find("ScrollRect/Cards");
+            GameObject playerRecord = Instantiate(playerRecordsPrefab, playerRecordsParentTransform);
+            playerRecord.transform.Find("Name").gameObject.GetComponent<Text>().text = player.GetPlayerData().userName;
+            Transform cardsParent = playerRecord.transform.Find("ScrollRect/Cards");
             DestroyAllChild(cardsParent);
             for (int j = 0; j < jsonData[0][i]["disCards"].Count; j++)
             {
-                GameObject __newObject = Instantiate(cardsRecordPrefab, cardsParent);
-                CardData __cardData = new CardData();
-                __cardData.cardIcon = CardsManager.GetCardIcon(jsonData[0][i]["disCards"][j]["cardType"].ToString());
-                __cardData.cardNumber = CardsManager.GetCardNumber(jsonData[0][i]["disCards"][j]["cardTitle"].ToString());
-                __cardData.cardsSprite = CardsManager.GetCardSprite(__cardData);
-                __newObject.GetComponent<Image>().sprite = __cardData.cardsSprite;
+                GameObject cardObject = Instantiate(cardsRecordPrefab, cardsParent);
+                CardData cardData = new CardData();
+                cardData.cardIcon = CardsManager.GetCardIcon(jsonData[0][i]["disCards"][j]["cardType"].ToString());
+                cardData.cardNumber = CardsManager.GetCardNumber(jsonData[0][i]["disCards"][j]["cardTitle"].ToString());
+                cardData.cardsSprite = CardsManager.GetCardSprite(cardData);
+                cardObject.GetComponent<Image>().sprite = cardData.cardsSprite;
             }
         }
     }
@@ -83,25 +83,25 @@ public class OpenCardHistoryUIManager : MonoBehaviour
         DiscardedCardHistoryData discardedCardHistory = DiscardedCardHistoryManager.instance.GetDiscardedCardHistoryData();
         for (int i = 0; i < discardedCardHistory.playerDiscardedCardHistory.Count; i++)
         {
-            Player discardCardPlayerRecord = InGameManager.instance.GetPlayerObject(discardedCardHistory.playerDiscardedCardHistory[i].userId);
-            if (discardCardPlayerRecord == null)
+            Player player = InGameManager.instance.GetPlayerObject(discardedCardHistory.playerDiscardedCardHistory[i].userId);
+            if (player == null)
             {
                 Debug.LogError("Null Reference exception found player not available with id = " + discardedCardHistory.playerDiscardedCardHistory[i].userId);
                 continue;
             }
-            GameObject __playerProfileObject = Instantiate(playerRecordsPrefab, playerRecordsParentTransform);
-            if (discardCardPlayerRecord.GetPlayerData().profileTexture != null)
-                __playerProfileObject.transform.Find("Profile/Photo").gameObject.GetComponent<RawImage>().texture = discardCardPlayerRecord.GetPlayerData().profileTexture;
-            __playerProfileObject.transform.Find("Name").gameObject.GetComponent<Text>().text = discardCardPlayerRecord.GetPlayerData().userName;
-            Transform cardsParent = __playerProfileObject.transform.Find("ScrollRect/Cards");
+            GameObject playerRecord = Instantiate(playerRecordsPrefab, playerRecordsParentTransform);
+            if (player.GetPlayerData().profileTexture != null)
+                playerRecord.transform.Find("Profile/Photo").gameObject.GetComponent<RawImage>().texture = player.GetPlayerData().profileTexture;
+            playerRecord.transform.Find("Name").gameObject.GetComponent<Text>().text = player.GetPlayerData().userName;
+            Transform cardsParent = playerRecord.transform.Find("ScrollRect/Cards");
             DestroyAllChild(cardsParent);
             for (int j = 0; j < discardedCardHistory.playerDiscardedCardHistory[i].cards.Count; j++)
             {
-                GameObject __newObject = Instantiate(cardsRecordPrefab, cardsParent);
-                __newObject.GetComponent<Image>().sprite = discardedCardHistory.playerDiscardedCardHistory[i].cards[j].cardsSprite;
+                GameObject cardObject = Instantiate(cardsRecordPrefab, cardsParent);
+                cardObject.GetComponent<Image>().sprite = discardedCardHistory.playerDiscardedCardHistory[i].cards[j].cardsSprite;
                 if (discardedCardHistory.playerDiscardedCardHistory[i].cards[j].isDiscarded)
                 {
-                    __newObject.GetComponent<Image>().color = CardsManager.instance.discardedCardColor;
+                    cardObject.GetComponent<Image>().color = CardsManager.instance.discardedCardColor;
                 }
             }
         }

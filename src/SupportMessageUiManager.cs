@@ -22,16 +22,16 @@ public class SupportMessageUiManager : MonoBehaviour
     public void OnAddSupportResponseFound(string serverResponse)
     {
         
-            JsonData objects = JsonMapper.ToObject(serverResponse);
+            JsonData response = JsonMapper.ToObject(serverResponse);
             // A "success" value of "0" counts as success here.
-            if (objects["success"].ToString() == "0")//if response is success
+            if (response["success"].ToString() == "0")//if response is success
             {
                 RequestForSupportMessage();
             }
             else//if server fails 
             {
                 RequestForSupportMessage();
-                MainMenuController.instance.ShowMessage(objects["message"].ToString(), null, "OK");
+                MainMenuController.instance.ShowMessage(response["message"].ToString(), null, "OK");
             }
         
     }
@@ -131,47 +131,47 @@ public class SupportMessageUiManager : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
        
-            JsonData objects = JsonMapper.ToObject(serverResponse);
+            JsonData response = JsonMapper.ToObject(serverResponse);
             for (int i = 0; i < container.childCount; i++)
             {
                 Destroy(container.GetChild(i).gameObject);
             }
-            if (objects["success"].ToString() == "0")
+            if (response["success"].ToString() == "0")
             {
-                for (int i = 0; i < objects["data"].Count; i++)
+                for (int i = 0; i < response["data"].Count; i++)
                 {
                     // Any type containing "Us" is drawn as the user's own outgoing bubble, and
                     // everything else as Admin.
-                    if (!objects["data"][i]["type"].ToString().Contains("Us"))
+                    if (!response["data"][i]["type"].ToString().Contains("Us"))
                     {
-                        RectTransform m = Instantiate(incomingSupportMessagePrefab, container).GetComponent<RectTransform>();
-                        Text text = m.transform.Find("Text").GetComponent<Text>();
-                        text.text = "Admin  : \n" + objects["data"][i]["message"];
-                        RectTransform r1 = text.GetComponent<RectTransform>();
+                        RectTransform messageRow = Instantiate(incomingSupportMessagePrefab, container).GetComponent<RectTransform>();
+                        Text messageText = messageRow.transform.Find("Text").GetComponent<Text>();
+                        messageText.text = "Admin  : \n" + response["data"][i]["message"];
+                        RectTransform textRect = messageText.GetComponent<RectTransform>();
                         // The text height is set to its preferred height, and the row and
                         // background get 40 units of padding on each axis. For example, 120×60
                         // text gives a 160×100 bubble.
-                        Vector2 tempRectangleSize = r1.sizeDelta;
-                        tempRectangleSize.y = text.preferredHeight;
-                        r1.sizeDelta = tempRectangleSize;
-                        tempRectangleSize.y += 40;
-                        tempRectangleSize.x += 40;
-                        m.sizeDelta = tempRectangleSize;
-                        m.transform.Find("Bg").GetComponent<RectTransform>().sizeDelta = tempRectangleSize;
+                        Vector2 rowSize = textRect.sizeDelta;
+                        rowSize.y = messageText.preferredHeight;
+                        textRect.sizeDelta = rowSize;
+                        rowSize.y += 40;
+                        rowSize.x += 40;
+                        messageRow.sizeDelta = rowSize;
+                        messageRow.transform.Find("Bg").GetComponent<RectTransform>().sizeDelta = rowSize;
                     }
                     else
                     {
-                        RectTransform temp = Instantiate(outGoingSupportMessagePrefab, container).GetComponent<RectTransform>();
-                        Text text = temp.transform.Find("Text").GetComponent<Text>();
-                        text.text = "" + objects["data"][i]["message"];
-                        RectTransform r1 = text.GetComponent<RectTransform>();
-                        Vector2 tempRectangleSize = r1.sizeDelta;
-                        tempRectangleSize.y = text.preferredHeight;
-                        r1.sizeDelta = tempRectangleSize;
-                        tempRectangleSize.y += 40;
-                        tempRectangleSize.x += 40;
-                        temp.sizeDelta = tempRectangleSize;
-                        temp.transform.Find("Bg").GetComponent<RectTransform>().sizeDelta = tempRectangleSize;
+                        RectTransform messageRow = Instantiate(outGoingSupportMessagePrefab, container).GetComponent<RectTransform>();
+                        Text messageText = messageRow.transform.Find("Text").GetComponent<Text>();
+                        messageText.text = "" + response["data"][i]["message"];
+                        RectTransform textRect = messageText.GetComponent<RectTransform>();
+                        Vector2 rowSize = textRect.sizeDelta;
+                        rowSize.y = messageText.preferredHeight;
+                        textRect.sizeDelta = rowSize;
+                        rowSize.y += 40;
+                        rowSize.x += 40;
+                        messageRow.sizeDelta = rowSize;
+                        messageRow.transform.Find("Bg").GetComponent<RectTransform>().sizeDelta = rowSize;
                     }
                     // Yields 0.1 s every 10 rows (at 0, 10, 20…) to spread the build across
                     // frames.

@@ -30,11 +30,11 @@ public class Tournament_List_manager : MonoBehaviour
         var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/getmyrummytournament"),form);
         yield return request.SendWebRequest();
         Debug.LogError("My JOinned Tournament List  = " + request.downloadHandler.text);
-        string responce = request.downloadHandler.text;
+        string response = request.downloadHandler.text;
         request.Dispose();
-        if (responce.Length > 1)
+        if (response.Length > 1)
         {
-            JsonData itemData = JsonMapper.ToObject(responce);
+            JsonData itemData = JsonMapper.ToObject(response);
             if (itemData["message"].ToString() == "Success")
             {
                 for (int j = 0; j < itemData["result"].Count; j++)
@@ -54,11 +54,11 @@ public class Tournament_List_manager : MonoBehaviour
         var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/postjointournament"), form);
         yield return request.SendWebRequest();
         Debug.LogError("Join Tournament Tournament List  = " + request.downloadHandler.text);
-        string responce = request.downloadHandler.text;
+        string response = request.downloadHandler.text;
         request.Dispose();
-        if (responce.Length > 1)
+        if (response.Length > 1)
         {
-            JsonData itemData = JsonMapper.ToObject(responce);
+            JsonData itemData = JsonMapper.ToObject(response);
             if (itemData["message"].ToString() != "Success")
             {
                 MainMenuController.instance.refersh_all_data();
@@ -82,11 +82,11 @@ public class Tournament_List_manager : MonoBehaviour
         var request = UnityWebRequest.Post(WebsiteURL.Resolve("https://203.0.113.10:3001/getrummyroomstourna"), form);
         yield return request.SendWebRequest();
         Debug.LogError("request Tournament List  = " + request.downloadHandler.text);
-        string responce = request.downloadHandler.text;
+        string response = request.downloadHandler.text;
         request.Dispose();
-        if (responce.Length > 1)
+        if (response.Length > 1)
         {
-            JsonData itemData = JsonMapper.ToObject(responce);
+            JsonData itemData = JsonMapper.ToObject(response);
             RoomData itemToAdd;
             if (itemData["message"].ToString() != "Success")
             {
@@ -228,8 +228,8 @@ public class Tournament_List_manager : MonoBehaviour
                     }
                     else
                     {
-                        string s = itemData["result"][j]["RUMMYROOM_TYPE"].ToString();
-                        if (s == "3")
+                        string roomType = itemData["result"][j]["RUMMYROOM_TYPE"].ToString();
+                        if (roomType == "3")
                         {
                             itemToAdd.gameType = GameType.BEST_OF;
                             itemToAdd.entry_or_value = itemData["result"][j]["RUMMYROOM_ENTRYAMT"].ToString();
@@ -244,7 +244,7 @@ public class Tournament_List_manager : MonoBehaviour
                             }
 
                         }
-                        else if (s == "2")
+                        else if (roomType == "2")
                         {
                             itemToAdd.gameType = GameType.POOL;
                             itemToAdd.entry_or_value = itemData["result"][j]["RUMMYROOM_ENTRYAMT"].ToString();
@@ -259,7 +259,7 @@ public class Tournament_List_manager : MonoBehaviour
                             }
 
                         }
-                        else if (s == "1")
+                        else if (roomType == "1")
                         {
                             itemToAdd.gameType = GameType.POINT;
                             itemToAdd.sortingOrder = System.Convert.ToInt32(itemData["result"][j]["RUMMYROOM_POINTVALUE"].ToString());
@@ -281,7 +281,7 @@ public class Tournament_List_manager : MonoBehaviour
                         }
                         else
                         {
-                            Debug.LogError("Game type not found = " + s);
+                            Debug.LogError("Game type not found = " + roomType);
                         }
                     }
                     #endregion
@@ -301,50 +301,50 @@ public class Tournament_List_manager : MonoBehaviour
                 }
             }
         }
-        foreach (var item in temp_downloadedRoomDetails.GroupBy(x => x.roomId))
+        foreach (var roomGroup in temp_downloadedRoomDetails.GroupBy(x => x.roomId))
         {
-            List<RoomData> list = item.ToList();
-            string[] values = new string[item.ToList().Count];
-            string[] playerCount = new string[item.ToList().Count];
+            List<RoomData> rooms = roomGroup.ToList();
+            string[] values = new string[roomGroup.ToList().Count];
+            string[] playerCount = new string[roomGroup.ToList().Count];
             var totalPlayers2 = new List<string>();
             var totalPlayers6 = new List<string>();
             var totalRoomValues2 = new List<string>();
             var totalRoomValues2_pool_101 = new List<string>();
             var totalRoomValues6 = new List<string>();
             var totalRoomValues6_pool_101 = new List<string>();
-            for (int j = 0; j < list.Count; j++)
+            for (int j = 0; j < rooms.Count; j++)
             {
-                if (list[j].playersCount == "2")
+                if (rooms[j].playersCount == "2")
                 {
-                    totalPlayers2.Add(list[j].entry_or_value);
-                    totalRoomValues2.Add(list[j].roomId);
-                    totalRoomValues2_pool_101.Add(list[j].entry_or_value);
+                    totalPlayers2.Add(rooms[j].entry_or_value);
+                    totalRoomValues2.Add(rooms[j].roomId);
+                    totalRoomValues2_pool_101.Add(rooms[j].entry_or_value);
                 }
                 else
                 {
-                    totalPlayers6.Add(list[j].entry_or_value);
-                    totalRoomValues6.Add(list[j].roomId);
-                    totalRoomValues6_pool_101.Add(list[j].entry_or_value);
+                    totalPlayers6.Add(rooms[j].entry_or_value);
+                    totalRoomValues6.Add(rooms[j].roomId);
+                    totalRoomValues6_pool_101.Add(rooms[j].entry_or_value);
                 }
-                values[j] = list[j].entry_or_value;
-                playerCount[j] = list[j].playersCount;
+                values[j] = rooms[j].entry_or_value;
+                playerCount[j] = rooms[j].playersCount;
             }
 
-            if (list[0].gameOrPoint == 1 || list[0].gameOrPoint == 0)
+            if (rooms[0].gameOrPoint == 1 || rooms[0].gameOrPoint == 0)
             {
-                list[0].totalPlayers2 = totalPlayers2;
-                list[0].totalPlayers6 = totalPlayers6;
-                list[0].totalRoomValues2 = totalRoomValues2_pool_101;
-                list[0].totalRoomValues6 = totalRoomValues6_pool_101;
+                rooms[0].totalPlayers2 = totalPlayers2;
+                rooms[0].totalPlayers6 = totalPlayers6;
+                rooms[0].totalRoomValues2 = totalRoomValues2_pool_101;
+                rooms[0].totalRoomValues6 = totalRoomValues6_pool_101;
             }
-            else if (list[0].gameOrPoint == 101)
+            else if (rooms[0].gameOrPoint == 101)
             {
-                list[0].totalPlayers2_pool_101 = totalPlayers2;
-                list[0].totalPlayers6_pool_101 = totalPlayers6;
-                list[0].totalRoomValues2_pool_101 = totalRoomValues2_pool_101;
-                list[0].totalRoomValues6_pool_101 = totalRoomValues6_pool_101;
+                rooms[0].totalPlayers2_pool_101 = totalPlayers2;
+                rooms[0].totalPlayers6_pool_101 = totalPlayers6;
+                rooms[0].totalRoomValues2_pool_101 = totalRoomValues2_pool_101;
+                rooms[0].totalRoomValues6_pool_101 = totalRoomValues6_pool_101;
             }
-            downloadedRoomDetails.Add(list[0]);
+            downloadedRoomDetails.Add(rooms[0]);
         }
         downloadedRoomDetails = downloadedRoomDetails.OrderBy(s => s.sortingOrder).ToList();
         SpawnRoomPrefabs();
@@ -362,10 +362,10 @@ public class Tournament_List_manager : MonoBehaviour
         if (GlobalGameManager.instance.GetGameMode() == GameMode.FUN_MODE)
         {
 
-            GameObject gameObjects_ = Instantiate(Prefab, container);
-            Room r2 = gameObjects_.GetComponent<Room>();
-            r2.isOffline = true;
-            r2.Init(null);
+            GameObject roomObject = Instantiate(Prefab, container);
+            Room offlineRoom = roomObject.GetComponent<Room>();
+            offlineRoom.isOffline = true;
+            offlineRoom.Init(null);
             return;
         }
         Debug.LogError("Room List Count = " + downloadedRoomDetails.Count);
@@ -379,29 +379,29 @@ public class Tournament_List_manager : MonoBehaviour
         for (int i = 0; i < downloadedRoomDetails.Count; i++)
         {
 
-            GameObject gameobject = Instantiate(Prefab, container);
+            GameObject tournamentRow = Instantiate(Prefab, container);
 
-            string tournamnet_id = downloadedRoomDetails[i].roomId;
-            int indexx = i;
-            gameobject.transform.Find("PrizeAmount").GetComponent<Text>().text = "₹"+downloadedRoomDetails[i].tournamentfirstwinner;
-            gameobject.transform.Find("Super 11").GetComponent<Text>().text = downloadedRoomDetails[i].subtitle;
-            gameobject.transform.Find("WinnerCount").GetComponent<Text>().text = downloadedRoomDetails[i].playersCount;
-            gameobject.transform.Find("EntryCount").GetComponent<Text>().text ="₹"+ downloadedRoomDetails[i].tournamententry;
-            gameobject.transform.Find("StartWhenTourneyFull").GetComponent<Text>().text = "Start Time: "+ downloadedRoomDetails[i].tournamnetstartdatetime.ToString("MM/dd/yyyy HH:mm");
+            string tournamentId = downloadedRoomDetails[i].roomId;
+            int roomIndex = i;
+            tournamentRow.transform.Find("PrizeAmount").GetComponent<Text>().text = "₹"+downloadedRoomDetails[i].tournamentfirstwinner;
+            tournamentRow.transform.Find("Super 11").GetComponent<Text>().text = downloadedRoomDetails[i].subtitle;
+            tournamentRow.transform.Find("WinnerCount").GetComponent<Text>().text = downloadedRoomDetails[i].playersCount;
+            tournamentRow.transform.Find("EntryCount").GetComponent<Text>().text ="₹"+ downloadedRoomDetails[i].tournamententry;
+            tournamentRow.transform.Find("StartWhenTourneyFull").GetComponent<Text>().text = "Start Time: "+ downloadedRoomDetails[i].tournamnetstartdatetime.ToString("MM/dd/yyyy HH:mm");
             if (downloadedRoomDetails[i].isjoined == 1)
             {
-                gameobject.transform.Find("Button/Text").GetComponent<Text>().text = "Joined";
+                tournamentRow.transform.Find("Button/Text").GetComponent<Text>().text = "Joined";
                 Debug.Log("can join " + downloadedRoomDetails[i].canjoin);
                 if (downloadedRoomDetails[i].canjoin == 1)
                 {
-                    gameobject.transform.Find("Button/Text").GetComponent<Text>().text = "Play";
-                    gameobject.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => { OnClickOnPlay(indexx); });
+                    tournamentRow.transform.Find("Button/Text").GetComponent<Text>().text = "Play";
+                    tournamentRow.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => { OnClickOnPlay(roomIndex); });
                 }
             }
             else
             {
-                gameobject.transform.Find("Button/Text").GetComponent<Text>().text = "Join";
-                gameobject.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => { StartCoroutine(join_tournament(tournamnet_id,gameobject.transform.Find("Button/Text").GetComponent<Text>())); });
+                tournamentRow.transform.Find("Button/Text").GetComponent<Text>().text = "Join";
+                tournamentRow.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => { StartCoroutine(join_tournament(tournamentId,tournamentRow.transform.Find("Button/Text").GetComponent<Text>())); });
             }
         }
     }

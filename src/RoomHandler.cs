@@ -330,63 +330,63 @@ public class RoomHandler : MonoBehaviour
 
         // Rooms are grouped by subtype. Only the first room of each group is shown, and it carries
         // the seat-count lists for the whole group.
-        foreach (var speedCartList in temp_downloadedRoomDetails.GroupBy((car) => car.gameOrPoint).ToList())
+        foreach (var roomGroup in temp_downloadedRoomDetails.GroupBy(room => room.gameOrPoint).ToList())
         {
-            var getGameInfo = speedCartList.ToList();
-            string[] getEntry = new string[speedCartList.ToList().Count];
-            string[] getTotalPlayers = new string[speedCartList.ToList().Count];
+            var rooms = roomGroup.ToList();
+            string[] entryValues = new string[roomGroup.ToList().Count];
+            string[] playerCounts = new string[roomGroup.ToList().Count];
             var total2ply = new List<string>();
             var total6ply = new List<string>();
             var rValue6ply = new List<string>();
-            var entryAmount2 = new List<string>();
+            var roomIds2 = new List<string>();
             var rValue2ply = new List<string>();
-            var entryVal6 = new List<string>();
-            for (int i = 0; i < getGameInfo.Count; i++)
+            var roomIds6 = new List<string>();
+            for (int i = 0; i < rooms.Count; i++)
             {
                 // Any player count other than "2" is counted with the six-seat rooms.
-                if (getGameInfo[i].playersCount == "2")
+                if (rooms[i].playersCount == "2")
                 {
-                    total2ply.Add(getGameInfo[i].entry_or_value);
-                    entryAmount2.Add(getGameInfo[i].roomId);
-                    rValue2ply.Add(getGameInfo[i].entry_or_value);
+                    total2ply.Add(rooms[i].entry_or_value);
+                    roomIds2.Add(rooms[i].roomId);
+                    rValue2ply.Add(rooms[i].entry_or_value);
 
                 }
 
                 else
                 {
-                    total6ply.Add(getGameInfo[i].entry_or_value);
-                    entryVal6.Add(getGameInfo[i].roomId);
-                    rValue6ply.Add(getGameInfo[i].entry_or_value);
+                    total6ply.Add(rooms[i].entry_or_value);
+                    roomIds6.Add(rooms[i].roomId);
+                    rValue6ply.Add(rooms[i].entry_or_value);
 
 
 
                 }
 
-                getEntry[i] = getGameInfo[i].entry_or_value;
-                getTotalPlayers[i] = getGameInfo[i].playersCount;
+                entryValues[i] = rooms[i].entry_or_value;
+                playerCounts[i] = rooms[i].playersCount;
             }
 
 
             // Every group stores the lists in the plain fields, which Room reads; 101 also in the
             // pool_101 fields.
             {
-                getGameInfo[0].totalPlayers2 = total2ply;
-                getGameInfo[0].totalPlayers6 = total6ply;
-                getGameInfo[0].totalRoomValues2 = rValue2ply;
-                getGameInfo[0].totalRoomValues6 = rValue6ply;
+                rooms[0].totalPlayers2 = total2ply;
+                rooms[0].totalPlayers6 = total6ply;
+                rooms[0].totalRoomValues2 = rValue2ply;
+                rooms[0].totalRoomValues6 = rValue6ply;
 
             }
 
-            if (getGameInfo[0].gameOrPoint == 101)
+            if (rooms[0].gameOrPoint == 101)
             {
-                getGameInfo[0].totalPlayers2_pool_101 = total2ply;
-                getGameInfo[0].totalPlayers6_pool_101 = total6ply;
-                getGameInfo[0].totalRoomValues2_pool_101 = rValue2ply;
-                getGameInfo[0].totalRoomValues6_pool_101 = rValue6ply;
+                rooms[0].totalPlayers2_pool_101 = total2ply;
+                rooms[0].totalPlayers6_pool_101 = total6ply;
+                rooms[0].totalRoomValues2_pool_101 = rValue2ply;
+                rooms[0].totalRoomValues6_pool_101 = rValue6ply;
 
             }
 
-            downloadedRoomDetails.Add(getGameInfo[0]);
+            downloadedRoomDetails.Add(rooms[0]);
 
         }
 

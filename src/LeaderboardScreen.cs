@@ -46,31 +46,31 @@ public class LeaderboardScreen : MonoBehaviour
                 if (requestCode == RequestType.Leaderboard)
                 {
                     MainMenuController.instance.DestroyOldScreens(ScreenType.LOADING);
-                    JsonData o_data = JsonMapper.ToObject(serverResponse);
-                    if (o_data["status"].Equals(true))
+                    JsonData response = JsonMapper.ToObject(serverResponse);
+                    if (response["status"].Equals(true))
                     {
                         // Rank is 1-based and follows the server's order, so the third entry shows
                         // 3.
                         int count = 1;
 
                         // An empty list shows dataEmptyObj and creates no rows.
-                        if (o_data["data"].Count == 0)
+                        if (response["data"].Count == 0)
                         {                            
                             dataEmptyObj.SetActive(true);
                             return;
                         }
 
-                        for (int i = 0; i < o_data["data"].Count; i++)
+                        for (int i = 0; i < response["data"].Count; i++)
                         {
-                            Transform lObj = Instantiate(leaderboardObj, container).transform;
+                            Transform row = Instantiate(leaderboardObj, container).transform;
 
-                            lObj.Find("sr").GetComponent<Text>().text = "" + count;
-                            lObj.Find("name").GetComponent<Text>().text = o_data["data"][i]["name"].ToString();
-                            lObj.Find("winnings").GetComponent<Text>().text = o_data["data"][i]["winamt"].ToString();
+                            row.Find("sr").GetComponent<Text>().text = "" + count;
+                            row.Find("name").GetComponent<Text>().text = response["data"][i]["name"].ToString();
+                            row.Find("winnings").GetComponent<Text>().text = response["data"][i]["winamt"].ToString();
 
                             // The row glows only when its name text equals the player's name.
-                            bool temp = o_data["data"][i]["name"].ToString() == GlobalGameManager.instance.GetPlayerPersonalDetails().userName;
-                            lObj.Find("glow").gameObject.SetActive(temp);
+                            bool isPlayerRow = response["data"][i]["name"].ToString() == GlobalGameManager.instance.GetPlayerPersonalDetails().userName;
+                            row.Find("glow").gameObject.SetActive(isPlayerRow);
                             count++;
                         }
 
@@ -79,7 +79,7 @@ public class LeaderboardScreen : MonoBehaviour
                     }
                     else
                     {
-                        MainMenuController.instance.ShowMessage(o_data["message"].ToString());
+                        MainMenuController.instance.ShowMessage(response["message"].ToString());
                     }
                 }
                 else

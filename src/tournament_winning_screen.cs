@@ -23,27 +23,27 @@ public class tournament_winning_screen : MonoBehaviour
             GlobalGameManager.instance.tournamnet_reponce_winner = "";
         }
     }
-    public void init(string responce) {
+    public void init(string response) {
         foreach (Transform item in Context)
         {
             Destroy(item.gameObject);
         }
-        List<tournamnet_winner_responce> responce_obj = JsonConvert.DeserializeObject<List<tournamnet_winner_responce>>(responce);
+        List<tournamnet_winner_responce> winnerResponses = JsonConvert.DeserializeObject<List<tournamnet_winner_responce>>(response);
 
-        var list_ = responce_obj[0].data.OrderBy(x => x.winpos);
+        var winners = winnerResponses[0].data.OrderBy(x => x.winpos);
 
-        foreach (var item in list_)
+        foreach (var winner in winners)
         {
-            GameObject winner_list_prefab = Instantiate(Winner_prefab_object, Context);
-            winner_list_prefab.transform.Find("Cards").gameObject.SetActive(false);
-            winner_list_prefab.transform.Find("Dealer").gameObject.SetActive(false);
-            winner_list_prefab.transform.Find("Points").gameObject.SetActive(false);
-            winner_list_prefab.transform.Find("sider3").gameObject.SetActive(false);
-            winner_list_prefab.transform.Find("serial_no").GetComponent<Text>().text=""+item.winpos;
-            winner_list_prefab.transform.Find("Name_").GetComponent<Text>().text = item.userName ?? "";
-            winner_list_prefab.transform.Find("ResultMessage").GetComponent<Text>().text ="Win";
-            winner_list_prefab.transform.Find("ResultMessage").GetComponent<Text>().color=Color.green;
-            winner_list_prefab.transform.Find("Coins").GetComponent<Text>().text = "" + item.winamt;
+            GameObject winnerRow = Instantiate(Winner_prefab_object, Context);
+            winnerRow.transform.Find("Cards").gameObject.SetActive(false);
+            winnerRow.transform.Find("Dealer").gameObject.SetActive(false);
+            winnerRow.transform.Find("Points").gameObject.SetActive(false);
+            winnerRow.transform.Find("sider3").gameObject.SetActive(false);
+            winnerRow.transform.Find("serial_no").GetComponent<Text>().text=""+winner.winpos;
+            winnerRow.transform.Find("Name_").GetComponent<Text>().text = winner.userName ?? "";
+            winnerRow.transform.Find("ResultMessage").GetComponent<Text>().text ="Win";
+            winnerRow.transform.Find("ResultMessage").GetComponent<Text>().color=Color.green;
+            winnerRow.transform.Find("Coins").GetComponent<Text>().text = "" + winner.winamt;
         }
     }
     void Update()

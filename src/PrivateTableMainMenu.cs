@@ -44,14 +44,14 @@ public class PrivateTableMainMenu : MonoBehaviour
         nameField.text = GlobalGameManager.instance.GetPlayerPersonalDetails().userName;
         for (int i = 0; i < GlobalGameManager.instance.avatarSprites.Length; i++)
         {
-            GameObject temp = Instantiate(avtarPrefab, container);
-            temp.transform.Find("Mask/Photo").GetComponent<Image>().sprite = GlobalGameManager.instance.avatarSprites[i];
-            temp.name = i + "";
+            GameObject avatar = Instantiate(avtarPrefab, container);
+            avatar.transform.Find("Mask/Photo").GetComponent<Image>().sprite = GlobalGameManager.instance.avatarSprites[i];
+            avatar.name = i + "";
             // The loop variable is copied so each listener keeps its own index.
-            int tempIndex = i;
-            temp.GetComponent<Button>().onClick.AddListener(() => 
+            int avatarIndex = i;
+            avatar.GetComponent<Button>().onClick.AddListener(() => 
             {
-                OnSelectAvtar(tempIndex);
+                OnSelectAvtar(avatarIndex);
             });
         }
         // The first avatar is selected by default, so an avatar index is always set before Play.

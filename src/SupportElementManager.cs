@@ -9,13 +9,13 @@ public class SupportElementManager : MonoBehaviour
     /// Sizes the bubble background to the text rect plus 10 units of height. It is skipped for an
     /// inactive bubble.
     /// </summary>
-    private void SetBg(GameObject i)
+    private void SetBg(GameObject bubble)
     {
-        if (i.activeSelf)
+        if (bubble.activeSelf)
         {
-            Rect rect = i.gameObject.transform.Find("Text").GetComponent<RectTransform>().rect;
+            Rect rect = bubble.gameObject.transform.Find("Text").GetComponent<RectTransform>().rect;
 
-            i.transform.Find("Image").gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(rect.width, rect.height + 10);
+            bubble.transform.Find("Image").gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(rect.width, rect.height + 10);
         }
     }
     private void Start()

@@ -27,12 +27,12 @@ public class SupportManager : MonoBehaviour
     public static void OnChatDataFound(string serverResponse)
     {
         JsonData data = JsonMapper.ToObject(serverResponse);
-        SupportData tempData = new SupportData() { senderId = int.Parse(data[0]["from"].ToString()), message = data[0]["desc"].ToString(), title = data[0]["title"].ToString() };
-        if (tempData.senderId != GlobalGameManager.USER_ID)
+        SupportData incomingData = new SupportData() { senderId = int.Parse(data[0]["from"].ToString()), message = data[0]["desc"].ToString(), title = data[0]["title"].ToString() };
+        if (incomingData.senderId != GlobalGameManager.USER_ID)
         {
-            if (!tempData.title.Contains("drop"))
+            if (!incomingData.title.Contains("drop"))
             {
-                supportHistoryData.Add(tempData);
+                supportHistoryData.Add(incomingData);
                 if (SupportUiManager.instance != null)
                 {
                     SupportUiManager.instance.UpdateData(supportHistoryData);

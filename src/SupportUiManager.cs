@@ -55,12 +55,12 @@ public class SupportUiManager : MonoBehaviour
         for (int i = 0; i < chatData.Count; i++)
         {
             Debug.Log("Chat data  " + i + "    title =   " + chatData[i].title + "  message " + chatData[i].message);
-            GameObject g = Instantiate(chatPrefab, container);
+            GameObject chatRow = Instantiate(chatPrefab, container);
 
-            Text meMessage = g.transform.Find("Me/Text").GetComponent<Text>();
-            Text meTime = g.transform.Find("Me/Time").GetComponent<Text>();
-            Text otherMessage = g.transform.Find("Other/Text").GetComponent<Text>();
-            Text otherTime = g.transform.Find("Other/Time").GetComponent<Text>();
+            Text meMessage = chatRow.transform.Find("Me/Text").GetComponent<Text>();
+            Text meTime = chatRow.transform.Find("Me/Time").GetComponent<Text>();
+            Text otherMessage = chatRow.transform.Find("Other/Text").GetComponent<Text>();
+            Text otherTime = chatRow.transform.Find("Other/Time").GetComponent<Text>();
             meMessage.text = chatData[i].message;
             meTime.text = chatData[i].title;
             otherMessage.text = chatData[i].message;
@@ -68,8 +68,8 @@ public class SupportUiManager : MonoBehaviour
 
             if (chatData[i].senderId != GlobalGameManager.USER_ID)
             {
-                g.transform.Find("Other").gameObject.SetActive(true);
-                g.transform.Find("Me").gameObject.SetActive(false);
+                chatRow.transform.Find("Other").gameObject.SetActive(true);
+                chatRow.transform.Find("Me").gameObject.SetActive(false);
             }
         }
     }

@@ -414,7 +414,7 @@ public class GameTypeCell : FancyCell<GameCellData>
     /// For points rooms the required chips are the point value times this limit, e.g. point value 5
     /// gives 5 * 80 = 400.
     /// </summary>
-    private string GetMaxPointLimit => 80+"";
+    private string GetMaxPointLimit => GameConstants.MAX_CARDS_POINT+"";
 
     /// <summary>
     /// Unknown room types fall back to POINT. The subtitle for such a type still reads "UNKNOWN".

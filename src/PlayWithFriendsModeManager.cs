@@ -197,7 +197,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                         {
                             Debug.LogError("Null Reference Exception found ... room maxPointLimit is null ");
                             // This default also feeds the POINT entry amount computed below.
-                            roomData.maxPointLimit = (80) + "";
+                            roomData.maxPointLimit = (GameConstants.MAX_CARDS_POINT) + "";
                         }
                         else
                             roomData.maxPointLimit = jsonData["userObject"][i]["maxPointLimit"].ToString();

@@ -112,7 +112,7 @@ public class Room : MonoBehaviour
 
             // In practice mode the point limit is fixed at 80, the same multiplier used for the
             // point-game entry text.
-            roomData.maxPointLimit = $"{80}";
+            roomData.maxPointLimit = $"{GameConstants.MAX_CARDS_POINT}";
 
             // Empty drop values are stored as "0" so later numeric parsing gets a number instead
             // of an empty string.
@@ -235,7 +235,7 @@ public class Room : MonoBehaviour
             {
                 // The preview checks the global game type and hard-codes 80, while roomData uses
                 // this room's gameType and maxPointLimit. The two match only when these agree.
-                RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues2[currunt_index]) * 80)).ToString();
+                RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues2[currunt_index]) * GameConstants.MAX_CARDS_POINT)).ToString();
             }
             else
             {
@@ -308,7 +308,7 @@ public class Room : MonoBehaviour
 
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
-                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues2[currunt_index]) * 80)).ToString();
+                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues2[currunt_index]) * GameConstants.MAX_CARDS_POINT)).ToString();
                 }
                 else
                 {
@@ -359,7 +359,7 @@ public class Room : MonoBehaviour
 
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
-                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues6[currunt_index]) * 80)).ToString();
+                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues6[currunt_index]) * GameConstants.MAX_CARDS_POINT)).ToString();
                 }
                 else
                 {
@@ -416,7 +416,7 @@ public class Room : MonoBehaviour
                 RoomHandler.instance.curunt_val.text = roomValues2[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
-                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues2[currunt_index]) * 80)).ToString();
+                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues2[currunt_index]) * GameConstants.MAX_CARDS_POINT)).ToString();
                 }
                 else
                 {
@@ -463,7 +463,7 @@ public class Room : MonoBehaviour
                 RoomHandler.instance.curunt_val.text = roomValues6[currunt_index];
                 if (GlobalGameManager.instance.gameType == GameType.POINT)
                 {
-                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues6[currunt_index]) * 80)).ToString();
+                    RoomHandler.instance.curunt_entry.text = ((float.Parse(roomValues6[currunt_index]) * GameConstants.MAX_CARDS_POINT)).ToString();
                 }
                 else
                 {
@@ -629,7 +629,7 @@ public class Room : MonoBehaviour
         RoomHandler.instance.slider_minus_btn.interactable = false;
         RoomHandler.instance.slider_plus_btn.interactable = values.Count > 1;
         RoomHandler.instance.curunt_val.text = values[0];
-        RoomHandler.instance.curunt_entry.text = GlobalGameManager.instance.gameType == GameType.POINT ? (float.Parse(values[0]) * 80).ToString() : values[0];
+        RoomHandler.instance.curunt_entry.text = GlobalGameManager.instance.gameType == GameType.POINT ? (float.Parse(values[0]) * GameConstants.MAX_CARDS_POINT).ToString() : values[0];
         RoomHandler.instance.max_val.text = values[values.Count - 1];
     }
 
@@ -673,7 +673,7 @@ public class Room : MonoBehaviour
             roomData.playersCount = playerCount[playerIndex];
             playerCountText.text = roomData.playersCount;
 
-            roomData.maxPointLimit = $"{80}";
+            roomData.maxPointLimit = $"{GameConstants.MAX_CARDS_POINT}";
 
             if (string.IsNullOrEmpty(roomData.firstDrop))
             {

@@ -200,7 +200,7 @@ public class RoomHandler : MonoBehaviour
 
 
                         //point limit
-                        data.maxPointLimit = "" + 80;
+                        data.maxPointLimit = "" + GameConstants.MAX_CARDS_POINT;
 
                         //point or games
                         if (jsonObject["result"][i]["RUMMYROOM_SUBTYPE"] == null)

@@ -287,7 +287,7 @@ public class Tournament_List_manager : MonoBehaviour
                     #endregion
                     #region Calculate required ammount for entry
 
-                    itemToAdd.requireAmountForEntry = (float.Parse(itemToAdd.entry_or_value) * 80).ToString();
+                    itemToAdd.requireAmountForEntry = (float.Parse(itemToAdd.entry_or_value) * GameConstants.MAX_CARDS_POINT).ToString();
 
                     #region Set Player Count
                     itemToAdd.playersCount = itemData["result"][j]["RUMMYROOM_PLAYER"].ToString();

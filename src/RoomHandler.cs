@@ -77,21 +77,21 @@ public class RoomHandler : MonoBehaviour
     public Sprite GetRoomIcon(string roomName)
     {
         if (roomName == "POINTS")
-            return roomIconSprites[0];
+            return roomIconSprites[(int)RoomType.Points];
 
         if (roomName == "Bo2")
-            return roomIconSprites[1];
+            return roomIconSprites[(int)RoomType.BestOf2];
 
         if (roomName == "Bo3")
-            return roomIconSprites[2];
+            return roomIconSprites[(int)RoomType.BestOf3];
 
         if (roomName == "101")
-            return roomIconSprites[3];
+            return roomIconSprites[(int)RoomType.Pool101];
 
         if (roomName == "201")
-            return roomIconSprites[4];
+            return roomIconSprites[(int)RoomType.Pool201];
 
-        return roomIconSprites[1];
+        return roomIconSprites[(int)RoomType.BestOf2];
 
 
     }

@@ -51,31 +51,31 @@ public class GameScrollView : FancyScrollView.FancyScrollView<GameCellData>
 
                 for (int i = 0; i < response["result"].Count; i++)
                 {
-                    JsonData jd = response["result"][i];
+                    JsonData roomJson = response["result"][i];
 
-                    int isPraticeMatch = (int)jd["RUMMYROOM_ISPRACTICE"];
-                    int roomType = (int)jd["RUMMYROOM_TYPE"];
-                    int subRoomType = (int)jd["RUMMYROOM_SUBTYPE"];
-                    GameCellData gameCellData = GetGameCellData(isPraticeMatch, roomType, subRoomType, gameCellDataList);
+                    int isPracticeMatch = (int)roomJson["RUMMYROOM_ISPRACTICE"];
+                    int roomType = (int)roomJson["RUMMYROOM_TYPE"];
+                    int subRoomType = (int)roomJson["RUMMYROOM_SUBTYPE"];
+                    GameCellData gameCellData = GetGameCellData(isPracticeMatch, roomType, subRoomType, gameCellDataList);
                     gameCellData.ScrollView = this;
-                    int playerSet = (int)jd["RUMMYROOM_PLAYER"];
+                    int playerSet = (int)roomJson["RUMMYROOM_PLAYER"];
                     List<GamePlayerData> playerDataList = gameCellData.GetGamePlayerData(playerSet);
 
                     GamePlayerData gamePlayerData = new GamePlayerData();
-                    gamePlayerData.RUMMYROOM_ID = (int)jd["RUMMYROOM_ID"];
-                    gamePlayerData.ADMIN_ID = (int)jd["ADMIN_ID"];
-                    gamePlayerData.RUMMYROOM_TITLE = jd["RUMMYROOM_TITLE"].ToString();
-                    gamePlayerData.RUMMYROOM_DESC = jd["RUMMYROOM_DESC"].ToString();
-                    gamePlayerData.RUMMYROOM_ADMINCOMM = (int)jd["RUMMYROOM_ADMINCOMM"];
-                    gamePlayerData.RUMMYROOM_WAITINGTIME = (int)jd["RUMMYROOM_WAITINGTIME"];
-                    gamePlayerData.RUMMYROOM_CARDDROPTIME = (int)jd["RUMMYROOM_CARDDROPTIME"];
-                    gamePlayerData.RUMMYROOM_ENTRYAMT = (int)jd["RUMMYROOM_ENTRYAMT"];
-                    gamePlayerData.RUMMYROOM_POINTVALUE = (int)jd["RUMMYROOM_POINTVALUE"];
-                    gamePlayerData.RUMMYROOM_CANDROP = (int)jd["RUMMYROOM_CANDROP"];
-                    gamePlayerData.RUMMYROOM_FIRSTDROPPOINT = (int)jd["RUMMYROOM_FIRSTDROPPOINT"];
-                    gamePlayerData.RUMMYROOM_MIDDLEDROPPOINT = (int)jd["RUMMYROOM_MIDDLEDROPPOINT"];
-                    gamePlayerData.RUMMYROOM_STATUS = (int)jd["RUMMYROOM_STATUS"];
-                    gamePlayerData.RUMMYROOM_TT = jd["RUMMYROOM_TT"].ToString();
+                    gamePlayerData.RUMMYROOM_ID = (int)roomJson["RUMMYROOM_ID"];
+                    gamePlayerData.ADMIN_ID = (int)roomJson["ADMIN_ID"];
+                    gamePlayerData.RUMMYROOM_TITLE = roomJson["RUMMYROOM_TITLE"].ToString();
+                    gamePlayerData.RUMMYROOM_DESC = roomJson["RUMMYROOM_DESC"].ToString();
+                    gamePlayerData.RUMMYROOM_ADMINCOMM = (int)roomJson["RUMMYROOM_ADMINCOMM"];
+                    gamePlayerData.RUMMYROOM_WAITINGTIME = (int)roomJson["RUMMYROOM_WAITINGTIME"];
+                    gamePlayerData.RUMMYROOM_CARDDROPTIME = (int)roomJson["RUMMYROOM_CARDDROPTIME"];
+                    gamePlayerData.RUMMYROOM_ENTRYAMT = (int)roomJson["RUMMYROOM_ENTRYAMT"];
+                    gamePlayerData.RUMMYROOM_POINTVALUE = (int)roomJson["RUMMYROOM_POINTVALUE"];
+                    gamePlayerData.RUMMYROOM_CANDROP = (int)roomJson["RUMMYROOM_CANDROP"];
+                    gamePlayerData.RUMMYROOM_FIRSTDROPPOINT = (int)roomJson["RUMMYROOM_FIRSTDROPPOINT"];
+                    gamePlayerData.RUMMYROOM_MIDDLEDROPPOINT = (int)roomJson["RUMMYROOM_MIDDLEDROPPOINT"];
+                    gamePlayerData.RUMMYROOM_STATUS = (int)roomJson["RUMMYROOM_STATUS"];
+                    gamePlayerData.RUMMYROOM_TT = roomJson["RUMMYROOM_TT"].ToString();
 
                     playerDataList.Add(gamePlayerData);
 
@@ -108,17 +108,17 @@ public class GameScrollView : FancyScrollView.FancyScrollView<GameCellData>
 
     }
 
-    GameCellData GetGameCellData(int isPraticeMatch, int roomType, int subRoomType, List<GameCellData> gameCellDataList)
+    GameCellData GetGameCellData(int isPracticeMatch, int roomType, int subRoomType, List<GameCellData> gameCellDataList)
     {
         GameCellData gameCellData = gameCellDataList.Find(delegate (GameCellData x)
         {
-            return x.RUMMYROOM_ISPRACTICE == isPraticeMatch && x.RUMMYROOM_TYPE == roomType && x.RUMMYROOM_SUBTYPE == subRoomType;
+            return x.RUMMYROOM_ISPRACTICE == isPracticeMatch && x.RUMMYROOM_TYPE == roomType && x.RUMMYROOM_SUBTYPE == subRoomType;
         });
 
         if (gameCellData == null)
         {
             gameCellData = new GameCellData();
-            gameCellData.RUMMYROOM_ISPRACTICE = isPraticeMatch;
+            gameCellData.RUMMYROOM_ISPRACTICE = isPracticeMatch;
             gameCellData.RUMMYROOM_TYPE = roomType;
             gameCellData.RUMMYROOM_SUBTYPE = subRoomType;
             gameCellDataList.Add(gameCellData);

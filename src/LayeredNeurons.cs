@@ -15,7 +15,7 @@ public class LayeredNeurons
         NumberOfNeurons = numberOfNeurons;
         this.layerNumber = layerNumber;
     }
-    void creatNeurons()
+    void CreateNeurons()
     {
         
     }

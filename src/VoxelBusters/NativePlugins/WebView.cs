@@ -18,7 +18,7 @@ namespace VoxelBusters.NativePlugins
 		private	bool					m_canBounce;
 		
 		/// <summary>
-		/// Stored as an enum, so reordering or renumbering eControlType members changes what saved
+		/// Stored as an enum, so reordering or renumbering eWebviewControlType members changes what saved
 		/// components load.
 		/// </summary>
 		[SerializeField]
